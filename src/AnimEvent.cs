@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AnimEvent : MonoBehaviour 
+{
+    void DisableAfterAnim()
+    {
+        gameObject.SetActiveRecursively(false);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class IntervalShake : IntervalAction
+{
+	public RandomShake shake;
+	
+	protected override void Move ()
+	{
+		shake.MoveNow();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GoldenBallOnTrigger : MonoBehaviour
+{
+	void OnTriggerEnter(){
+		Singleton<GoldenController>.Instance.SetGoldenBall();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+public class ShooterTrigger : MonoBehaviour
+{
+    void OnTriggerEnter()
+    {
+        Singleton<ReadyGo>.Instance.SetShoot();
+    }
+}

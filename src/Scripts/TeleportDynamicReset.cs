@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TeleportDynamicReset : MonoBehaviour {
+	
+	public TeleportDynamic td;
+
+	void OnTriggerEnter () {
+		td.Reset ();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CrossFireExit : MonoBehaviour {
+	public CrossFireEffect crossFire;
+	
+	private void OnTriggerEnter() {
+		crossFire.Reset(); 
+	}
+}
