@@ -19,7 +19,7 @@ public class CameraZoom : MonoBehaviour
 	void Update()
     {
         // can not enlarge during game over, so it will not callback OnEnlarge at the wrong time
-        if (GameController.CurState == State.PLAYING)
+        if (GameController.CurState == GameState.Playing)
         {
             EnlargeV3();
         }

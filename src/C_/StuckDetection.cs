@@ -79,7 +79,7 @@ public class StuckDetection : MonoBehaviour {
   }
 
   void Update() {
-    if ( GameController.CurState == GameState.Play && !isStuckDetected ) {
+    if ( GameController.CurState == GameState.Playing && !isStuckDetected ) {
         if (countTime < maxTime) {
 
           countTime += Time.deltaTime;
@@ -120,7 +120,7 @@ public class StuckDetection : MonoBehaviour {
   void UpdateStuckState() {
     isStuckDetected = false;
 
-    if (GameController.CurState == GameState.Play &&
+    if (GameController.CurState == GameState.Playing &&
         !ReadyGo.Instance.IsReady &&
         !mRigidbody.isKinematic &&    // cannot detect when falling from top to bottom
         sqrDeltaMovement <= sqrDeltaMovementThreshold &&

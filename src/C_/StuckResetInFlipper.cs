@@ -33,7 +33,7 @@ public class StuckResetInFlipper : MonoBehaviour {
   }
 
   void Update() {
-    if (count > 0 && GameController.CurState == GameState.Play) {
+    if (count > 0 && GameController.CurState == GameState.Playing) {
       countTime += Time.deltaTime;
       if (countTime >= maxTime && count < maxCount) {
         Reset();

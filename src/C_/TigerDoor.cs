@@ -21,7 +21,7 @@ public class TigerDoor : MonoBehaviour {
 
   void Update() {
     // when playEnd immediately call
-    if (isChanged && GameController.CurState == GameState.Play) {
+    if (isChanged && GameController.CurState == GameState.Playing) {
 
       isUpdated = true;
       for (int i = 0; i < textureScroll.Length; i++) {

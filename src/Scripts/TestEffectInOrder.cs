@@ -12,7 +12,7 @@ public class TestEffectInOrder : MonoBehaviour {
 	}
 	
 	void Update () {
-		if(GameController.CurState==GameState.Gaming){
+		if(GameController.CurState==GameState.Playing){
 			Test ();
 			UpdateIntervalTime();
 		}

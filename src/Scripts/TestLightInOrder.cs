@@ -11,7 +11,7 @@ public class TestLightInOrder : MonoBehaviour {
 	}
 	
 	void Update () {
-		if(GameController.CurState==GameState.Gaming){
+		if(GameController.CurState==GameState.Playing){
 			Test ();
 			UpdateIntervalTime();
 		}

@@ -164,7 +164,7 @@ public class FlipperController : MonoBehaviour {
 			isPositionManuallyChanged=false;
 		}
 		//player input, when ball lauched.
-		if (Singleton<ReadyGo>.Instance.IsShooted && GameController.CurState == GameState.Normal && !GameController.IsPause) {
+		if (Singleton<ReadyGo>.Instance.IsShooted && GameController.CurState == GameState.Playing && !GameController.IsPause) {
 			if(Application.platform == RuntimePlatform.Android){
 				InputOnAndroid();
 			}else{

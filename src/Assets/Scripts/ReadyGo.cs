@@ -31,7 +31,7 @@ public class ReadyGo : Singleton<ReadyGo>
         {
             isFirst = false;
             Singleton<UIExtra>.Instance.FirstGuideOpen();
-            Singleton<UIFirstGuide>.Instance.GuideStart((int)FirstGuideType.READY_GO_GUIDE);
+            Singleton<UIFirstGuide>.Instance.GuideStart((int)FirstGuideType.SHOOT);
         }
     }
     void OnCollisionStay()

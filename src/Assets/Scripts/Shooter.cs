@@ -60,7 +60,7 @@ public class Shooter : Singleton<Shooter>
                 if (UIController.CurState == UIState.GuideInGame && isFirst)
                 {
                     isFirst = false;
-                    Singleton<UIFirstGuide>.Instance.GuideEnd((int)FirstGuideType.READY_GO_GUIDE);
+                    Singleton<UIFirstGuide>.Instance.GuideEnd((int)FirstGuideType.SHOOT);
                 }
             }
         }
@@ -84,7 +84,7 @@ public class Shooter : Singleton<Shooter>
     {
         if (UIController.CurState != UIState.GuideInGame ||
             (Singleton<UIFirstGuide>.Instance &&
-            Singleton<UIFirstGuide>.Instance.GetGuideState((int)FirstGuideType.READY_GO_GUIDE)))
+            Singleton<UIFirstGuide>.Instance.GetGuideState((int)FirstGuideType.SHOOT)))
         {
             if (Singleton<ReadyGo>.Instance.IsReady && GameController.CurState == GameState.Playing)
             {

@@ -184,7 +184,7 @@ public class BallController : Singleton<BallController> {
 
 		if( !isFree ) {
 			if( GameController.MultiNum <= 0 ) {
-				UIMarket.BuyExtra( SceneData.CurrentExtra.Multi );
+				UIMarket.BuyExtra( (int)ExtraType.MultiBall );
 				return -1;
 			}
 			GameController.MultiNum--;

@@ -3,16 +3,6 @@ using PreviewLabs;
 using UnityEngine;
 using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
-public enum ChestState
-{
-	None, TapToUnlock, Locked, Unlocking, OpenNow, Opening
-}
-
-public enum ChestType
-{
-	None, Normal, Rare, First, Second
-}
-
 public class UIChestController : Singleton<UIChestController>
 {
 	public const int HOUR = 3600;
@@ -349,7 +339,7 @@ public class UIChestController : Singleton<UIChestController>
 				GetCoin(i, coinInChest[(int)chestType[i]], msg);
 			}
 			
-			QuestNotify((int)UIQuest.QuestType.CostumeBallChest);
+			QuestNotify((int)QuestType.NormalChest);
 		}
 		else if (chestType[i] == ChestType.Rare)
 		{
@@ -368,7 +358,7 @@ public class UIChestController : Singleton<UIChestController>
 				GetExtras(i);
 			}
 			
-			QuestNotify((int)UIQuest.QuestType.CostumeBallRareChest);
+			QuestNotify((int)QuestType.RareChest);
 		}
 		else if (chestType[i] == ChestType.First)
 		{
@@ -381,14 +371,14 @@ public class UIChestController : Singleton<UIChestController>
 			                                               customBallTrans.position, 
 			                                               UICustomBall.GetMatlName(index));
 			
-			QuestNotify((int)UIQuest.QuestType.CostumeBallChest);
+			QuestNotify((int)QuestType.NormalChest);
 		}
 		else if (chestType[i] == ChestType.Second)
 		{
 			string msg = "Congratulations, you receive " + coinInChest[(int)ChestType.Rare] + " coins";
 			GetCoin(i, coinInChest[(int)ChestType.Rare], msg);
 
-			QuestNotify((int)UIQuest.QuestType.CostumeBallRareChest);
+			QuestNotify((int)QuestType.RareChest);
 		}
 		
 		SceneData.SaveCommonData();

@@ -44,7 +44,7 @@ public class UIGuideLine : MonoBehaviour {
 		{
 			if (curGuide == GuideType.TapChallenge)
 			{
-				if (UIChestController.GetChestState(0) != ChestState.NotConfirm)
+				if (UIChestController.GetChestState(0) != ChestState.None)
 				{
 					Singleton<UIGuideController>.Instance.GuideStart(nextGuide);
 				}

@@ -111,7 +111,7 @@ public class UIMarket : Singleton<UIMarket>
 			}
 			Platform.UpdateExtraNum();
 			SceneData.SaveCommonData();
-			Singleton<UINotifyController>.Instance.Notify(GameData.msg[(int)MsgType.BuyExtra]);
+			Singleton<UINotifyController>.Instance.Notify(GameData.msg[(int)MsgType.PURCHASE_FINISHED]);
 			if(half){
 				Platform.FlurrySend("LTO", "LTOSuccess", extraName[index]);
 			}else{

@@ -27,7 +27,7 @@ public class EffectInOrder : MonoBehaviour{
 	}
 	
 	void Update(){
-		if(GameController.CurState==GameState.Normal){
+		if(GameController.CurState==GameState.Playing){
 			
 		if(isFlicker){
 			if(countTime<intervalTime){

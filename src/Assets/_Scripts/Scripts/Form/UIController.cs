@@ -1,31 +1,5 @@
 using UnityEngine;
 
-public enum UIState
-{
-    Title,
-    Select,
-    Map,
-    CustomBall,
-    CustomBallInfo,
-    Setting,
-    Credit,
-    Pay,
-    RemoveAdvertise,
-    Continue,
-    Rank,
-    QuitConfirm,
-    StopTimer,
-    BuyMat,
-    Market,
-    Bonus,
-    Coin,
-    ChallengeConfirm,
-    ChallengeRank,
-    NoInternet,
-    CasualRank,
-    NoFreeVideo
-}
-
 /// <summary>
 /// 	Handle the transition of of UI. Controls which State and previous State of UI.
 /// </summary>

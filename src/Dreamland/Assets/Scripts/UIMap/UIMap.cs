@@ -122,7 +122,7 @@ public class UIMap : Singleton<UIMap>
 					Singleton<UIGuideController>.Instance.GuideStart(GuideType.TapChallenge);
 			}else if(!SceneData.GetGuideFinished(GuideType.UnlockChest)){
 				if((SceneData.GetGuideFinished(GuideType.FirstGuide)
-					&& UIChestController.GetChestState(0) != ChestState.ZeroCoin)){
+					&& UIChestController.GetChestState(0) != ChestState.None)){
 					Singleton<UIGuideController>.Instance.GuideStart(GuideType.UnlockChest);
 				}
 			}else if(!SceneData.GetGuideFinished(GuideType.OpenChest)){

@@ -13,7 +13,7 @@ public class UINotifyLabel : UINotify
 			SetPosition(new Vector3(0f, 30f, 0f), new Vector3(0f, 70f, 0f));
 		}else if(UIController.CurState == UIState.Coin){
 			SetPosition(new Vector3(0f, 240f, 0f), new Vector3(0f, 280f, 0f));
-		}else if(UIController.CurState == UIState.GamePlay){
+		}else if(UIController.CurState == UIState.Playing){
 			SetPosition(new Vector3(0f, 120f, 0f), new Vector3(0f, 160f, 0f));
 		}else{
 			SetPosition(new Vector3(0f, 0f, 0f), new Vector3(0f, 40f, 0f));

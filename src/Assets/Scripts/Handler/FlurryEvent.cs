@@ -1,0 +1,9 @@
+public enum FlurryEvent {
+	tutorial,
+	adShow,
+	moreGamesClick,
+	questClick,
+	limetedOfferClick,
+	rank,
+	tableGuide,
+}

@@ -1,0 +1,444 @@
+// Stand-in for Unity's rendering, animation and audio components: nothing is drawn or heard.
+// Animation and AudioSource play for their clip's length in game time (a clip with no length ends at
+// once); Renderer/Material/Mesh hold their values; Camera maps screen and world with a plain pinhole.
+using System.Collections.Generic;
+
+namespace UnityEngine {
+
+	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
+	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+
+	public class AnimationClip : Object {
+		public float length;
+		public WrapMode wrapMode;
+	}
+
+	public class AnimationState {
+		public AnimationClip clip;
+		public float speed = 1f;
+		public WrapMode wrapMode;
+		public bool enabled;
+		public float weight = 1f;
+		internal float started = float.NegativeInfinity, startAt;
+
+		public string name {
+			get { return clip.name; }
+		}
+
+		public float length {
+			get { return clip.length; }
+		}
+
+		public float time {
+			get { return enabled ? startAt + (Time.time - started) * speed : startAt; }
+			set {
+				startAt = value;
+				started = Time.time;
+			}
+		}
+
+		public float normalizedTime {
+			get { return clip.length > 0f ? time / clip.length : 1f; }
+			set { time = value * clip.length; }
+		}
+
+		internal bool Playing(WrapMode owner) {
+			if (!enabled) return false;
+			WrapMode mode = wrapMode != WrapMode.Default ? wrapMode : owner;
+			if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever) return clip.length > 0f;
+			float t = time;
+			return speed >= 0f ? t < clip.length : t > 0f;
+		}
+	}
+
+	public class Animation : Behaviour, IEnumerable<AnimationState> {
+		public AnimationClip clip;
+		public WrapMode wrapMode;
+		public bool playAutomatically = true;
+		readonly List<AnimationState> states = new List<AnimationState>();
+
+		public AnimationState this[string name] {
+			get {
+				if (clip != null && GetState(clip.name, false) == null) State(clip);
+				return GetState(name, false);
+			}
+		}
+
+		AnimationState GetState(string name, bool create) {
+			foreach (AnimationState s in states) {
+				if (s.clip.name == name) return s;
+			}
+			return null;
+		}
+
+		AnimationState State(AnimationClip c) {
+			AnimationState s = GetState(c.name, false);
+			if (s == null) {
+				s = new AnimationState { clip = c, wrapMode = c.wrapMode };
+				states.Add(s);
+			}
+			return s;
+		}
+
+		public void AddClip(AnimationClip c, string newName) {
+			c.name = newName;
+			State(c);
+		}
+
+		public AnimationClip GetClip(string name) {
+			AnimationState s = this[name];
+			return s != null ? s.clip : null;
+		}
+
+		public int GetClipCount() {
+			if (clip != null) State(clip);
+			return states.Count;
+		}
+
+		public bool isPlaying {
+			get { return states.Exists(s => s.Playing(wrapMode)); }
+		}
+
+		public bool IsPlaying(string name) {
+			AnimationState s = this[name];
+			return s != null && s.Playing(wrapMode);
+		}
+
+		public bool Play() {
+			return clip != null && Play(clip.name);
+		}
+
+		public bool Play(PlayMode mode) {
+			return Play();
+		}
+
+		public bool Play(string animation) {
+			AnimationState s = this[animation];
+			if (s == null) return false;
+			foreach (AnimationState other in states) other.enabled = false;
+			s.enabled = true;
+			s.started = Time.time;
+			s.startAt = s.speed < 0f && s.startAt <= 0f ? s.clip.length : (s.Playing(wrapMode) ? s.time : (s.speed < 0f ? s.clip.length : 0f));
+			return true;
+		}
+
+		public bool Play(string animation, PlayMode mode) {
+			return Play(animation);
+		}
+
+		public void CrossFade(string animation) {
+			Play(animation);
+		}
+
+		public void CrossFade(string animation, float fadeLength) {
+			Play(animation);
+		}
+
+		public void Stop() {
+			foreach (AnimationState s in states) Stop(s);
+		}
+
+		public void Stop(string name) {
+			AnimationState s = this[name];
+			if (s != null) Stop(s);
+		}
+
+		static void Stop(AnimationState s) {
+			s.enabled = false;
+			s.startAt = 0f;
+		}
+
+		public void Rewind() {
+			foreach (AnimationState s in states) s.time = 0f;
+		}
+
+		public void Sample() {}
+
+		public IEnumerator<AnimationState> GetEnumerator() {
+			if (clip != null) State(clip);
+			return states.GetEnumerator();
+		}
+
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() {
+			return GetEnumerator();
+		}
+	}
+
+	public class AudioClip : Object {
+		public float length;
+	}
+
+	public class AudioSource : Behaviour {
+		public AudioClip clip;
+		public float volume = 1f;
+		public float pitch = 1f;
+		public bool loop;
+		public bool mute;
+		public bool playOnAwake = true;
+		float started = float.NegativeInfinity, pausedAt = -1f;
+
+		public bool isPlaying {
+			get {
+				if (pausedAt >= 0f || clip == null || float.IsNegativeInfinity(started)) return false;
+				return loop ? clip.length > 0f : Time.time - started < clip.length;
+			}
+		}
+
+		public float time {
+			get { return pausedAt >= 0f ? pausedAt : (isPlaying ? Time.time - started : 0f); }
+			set { started = Time.time - value; }
+		}
+
+		public void Play() {
+			started = Time.time - (pausedAt >= 0f ? pausedAt : 0f);
+			pausedAt = -1f;
+		}
+
+		public void Play(ulong delay) {
+			Play();
+		}
+
+		public void PlayOneShot(AudioClip clip) {}
+
+		public void PlayOneShot(AudioClip clip, float volumeScale) {}
+
+		public void Stop() {
+			started = float.NegativeInfinity;
+			pausedAt = -1f;
+		}
+
+		public void Pause() {
+			if (isPlaying) pausedAt = Time.time - started;
+		}
+	}
+
+	public class Texture : Object {
+		public int width;
+		public int height;
+	}
+
+	public class Texture2D : Texture {}
+
+	public class Shader : Object {
+		public static Shader Find(string name) {
+			return new Shader { name = name };
+		}
+	}
+
+	public class Material : Object {
+		public Color color = Color.white;
+		public Texture mainTexture;
+		public Vector2 mainTextureOffset;
+		public Vector2 mainTextureScale = Vector2.one;
+		public Shader shader;
+		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+
+		public Material(Shader shader) {
+			this.shader = shader;
+		}
+
+		public Material(Material source) {
+			name = source.name;
+			color = source.color;
+			mainTexture = source.mainTexture;
+			mainTextureOffset = source.mainTextureOffset;
+			mainTextureScale = source.mainTextureScale;
+			shader = source.shader;
+			properties = new Dictionary<string, object>(source.properties);
+		}
+
+		public void SetTextureOffset(string propertyName, Vector2 offset) {
+			if (propertyName == "_MainTex") mainTextureOffset = offset;
+			else properties[propertyName + "_offset"] = offset;
+		}
+
+		public Vector2 GetTextureOffset(string propertyName) {
+			if (propertyName == "_MainTex") return mainTextureOffset;
+			object v;
+			return properties.TryGetValue(propertyName + "_offset", out v) ? (Vector2)v : Vector2.zero;
+		}
+
+		public void SetFloat(string propertyName, float value) {
+			properties[propertyName] = value;
+		}
+
+		public float GetFloat(string propertyName) {
+			object v;
+			return properties.TryGetValue(propertyName, out v) ? (float)v : 0f;
+		}
+
+		public void SetColor(string propertyName, Color value) {
+			if (propertyName == "_Color") color = value;
+			else properties[propertyName] = value;
+		}
+
+		public Color GetColor(string propertyName) {
+			if (propertyName == "_Color") return color;
+			object v;
+			return properties.TryGetValue(propertyName, out v) ? (Color)v : Color.clear;
+		}
+	}
+
+	public class Renderer : Component {
+		public bool enabled = true;
+		public bool castShadows;
+		public bool receiveShadows;
+		public Material sharedMaterial;
+		Material instance;
+
+		/// <summary>Like Unity, the first read makes this renderer's own copy of the shared material.</summary>
+		public Material material {
+			get {
+				if (instance == null && sharedMaterial != null) {
+					instance = new Material(sharedMaterial);
+					sharedMaterial = instance;
+				}
+				return instance;
+			}
+			set {
+				instance = value;
+				sharedMaterial = value;
+			}
+		}
+
+		public Material[] materials {
+			get { return material != null ? new Material[] { material } : new Material[0]; }
+			set { material = value.Length > 0 ? value[0] : null; }
+		}
+
+		public Material[] sharedMaterials {
+			get { return sharedMaterial != null ? new Material[] { sharedMaterial } : new Material[0]; }
+			set { sharedMaterial = value.Length > 0 ? value[0] : null; }
+		}
+
+		public bool isVisible {
+			get { return enabled && gameObject.activeInHierarchy; }
+		}
+
+		public Bounds bounds {
+			get { return new Bounds(transform.position, transform.lossyScale); }
+		}
+	}
+
+	public class MeshRenderer : Renderer {}
+
+	public class SkinnedMeshRenderer : Renderer {}
+
+	public class LineRenderer : Renderer {
+		public void SetPosition(int index, Vector3 position) {}
+
+		public void SetVertexCount(int count) {}
+	}
+
+	public class Mesh : Object {
+		public Vector3[] vertices = new Vector3[0];
+		public Vector2[] uv = new Vector2[0];
+		public int[] triangles = new int[0];
+
+		public int vertexCount {
+			get { return vertices.Length; }
+		}
+
+		public void RecalculateBounds() {}
+	}
+
+	public class MeshFilter : Component {
+		public Mesh sharedMesh;
+
+		public Mesh mesh {
+			get {
+				if (sharedMesh == null) sharedMesh = new Mesh();
+				return sharedMesh;
+			}
+			set { sharedMesh = value; }
+		}
+	}
+
+	public class Light : Behaviour {
+		public Color color = Color.white;
+		public float intensity = 1f;
+		public float range = 10f;
+	}
+
+	public class Camera : Behaviour {
+		public float fieldOfView = 60f;
+		public float orthographicSize = 5f;
+		public bool orthographic;
+		public float depth;
+		public float nearClipPlane = 0.3f;
+		public float farClipPlane = 1000f;
+		public int cullingMask = -1;
+		public Rect rect = new Rect(0f, 0f, 1f, 1f);
+		public Color backgroundColor = Color.black;
+
+		/// <summary>The first enabled camera tagged MainCamera.</summary>
+		public static Camera main {
+			get {
+				foreach (GameObject go in GameObject.FindGameObjectsWithTag("MainCamera")) {
+					Camera c = go.GetComponent<Camera>();
+					if (c != null && c.enabled) return c;
+				}
+				return null;
+			}
+		}
+
+		public static Camera[] allCameras {
+			get { return FindObjectsOfType<Camera>(); }
+		}
+
+		float HalfHeight(float depth) {
+			return orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * depth;
+		}
+
+		float Aspect {
+			get { return (Screen.width * rect.width) / (Screen.height * rect.height); }
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 position) {
+			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			float h = HalfHeight(local.z);
+			if (h == 0f) return new Vector3(0f, 0f, local.z);
+			float vx = (local.x / (h * Aspect) + 1f) * 0.5f, vy = (local.y / h + 1f) * 0.5f;
+			return new Vector3((rect.x + vx * rect.width) * Screen.width, (rect.y + vy * rect.height) * Screen.height, local.z);
+		}
+
+		public Vector3 ScreenToWorldPoint(Vector3 position) {
+			float vx = (position.x / Screen.width - rect.x) / rect.width, vy = (position.y / Screen.height - rect.y) / rect.height;
+			float h = HalfHeight(position.z);
+			Vector3 local = new Vector3((vx * 2f - 1f) * h * Aspect, (vy * 2f - 1f) * h, position.z);
+			return transform.position + transform.rotation * local;
+		}
+
+		public Vector3 WorldToViewportPoint(Vector3 position) {
+			Vector3 s = WorldToScreenPoint(position);
+			return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
+		}
+
+		public Vector3 ViewportToWorldPoint(Vector3 position) {
+			return ScreenToWorldPoint(new Vector3(position.x * Screen.width, position.y * Screen.height, position.z));
+		}
+
+		public Ray ScreenPointToRay(Vector3 position) {
+			Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, 1f));
+			return new Ray(transform.position, far - transform.position);
+		}
+	}
+
+	public class AudioListener : Behaviour {
+		public static float volume = 1f;
+		public static bool pause;
+	}
+
+	public class ParticleSystem : Component {
+		public bool isPlaying;
+
+		public void Play() {
+			isPlaying = true;
+		}
+
+		public void Stop() {
+			isPlaying = false;
+		}
+	}
+}

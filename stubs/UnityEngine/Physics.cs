@@ -1,0 +1,352 @@
+// Stand-in for Unity's physics: rigidbodies, colliders and the hinge joint as plain data. Nothing is
+// simulated but velocity: a non-kinematic Rigidbody moves by its velocity each fixed step (no gravity),
+// Raycast finds nothing, and contacts come from the host (Physics.HostContact).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+
+	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+
+	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+
+	public enum RigidbodyConstraints { None = 0, FreezePositionY = 4, FreezeRotation = 112 }
+
+	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
+
+	public class Rigidbody : Component {
+		public Vector3 velocity;
+		public Vector3 angularVelocity;
+		public bool isKinematic;
+		public bool useGravity = true;
+		public float mass = 1f;
+		public float drag;
+		public float angularDrag = 0.05f;
+		public float maxAngularVelocity = 7f;
+		public bool freezeRotation;
+		public bool detectCollisions = true;
+		public RigidbodyInterpolation interpolation;
+		public RigidbodyConstraints constraints;
+		public CollisionDetectionMode collisionDetectionMode;
+		bool sleeping;
+
+		public Vector3 position {
+			get { return transform.position; }
+			set { transform.position = value; }
+		}
+
+		public Quaternion rotation {
+			get { return transform.rotation; }
+			set { transform.rotation = value; }
+		}
+
+		public void MovePosition(Vector3 position) {
+			transform.position = position;
+		}
+
+		public void MoveRotation(Quaternion rot) {
+			transform.rotation = rot;
+		}
+
+		public void AddForce(Vector3 force) {
+			AddForce(force, ForceMode.Force);
+		}
+
+		public void AddForce(Vector3 force, ForceMode mode) {
+			if (isKinematic) return;
+			switch (mode) {
+			case ForceMode.Force: velocity += force * (Time.fixedDeltaTime / mass); break;
+			case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
+			case ForceMode.Impulse: velocity += force / mass; break;
+			case ForceMode.VelocityChange: velocity += force; break;
+			}
+			sleeping = false;
+		}
+
+		public void AddForce(float x, float y, float z, ForceMode mode) {
+			AddForce(new Vector3(x, y, z), mode);
+		}
+
+		public void AddTorque(Vector3 torque, ForceMode mode) {
+			if (!isKinematic) angularVelocity += mode == ForceMode.Force ? torque * (Time.fixedDeltaTime / mass) : torque;
+		}
+
+		public void Sleep() {
+			sleeping = true;
+			velocity = angularVelocity = Vector3.zero;
+		}
+
+		public void WakeUp() {
+			sleeping = false;
+		}
+
+		public bool IsSleeping() {
+			return sleeping || (velocity == Vector3.zero && angularVelocity == Vector3.zero);
+		}
+
+		internal void Step(float dt) {
+			if (isKinematic || sleeping || !gameObject.activeInHierarchy) return;
+			transform.position += velocity * dt;
+			float speed = angularVelocity.magnitude;
+			if (speed > 0f && !freezeRotation) transform.rotation = Quaternion.AngleAxis(speed * dt * Mathf.Rad2Deg, angularVelocity / speed) * transform.rotation;
+		}
+	}
+
+	public struct Bounds {
+		public Vector3 center;
+		public Vector3 extents;
+
+		public Bounds(Vector3 center, Vector3 size) {
+			this.center = center;
+			extents = size * 0.5f;
+		}
+
+		public Vector3 size {
+			get { return extents * 2f; }
+		}
+
+		public Vector3 min {
+			get { return center - extents; }
+		}
+
+		public Vector3 max {
+			get { return center + extents; }
+		}
+
+		public bool Contains(Vector3 point) {
+			return point.x >= min.x && point.x <= max.x && point.y >= min.y && point.y <= max.y && point.z >= min.z && point.z <= max.z;
+		}
+	}
+
+	public class PhysicMaterial : Object {}
+
+	public class Collider : Component {
+		public bool enabled = true;
+		public bool isTrigger;
+		public PhysicMaterial material;
+		public PhysicMaterial sharedMaterial;
+		internal Vector3 size = Vector3.one;
+
+		public Rigidbody attachedRigidbody {
+			get {
+				for (Transform t = transform; t != null; t = t.parent) {
+					Rigidbody r = t.GetComponent<Rigidbody>();
+					if (r != null) return r;
+				}
+				return null;
+			}
+		}
+
+		public Bounds bounds {
+			get {
+				Vector3 s = transform.lossyScale;
+				return new Bounds(transform.position, new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), Mathf.Abs(size.z * s.z)));
+			}
+		}
+	}
+
+	public class BoxCollider : Collider {
+		public Vector3 center;
+
+		public Vector3 boxSize {
+			get { return size; }
+			set { size = value; }
+		}
+	}
+
+	public class SphereCollider : Collider {
+		public Vector3 center;
+
+		public float radius {
+			get { return size.x * 0.5f; }
+			set { size = Vector3.one * (value * 2f); }
+		}
+	}
+
+	public class CapsuleCollider : Collider {
+		public Vector3 center;
+		public float radius = 0.5f;
+		public float height = 2f;
+	}
+
+	public class MeshCollider : Collider {
+		public bool convex;
+	}
+
+	public struct ContactPoint {
+		public Vector3 point;
+		public Vector3 normal;
+		public Collider thisCollider;
+		public Collider otherCollider;
+	}
+
+	public class Collision {
+		public Vector3 relativeVelocity;
+		public Collider collider;
+		public ContactPoint[] contacts = new ContactPoint[0];
+
+		public GameObject gameObject {
+			get { return collider != null ? collider.gameObject : null; }
+		}
+
+		public Transform transform {
+			get { return collider != null ? collider.transform : null; }
+		}
+
+		public Rigidbody rigidbody {
+			get { return collider != null ? collider.attachedRigidbody : null; }
+		}
+	}
+
+	public struct RaycastHit {
+		public Vector3 point;
+		public Vector3 normal;
+		public float distance;
+		public Collider collider;
+
+		public Transform transform {
+			get { return collider != null ? collider.transform : null; }
+		}
+
+		public Rigidbody rigidbody {
+			get { return collider != null ? collider.attachedRigidbody : null; }
+		}
+	}
+
+	public struct JointSpring {
+		public float spring;
+		public float damper;
+		public float targetPosition;
+	}
+
+	public struct JointLimits {
+		public float min;
+		public float max;
+		public float minBounce;
+		public float maxBounce;
+	}
+
+	public struct JointMotor {
+		public float targetVelocity;
+		public float force;
+		public bool freeSpin;
+	}
+
+	public class Joint : Component {
+		public Rigidbody connectedBody;
+		public Vector3 axis = Vector3.right;
+		public Vector3 anchor;
+		public float breakForce = Mathf.Infinity;
+		public float breakTorque = Mathf.Infinity;
+	}
+
+	public class HingeJoint : Joint {
+		public JointSpring spring;
+		public bool useSpring;
+		public JointLimits limits;
+		public bool useLimits;
+		public JointMotor motor;
+		public bool useMotor;
+		public float angle;
+		public float velocity;
+	}
+
+	public static class Physics {
+		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+		static List<Action> exits = new List<Action>(), due = new List<Action>();
+
+		public static bool Raycast(Vector3 origin, Vector3 direction) {
+			return false;
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) {
+			return false;
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) {
+			hitInfo = new RaycastHit();
+			return false;
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) {
+			hitInfo = new RaycastHit();
+			return false;
+		}
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) {
+			hitInfo = new RaycastHit();
+			return false;
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) {
+			hitInfo = new RaycastHit();
+			return false;
+		}
+
+		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore) {}
+
+		internal static void Step(float dt) {
+			foreach (GameObject go in Engine.SceneObjects()) {
+				Rigidbody body = go.GetComponent<Rigidbody>();
+				if (body != null) body.Step(dt);
+			}
+		}
+
+		/// <summary>
+		/// The host: the two objects meet, with the given velocity of a relative to b. When either collider is a
+		/// trigger both get OnTriggerEnter(other collider), else OnCollisionEnter(Collision); the Exit follows next frame.
+		/// </summary>
+		public static void HostContact(GameObject a, GameObject b, Vector3 velocity) {
+			Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
+			bool trigger = (ca != null && ca.isTrigger) || (cb != null && cb.isTrigger);
+			if (trigger) {
+				a.SendMessage("OnTriggerEnter", cb, SendMessageOptions.DontRequireReceiver);
+				b.SendMessage("OnTriggerEnter", ca, SendMessageOptions.DontRequireReceiver);
+				exits.Add(delegate {
+					if (a) a.SendMessage("OnTriggerExit", cb, SendMessageOptions.DontRequireReceiver);
+					if (b) b.SendMessage("OnTriggerExit", ca, SendMessageOptions.DontRequireReceiver);
+				});
+				return;
+			}
+			Vector3 point = (a.transform.position + b.transform.position) * 0.5f;
+			Vector3 normal = (a.transform.position - b.transform.position).normalized;
+			Collision forA = MakeCollision(cb, ca, velocity, point, normal);
+			Collision forB = MakeCollision(ca, cb, -velocity, point, -normal);
+			a.SendMessage("OnCollisionEnter", forA, SendMessageOptions.DontRequireReceiver);
+			b.SendMessage("OnCollisionEnter", forB, SendMessageOptions.DontRequireReceiver);
+			exits.Add(delegate {
+				if (a) a.SendMessage("OnCollisionExit", forA, SendMessageOptions.DontRequireReceiver);
+				if (b) b.SendMessage("OnCollisionExit", forB, SendMessageOptions.DontRequireReceiver);
+			});
+		}
+
+		static Collision MakeCollision(Collider other, Collider self, Vector3 velocity, Vector3 point, Vector3 normal) {
+			Collision c = new Collision();
+			c.collider = other;
+			c.relativeVelocity = velocity;
+			c.contacts = new ContactPoint[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } };
+			return c;
+		}
+
+		internal static void EndFrame() {
+			Action[] pending = due.ToArray();
+			due = exits;
+			exits = new List<Action>();
+			foreach (Action exit in pending) exit();
+		}
+	}
+
+	public struct Ray {
+		public Vector3 origin;
+		public Vector3 direction;
+
+		public Ray(Vector3 origin, Vector3 direction) {
+			this.origin = origin;
+			this.direction = direction.normalized;
+		}
+
+		public Vector3 GetPoint(float distance) {
+			return origin + direction * distance;
+		}
+	}
+}
