@@ -238,7 +238,7 @@ public class UIExtra : Singleton<UIExtra>
 			countTime = 0f;
 			doubleScoreSprite.alpha = 1f;
 			int half = GameController.Multiply/2;
-			if (GameController.Multiply > 0) {
+			if (GameController.Multiply > 1) {
 				GameController.Multiply = half;
 			}
 			if(NGUITools.GetActive(doubleScoreState)) {

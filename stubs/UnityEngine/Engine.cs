@@ -32,6 +32,11 @@ namespace UnityEngine {
 			return objects.ToArray().Where(go => !go.destroyed && !go.isAsset);
 		}
 
+		/// <summary>Every object of the scene, active or not (for the host's scene builder).</summary>
+		public static GameObject[] AllObjects() {
+			return SceneObjects().ToArray();
+		}
+
 		/// <summary>Marks a built hierarchy as an asset (a prefab or a resource): outside the scene, never awakened.</summary>
 		public static void MakeAsset(GameObject go) {
 			go.isAsset = true;

@@ -13,7 +13,7 @@ namespace UnityEngine {
 		string objectName = "";
 
 		public string name {
-			get { return this is Component && !(this is Transform) && ((Component)this).gameObject != null ? ((Component)this).gameObject.name : objectName; }
+			get { return this is Component && ((Component)this).gameObject != null ? ((Component)this).gameObject.name : objectName; }
 			set { if (this is Component && ((Component)this).gameObject != null) ((Component)this).gameObject.name = value; else objectName = value; }
 		}
 

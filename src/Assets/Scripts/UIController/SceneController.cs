@@ -5,7 +5,7 @@ public class SceneController : MonoBehaviour {
 
 	private const string mapScene = "Map";
 	private const string mainScene = "Main";
-	private const float loadingTime = 1f;
+	private const float loadingTime = 0.5f;
 
 	private static float animRandom;
 

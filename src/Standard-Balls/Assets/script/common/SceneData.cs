@@ -686,7 +686,7 @@ public class SceneData
 	{
 		for(int i = 0; i < doorNum[current]; i++)
 		{
-			GameObject door = GameObject.Find(doorName[i]);
+			GameObject door = GameObject.Find(doorTag + i);
 			
 			if (door)
 			{				
