@@ -61,6 +61,13 @@ public static class Build {
 		}
 	}
 
+	static readonly HashSet<(Component, string)> left = new HashSet<(Component, string)>();
+
+	/// <summary>Leaves this field of c unset, as the editor's scene had it (Fill skips it).</summary>
+	public static void Leave(Component c, string field) {
+		left.Add((c, field));
+	}
+
 	/// <summary>Fills every unset inspector field of the game's scripts in the scene with a blank placeholder.</summary>
 	public static void Fill() {
 		Queue<Component> queue = new Queue<Component>();
@@ -74,6 +81,7 @@ public static class Build {
 			Component c = queue.Dequeue();
 			if (!done.Add(c)) continue;
 			foreach (FieldInfo f in Inspector(c.GetType())) {
+				if (left.Contains((c, f.Name))) continue;
 				object value = f.GetValue(c);
 				if (f.FieldType.IsArray) {
 					Type item = f.FieldType.GetElementType();

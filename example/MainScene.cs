@@ -175,6 +175,7 @@ public static class MainScene {
 		UICredit credit = Put(setting, "creditWindow", sw, false).AddComponent<UICredit>();
 		credit.creditWindow = setting.creditWindow;
 		Put(credit, "creditCloseButton", credit.gameObject);
+		Label("creditText", credit.gameObject, "Credits");
 
 		UIRank rank = Window<UIRank>(m, "rankWindow");
 		Put(m, "rankReturnButton", rank.gameObject);
@@ -182,6 +183,7 @@ public static class MainScene {
 		UITableGuide guide = m.tableGuideController = Window<UITableGuide>(m, "guideWindow");
 		Put(m, "guideReturnButton", guide.gameObject);
 		foreach (GameObject g in Arr(guide, "mapGuide", guide.gameObject, 4, typeof(UISprite))) {
+			Label("title", g, UIMap.mapName[g.name[8] - '0'] + " guide");
 			g.GetComponent<UISprite>().width = 480;
 			g.transform.localScale = new Vector3(2f, 2f, 1f);
 		}
@@ -198,6 +200,7 @@ public static class MainScene {
 
 		UIQuit quit = Window<UIQuit>(m, "quitGameWindow");
 		Puts(quit, quit.gameObject, "quitGameYesButton quitGameNoButton quitGameMoreGamesButton quitContainer quitTitle");
+		quit.quitTitle.gameObject.AddComponent<UILabel>().text = "Quit the game?";
 
 		// toasts, chest rewards and first-time guides, over every window
 		UINotifyController notify = B.Add<UINotifyController>("UINotifyController", ui);

@@ -53,7 +53,7 @@ public static class Program {
 			Input.HostKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
 			break;
 		case "touch":
-			Input.HostTouch(int.Parse(words[1]), Number(words[2]), Number(words[3]));
+			for (int i = 1; i + 2 < words.Length; i += 3) Input.HostTouch(int.Parse(words[i]), Number(words[i + 1]), Number(words[i + 2]));
 			break;
 		case "lift":
 			Input.HostLift(int.Parse(words[1]));
@@ -105,6 +105,9 @@ public static class Program {
 			Renderer r = go.GetComponent<Renderer>();
 			Vector3 p = go.transform.position;
 			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "ball {0}: {1} at {2:0.##} {3:0.##} {4:0.##}", Path(go), r != null && r.sharedMaterial != null ? r.sharedMaterial.name : "none", p.x, p.y, p.z));
+		}
+		foreach (AudioSource a in UnityEngine.Object.FindObjectsOfType<AudioSource>()) {
+			if (a.isPlaying) Console.WriteLine("audio " + Path(a.gameObject) + ": " + a.clip.name);
 		}
 	}
 }

@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using B = Build;
 
-public static class TableScene {
+public static partial class TableScene {
 	static GameObject table, ui;
 
 	/// <summary>The prefabs Resources.Load finds: the first-play guide's triggers and the flies effect.</summary>
@@ -92,6 +92,7 @@ public static class TableScene {
 		switch (index) {
 		default: break;
 		}
+		Parts(index);
 	}
 
 	static void UI() {

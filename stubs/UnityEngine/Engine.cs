@@ -167,7 +167,7 @@ namespace UnityEngine {
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours() {
-			return live.ToArray().OfType<MonoBehaviour>().Where(mb => !mb.destroyed && mb.awakeCalled && mb.enabledValue && mb.gameObject.activeInHierarchy);
+			return live.ToArray().OfType<MonoBehaviour>().Where(mb => !mb.destroyed && mb.awakeCalled && mb.enabledValue && mb.gameObject.activeInHierarchy).ToArray();
 		}
 
 		static void RunStarts() {

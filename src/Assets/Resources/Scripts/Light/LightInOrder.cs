@@ -18,7 +18,7 @@ public class LightInOrder : MonoBehaviour {
 			return isFlicker;
 		}
 		set {
-			isFlicker = false;
+			isFlicker = value;
 		}
 	}
 

@@ -1,0 +1,230 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The table's mechanics T7-T13, played through the example as the player does.
+public class MechanicsTests {
+	static readonly string[] Shoot = { "wait 3", "hit Plunger", "touch 0 400 300", "touch 0 400 100", "lift 0", "wait 0.1", "hit ShooterTrigger", "wait 3" };
+	static readonly string[] AnyMission = { "hit bumper0 0 5 0", "hit bumper0 0 5 0", "hit bank0 0 5 0", "hit bank0 0 5 0", "hit missionLane 0 5 0",
+		"hit light0", "hit light1", "hit lightsTrigger", "wait 0.1", "hit takeIn 0 5 0", "wait 1.6" };
+
+	/// <summary>Plays table MAP (tutorials done, table open) from its first shot.</summary>
+	static string Play(int map, params string[] commands) {
+		string save = Host.NewSave();
+		Host.Set(save, "bool", "ftGe_14", "true");
+		Host.Set(save, "bool", "etGd", "true");
+		Host.Set(save, "bool", "isMPLK_" + map, "false");
+		string output = Host.Run(save, new[] { "click startGameButton", "click indexButton" + map, "click resumeButton" }.Concat(Shoot).Concat(commands).ToArray());
+		Assert.DoesNotContain("Exception", output);
+		return output.Substring(output.IndexOf("scene Map" + map));
+	}
+
+	static string[] Shows(string output) {
+		return output.Split("\nball Table/BallShadow/Ball: ");
+	}
+
+	[Fact]
+	public void MissionsRewardAndEverySecondGivesABall() {
+		string output = Play(0, new[] { "hit MissionController", "wait 0.3", "show" }.Concat(AnyMission).Concat(new[] { "show", "wait 2.5", "hit MissionController" })
+			.Concat(AnyMission).Concat(new[] { "wait 2.6", "show" }).ToArray());
+		Assert.Contains("alphaText: NEW MISSION", output);
+		Assert.Contains("alphaText: MISSION REAWARD", output);
+		Assert.Contains("ball BallShadow(Clone)/Ball", output);
+	}
+
+	[Fact]
+	public void DoorsAndLights() {
+		string output = Play(0, "hit bumperLight0", "hit bumperLight2", "hit bumper0 0 5 0", "show", "hit lightSwitch", "hit lightSwitch", "wait 1",
+			"hit doorTrigger0 0 -5 0", "hit reviveLight0", "hit reviveLight1", "hit reviveTrigger", "wait 0.3", "show", "wait 3",
+			"hit doorTrigger0 0 5 0", "hit reviveLight0", "hit reviveLight1", "hit reviveTrigger", "wait 0.3", "show", "wait 2.5",
+			"hit warehouse", "hit warehouse", "hit warehouse", "hit warehouse", "wait 0.3", "show");
+		string[] shows = Shows(output);
+		Assert.Contains("centerScoreText: 12 X 500", shows[0]);
+		Assert.DoesNotContain("alphaText: REVIVAL", shows[1]);
+		Assert.Contains("alphaText: REVIVAL", shows[2]);
+		Assert.Contains("alphaText: DOOR OPEN", shows[3]);
+	}
+
+	[Fact]
+	public void TeleportsAndRoads() {
+		Assert.Contains("alphaText: MAGIC SCHOOL", Play(2, "hit teleportDynamic", "wait 0.3", "show"));
+		string output = Play(1, "hit snowTree 0 -5 0", "hit snowTree 0 5 0", "wait 0.3", "show", "wait 2.5", "hit roadTrigger0 0 5 0", "hit roadTrigger1 0 5 0", "wait 1", "show");
+		Assert.Contains("alphaText: MERRY CHRISTMAS", output);
+		Assert.Contains("alphaText: MYSTERY FOREST OPEN", output);
+	}
+
+	[Fact]
+	public void SaverDropsAndGoldenBallEnds() {
+		string output = Play(0, "wait 2.5", "show", "hit goldenBallTrigger", "wait 0.3", "show", "wait 20", "show");
+		string[] shows = Shows(output);
+		Assert.Contains("audio Table/SoundManager/sound8: SAVER_BOX", shows[1]);
+		Assert.Contains("alphaText: GOLD BALL", shows[1]);
+		Assert.StartsWith("golden at", shows[2]);
+		Assert.StartsWith("default at", shows[3]);
+	}
+
+	[Fact]
+	public void PirateTigerCannonAndBadMan() {
+		string output = Play(0, "hit tiger", "hit light0", "hit light1", "hit lightsTrigger", "hit tiger", "wait 0.1", "show", "wait 15",
+			"hit light0", "hit light1", "hit lightsTrigger", "hit fireCannon", "wait 0.3", "show", "hit badMan", "wait 0.1", "show");
+		Assert.Contains("scoreText: $ 101 000", output);
+		Assert.Contains("alphaText: SHOOTING", output);
+		Assert.Contains("audio Table/SoundManager/sound20: PITATE_MAN", output);
+	}
+
+	[Fact]
+	public void WestbarCrossfire() {
+		// x2, x4 on the target's hits: the bumper's 500 counts 2000; after the exit 500
+		string output = Play(3, "hit crossFireTarget 0 5 0", "wait 0.3", "show", "hit crossFireTarget 0 5 0", "hit bumper1 0 5 0",
+			"hit crossFireExit", "hit bumper1 0 5 0", "wait 8", "show");
+		Assert.Contains("alphaText: PULL GUN", output);
+		Assert.Contains("scoreText: $ 2 500", output);
+	}
+}
+
+// The rules under the mechanics and the designer switches (T20), in-process on the example's scenes.
+[Collection("game statics")]
+public class MechanicsRules {
+	static void Play(int map, params string[] commands) {
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Host.NewSave());
+		typeof(SceneData).GetField("isInit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		Program.Start();
+		SceneData.SetGuideFinished(GuideType.FirstGuide);
+		SceneData.SetExtrasGuideFinished();
+		SceneData.SetMapLock(map);
+		Run(new[] { "click startGameButton", "click indexButton" + map, "click resumeButton", "wait 3", "hit Plunger", "touch 0 400 300", "touch 0 400 100", "lift 0", "wait 0.1", "hit ShooterTrigger", "wait 3" }.Concat(commands).ToArray());
+	}
+
+	static void Run(params string[] commands) {
+		foreach (string c in commands) Program.Run(c);
+	}
+
+	static T Find<T>(string name) where T : Component {
+		return Program.Find(name).GetComponent<T>();
+	}
+
+	static string Alpha() {
+		return Find<UILabel>("alphaText").text;
+	}
+
+	static readonly string[] Completions = { "hit bumper0 0 5 0", "hit bumper0 0 5 0", "", "", "hit missionLane 0 5 0", "", "", "", "hit takeIn 0 5 0", "wait 1.6" };
+
+	[Theory]
+	[InlineData(0)]
+	[InlineData(2)]
+	[InlineData(4)]
+	public void OnlyThePickedMissionRewardsAndEverySecondGivesABall(int mission) {
+		Play(0);
+		MissionController missions = Find<MissionController>("MissionController");
+		missions.test = true;
+		missions.testNo = mission;
+		for (int round = 1; round <= 2; round++) {
+			Run("hit MissionController", "hit missionLane 0 -5 0");
+			Assert.Equal(mission, missions.MissionNo);
+			for (int other = 0; other < 5; other += 2) {
+				if (other != mission) Run(Completions[2 * other], Completions[2 * other + 1]);
+			}
+			Assert.Equal(mission, missions.MissionNo);
+			Assert.Equal(1, BallController.Instance.Num);
+			Run(Completions[2 * mission], Completions[2 * mission + 1], "wait 0.6");
+			Assert.Equal(-1, missions.MissionNo);
+			Assert.Equal(round, BallController.Instance.Num);
+		}
+	}
+
+	[Fact]
+	public void LightGroupFlickersOnlyWhenAllLitAndOpensItsDoor() {
+		Play(0, "hit light0", "hit lightsTrigger");
+		LightGroup lights = Find<LightGroup>("lights");
+		Assert.False(lights.IsFlicker);
+		Run("hit light1", "hit lightsTrigger");
+		Assert.True(lights.IsFlicker);
+		Assert.True(Find<DoorController>("Door2").IsOpened);
+	}
+
+	[Fact]
+	public void WarehouseOpensItsDoorOnTheFourthHitAndDoorTriggersKeepTheirDirection() {
+		Play(0, "hit warehouse", "hit warehouse", "hit warehouse", "wait 0.1");
+		Assert.False(Find<DoorController>("Door1").IsOpened);
+		Run("hit warehouse", "wait 0.1", "hit doorTrigger0 0 -5 0", "wait 0.1");
+		Assert.True(Find<DoorController>("Door1").IsOpened);
+		Assert.False(Find<DoorController>("Door0").IsOpened);
+		Run("hit doorTrigger0 0 5 0", "wait 0.1", "hit doorTrigger0 0 5 0", "wait 0.1");
+		Assert.True(Find<DoorController>("Door0").IsOpened);
+	}
+
+	[Fact]
+	public void GoldenTimeMultipliesForItsTimeThenEnds() {
+		Play(0);
+		GoldenController.Instance.SetGoldenTime(1f, 3);
+		GoldenController.Instance.SetGoldenBall(2f, 2);
+		Assert.Equal(6, GameController.Multiply);
+		Run("wait 1.2");
+		Assert.Equal(2, GameController.Multiply);
+		Run("wait 1");
+		Assert.Equal(1, GameController.Multiply);
+	}
+
+	[Theory]
+	[InlineData(0, "AGAIN")]
+	[InlineData(1, "GOLD BALL")]
+	[InlineData(2, "MONEY")]
+	[InlineData(3, "GRAND PRIZE")]
+	[InlineData(4, "REVIVAL")]
+	[InlineData(5, "LUCKY")]
+	[InlineData(6, "EXTRA BALL")]
+	public void ReelsPayWhatTheyShowAlike(int item, string message) {
+		Play(0, "hit light0", "hit light1", "hit lightsTrigger", "hit tiger", "wait 1.6");
+		for (int i = 0; i < 3; i++) Messenger.Broadcast<float, int>("reel" + i, 0.1f, item);
+		Run("wait 0.5");
+		Assert.Equal(message, Alpha());
+	}
+
+	[Fact]
+	public void DoorReelsOfTwoOnesCloseTheirOpenDoor() {
+		Play(0, "hit doorTrigger3", "wait 0.1");
+		Assert.True(Find<DoorController>("Door3").IsOpened);
+		for (int i = 0; i < 4; i++) Messenger.Broadcast<float, int>("doorReel" + i, 0.1f, i < 2 ? 1 : 0);
+		Messenger.Broadcast("onChanged");
+		Run("wait 0.5");
+		Assert.False(Find<DoorController>("Door3").IsOpened);
+		Assert.Equal("REVIVAL", Alpha());
+	}
+
+	[Fact]
+	public void EffectsFlamesAndShakesComeAndGo() {
+		Play(0);
+		GameObject effect = Find<Effect>("effect").target, flame = Find<Flame>("flame").flameTransform.gameObject;
+		RandomShake shake = Find<RandomShake>("shake");
+		Vector3 at = shake.target.position;
+		Run("hit effectTrigger", "hit flame", "hit effectSwitch", "hit shakeTrigger", "wait 0.1");
+		Assert.True(effect.activeSelf && flame.activeSelf && Find<Effect>("switchEffect").target.activeSelf);
+		Assert.NotEqual(at, shake.target.position);
+		Assert.NotNull(Program.Find("flies").transform.Find("Flies(Clone)"));
+		Run("wait 1.5", "hit effectSwitch");
+		Assert.False(effect.activeSelf || flame.activeSelf || Find<Effect>("switchEffect").target.activeSelf);
+		Assert.True(at == shake.target.position);
+	}
+
+	[Fact]
+	public void DesignerSwitchesActInPlay() {
+		Play(0);
+		Find<TestWarehouse>("testWarehouse").test = true;
+		Find<TestLight>("testLight").isBright = true;
+		Find<TestRoadGroup>("testRoadGroup").isTest = true;
+		Find<TestLightInOrder>("testLightInOrder").isTest = true;
+		Run("wait 1", "hit warehouse", "wait 0.1");
+		Assert.True(Find<DoorController>("Door1").IsOpened);
+		Assert.Equal(2, Find<LightGroup>("lights").GetLighteningNum());
+		Assert.True(Find<RoadGroup>("roads").IsReady);
+		Assert.True(Find<LightInOrder>("lightsInOrder").IsFlicker);
+		TestDoor door = Find<TestDoor>("testDoor");
+		door.isTest = true;
+		Run("wait 0.1");
+		Assert.Equal(door.transform.position.x, BallController.Instance.BallTransform.position.x);
+		Program.Find("Test").transform.Find("StartOnEnable").gameObject.SetActive(true);
+		Run("wait 0.1");
+	}
+}
