@@ -23,6 +23,19 @@ public static class Build {
 		return Obj(name, parent, active).AddComponent<T>();
 	}
 
+	/// <summary>A child of parent named after owner's field, put in that field (the object, its transform, or a component of the field's type added to it).</summary>
+	public static GameObject Put(Component owner, string field, GameObject parent, bool active = true) {
+		FieldInfo f = owner.GetType().GetField(field);
+		GameObject go = Obj(field, parent, active);
+		f.SetValue(owner, f.FieldType == typeof(GameObject) ? go : f.FieldType == typeof(Transform) ? go.transform : (object)go.AddComponent(f.FieldType));
+		return go;
+	}
+
+	/// <summary>Children of parent named after these fields of owner, each put in its field.</summary>
+	public static void Set(Component owner, GameObject parent, params string[] fields) {
+		foreach (string field in fields) Put(owner, field, parent);
+	}
+
 	/// <summary>The child at this path below go, made when missing.</summary>
 	public static GameObject Child(GameObject go, string path) {
 		foreach (string part in path.Split('/')) {

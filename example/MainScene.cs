@@ -5,18 +5,6 @@ using UnityEngine;
 using B = Build;
 
 public static class MainScene {
-	// A child named field under parent, set into owner's field (a GameObject, or a component of the field's type added to it).
-	static GameObject Put(Component owner, string field, GameObject parent, bool active = true) {
-		FieldInfo f = owner.GetType().GetField(field);
-		GameObject go = B.Obj(field, parent, active);
-		f.SetValue(owner, f.FieldType == typeof(GameObject) ? go : f.FieldType == typeof(Transform) ? go.transform : (object)go.AddComponent(f.FieldType));
-		return go;
-	}
-
-	static void Puts(Component owner, GameObject parent, string fields) {
-		foreach (string f in fields.Split(' ')) Put(owner, f, parent);
-	}
-
 	// n items field0.. under parent, each with a T (null: a bare GameObject); the array goes into owner's field.
 	static GameObject[] Arr(Component owner, string field, GameObject parent, int n, Type t = null) {
 		FieldInfo f = owner.GetType().GetField(field);
@@ -33,7 +21,7 @@ public static class MainScene {
 	}
 
 	static T Window<T>(UIMain m, string field) where T : Component {
-		return Put(m, field, m.gameObject, false).AddComponent<T>();
+		return B.Put(m, field, m.gameObject, false).AddComponent<T>();
 	}
 
 	static UILabel Label(string name, GameObject parent, string text) {
@@ -76,20 +64,20 @@ public static class MainScene {
 		GameObject ui = m.gameObject;
 
 		// main window
-		GameObject main = Put(m, "mainWindow", ui, false);
-		Puts(m, main, "startGameButton moreGamesButton bonusButton saleButton settingButton mainQuestButton mainMarketButton");
+		GameObject main = B.Put(m, "mainWindow", ui, false);
+		B.Set(m, main, "startGameButton", "moreGamesButton", "bonusButton", "saleButton", "settingButton", "mainQuestButton", "mainMarketButton");
 		Label("UIMoreGames", m.moreGamesButton, "NEW").gameObject.AddComponent<UIMoreGames>();
 		B.Add<UIQuestNotify>("UIQuestNotify", m.mainQuestButton).notify = Label("notify", m.mainQuestButton, "!").gameObject;
 
 		// map window
 		UIMap map = Window<UIMap>(m, "mapWindow");
 		GameObject mw = map.gameObject;
-		Puts(m, mw, "mapQuestButton mapMarketButton mapCoinButton mapReturnButton guideButton rankButton customBallButton");
+		B.Set(m, mw, "mapQuestButton", "mapMarketButton", "mapCoinButton", "mapReturnButton", "guideButton", "rankButton", "customBallButton");
 		map.rankButton = m.rankButton;
-		map.resumeLabel = Label("resumeLabel", Put(map, "resumeButton", mw), "Play");
-		map.restartUIButton = Put(map, "restartButton", mw).AddComponent<UIButton>();
+		map.resumeLabel = Label("resumeLabel", B.Put(map, "resumeButton", mw), "Play");
+		map.restartUIButton = B.Put(map, "restartButton", mw).AddComponent<UIButton>();
 		map.restartLabel = Label("restartLabel", map.restartButton, "Restart");
-		Puts(map, mw, "prevButton nextButton lockButton chestDescriptionButton guideMapBackground");
+		B.Set(map, mw, "prevButton", "nextButton", "lockButton", "chestDescriptionButton", "guideMapBackground");
 		Arr(map, "indexButton", mw, 4, typeof(UISprite));
 		map.indexUISpirate = Array.ConvertAll(map.indexButton, b => b.GetComponent<UISprite>());
 		map.indexHighlightGO = new GameObject[4];
@@ -99,22 +87,22 @@ public static class MainScene {
 		map.mCenterOnChild.gameObject.AddComponent<UIGrid>().cellWidth = 480f;
 		GameObject[] tables = Arr(map, "mapTrans", map.mCenterOnChild.gameObject, 4);
 		for (int i = 0; i < 4; i++) Label("nameLabel", tables[i], UIMap.mapName[i]);
-		Puts(map, Put(map, "buyMapWindow", mw), "buyMapLabel buyMapYesButton buyMapNoButton buyMapCloseButton");
-		Puts(map, Put(map, "chestDescriptionWindow", mw), "chestDescriptionOkButton chestDescriptionCloseButton");
+		B.Set(map, B.Put(map, "buyMapWindow", mw), "buyMapLabel", "buyMapYesButton", "buyMapNoButton", "buyMapCloseButton");
+		B.Set(map, B.Put(map, "chestDescriptionWindow", mw), "chestDescriptionOkButton", "chestDescriptionCloseButton");
 
 		// chests on the map
 		UIChestController chests = B.Add<UIChestController>("UIChestController", mw);
 		GameObject cg = chests.gameObject;
 		foreach (GameObject c in Arr(chests, "chest", cg, 4, typeof(UISprite))) c.AddComponent<UIChest>();
 		Arr(chests, "chestBackground", cg, 4, typeof(UISprite));
-		Puts(chests, Put(chests, "chestGuide", cg), "chestGuideSprite chestGuideLabel");
+		B.Set(chests, B.Put(chests, "chestGuide", cg), "chestGuideSprite", "chestGuideLabel");
 		Count("coinLabel", cg, ExtraType.Coin);
 		chests.coinLabel = cg.transform.Find("coinLabel").gameObject;
 
 		// the windows opened from the main and map windows
 		UIMarket market = Window<UIMarket>(m, "marketWindow");
 		GameObject mk = market.gameObject;
-		Puts(m, mk, "marketReturnButton marketCoinButton");
+		B.Set(m, mk, "marketReturnButton", "marketCoinButton");
 		Arr(market, "extraBuyButton", mk, 5);
 		Arr(market, "extraPriceLabel", mk, 5);
 		Arr(market, "extraDescriptionLabel", mk, 5);
@@ -127,10 +115,10 @@ public static class MainScene {
 		UICoin coin = Window<UICoin>(m, "coinWindow");
 		Arr(coin, "coinBuyButton", coin.gameObject, 6);
 		Arr(coin, "coinPriceLabel", coin.gameObject, 6);
-		Put(coin, "notifyLabel", Put(coin, "notify", coin.gameObject)).AddComponent<TweenPosition>();
+		B.Put(coin, "notifyLabel", B.Put(coin, "notify", coin.gameObject)).AddComponent<TweenPosition>();
 
 		UIBonus bonus = m.bonusController = Window<UIBonus>(m, "bonusWindow");
-		Put(m, "bonusReturnButton", bonus.gameObject);
+		B.Put(m, "bonusReturnButton", bonus.gameObject);
 		Arr(bonus, "claimButton", bonus.gameObject, 7, typeof(UISprite));
 		bonus.claimSprite = new UISprite[7];
 		for (int i = 0; i < 7; i++) bonus.claimSprite[i] = bonus.claimButton[i].GetComponent<UISprite>();
@@ -138,7 +126,7 @@ public static class MainScene {
 		for (int i = 0; i < 7; i++) bonus.claimCheck[i] = Label("claimCheck" + i, bonus.claimButton[i], "claimed").gameObject;
 
 		UIQuest quest = m.questController = Window<UIQuest>(m, "questWindow");
-		Put(m, "questReturnButton", quest.gameObject);
+		B.Put(m, "questReturnButton", quest.gameObject);
 		GameObject[] qs = Arr(quest, "questGO", quest.gameObject, 2, typeof(TweenPosition));
 		quest.questTweenPos = new TweenPosition[2];
 		quest.awardLabel = new UILabel[2];
@@ -160,28 +148,28 @@ public static class MainScene {
 		}
 
 		UISale sale = m.saleController = Window<UISale>(m, "saleWindow");
-		Put(m, "saleReturnButton", sale.gameObject);
-		sale.buyUIButton = Put(sale, "buyButton", sale.gameObject).AddComponent<UIButton>();
-		Put(sale, "buyLabel", sale.buyButton);
+		B.Put(m, "saleReturnButton", sale.gameObject);
+		sale.buyUIButton = B.Put(sale, "buyButton", sale.gameObject).AddComponent<UIButton>();
+		B.Put(sale, "buyLabel", sale.buyButton);
 
 		UISetting setting = m.settingController = Window<UISetting>(m, "settingWindow");
 		GameObject sw = setting.gameObject;
-		Put(m, "settingReturnButton", sw);
-		Puts(setting, sw, "soundButton musicButton notificationButton viewportButton creditButton");
+		B.Put(m, "settingReturnButton", sw);
+		B.Set(setting, sw, "soundButton", "musicButton", "notificationButton", "viewportButton", "creditButton");
 		setting.soundCheckmark = Label("soundCheckmark", setting.soundButton, "on").gameObject;
 		setting.musicCheckmark = Label("musicCheckmark", setting.musicButton, "on").gameObject;
 		setting.notificationCheckmark = Label("notificationCheckmark", setting.notificationButton, "on").gameObject;
-		Put(setting, "viewportText", setting.viewportButton);
-		UICredit credit = Put(setting, "creditWindow", sw, false).AddComponent<UICredit>();
+		B.Put(setting, "viewportText", setting.viewportButton);
+		UICredit credit = B.Put(setting, "creditWindow", sw, false).AddComponent<UICredit>();
 		credit.creditWindow = setting.creditWindow;
-		Put(credit, "creditCloseButton", credit.gameObject);
+		B.Put(credit, "creditCloseButton", credit.gameObject);
 		Label("creditText", credit.gameObject, "Credits");
 
 		UIRank rank = Window<UIRank>(m, "rankWindow");
-		Put(m, "rankReturnButton", rank.gameObject);
+		B.Put(m, "rankReturnButton", rank.gameObject);
 
 		UITableGuide guide = m.tableGuideController = Window<UITableGuide>(m, "guideWindow");
-		Put(m, "guideReturnButton", guide.gameObject);
+		B.Put(m, "guideReturnButton", guide.gameObject);
 		foreach (GameObject g in Arr(guide, "mapGuide", guide.gameObject, 4, typeof(UISprite))) {
 			Label("title", g, UIMap.mapName[g.name[8] - '0'] + " guide");
 			g.GetComponent<UISprite>().width = 480;
@@ -190,21 +178,21 @@ public static class MainScene {
 
 		UICustomBall balls = Window<UICustomBall>(m, "customBallWindow");
 		GameObject bw = balls.customBallWindow = balls.gameObject;
-		Puts(balls, bw, "yesButton noButton customBallInfoButton guideScrollViewBackground guideCustomBallBackground");
+		B.Set(balls, bw, "yesButton", "noButton", "customBallInfoButton", "guideScrollViewBackground", "guideCustomBallBackground");
 		GameObject[] maps = Arr(balls, "map", bw, 4);
 		for (int i = 0; i < UICustomBall.matNum; i++) Sprite("lock", Sprite(UICustomBall.GetMatlName(i), maps[i / 10]));
 		Sprite("lock", balls.defaultBall = Sprite("defaultBall", bw));
-		Puts(balls, Put(balls, "customBallInfoWindow", bw), "customBallInfoConfirmButton customBallInfoCloseButton");
-		Puts(balls, Put(balls, "buyMatWindow", bw), "buyMatYesButton buyMatNoButton buyMatCloseButton buyMatLabel");
+		B.Set(balls, B.Put(balls, "customBallInfoWindow", bw), "customBallInfoConfirmButton", "customBallInfoCloseButton");
+		B.Set(balls, B.Put(balls, "buyMatWindow", bw), "buyMatYesButton", "buyMatNoButton", "buyMatCloseButton", "buyMatLabel");
 		B.Add<UISprite>("UICustomBallGuide", m.customBallButton).gameObject.AddComponent<UICustomBallGuide>().customBall = balls;
 
 		UIQuit quit = Window<UIQuit>(m, "quitGameWindow");
-		Puts(quit, quit.gameObject, "quitGameYesButton quitGameNoButton quitGameMoreGamesButton quitContainer quitTitle");
+		B.Set(quit, quit.gameObject, "quitGameYesButton", "quitGameNoButton", "quitGameMoreGamesButton", "quitContainer", "quitTitle");
 		quit.quitTitle.gameObject.AddComponent<UILabel>().text = "Quit the game?";
 
 		// toasts, chest rewards and first-time guides, over every window
 		UINotifyController notify = B.Add<UINotifyController>("UINotifyController", ui);
-		notify.notifyLabel = B.Add<UINotifyLabel>("notifyLabel", Put(notify, "notifyWindow", notify.gameObject, false));
+		notify.notifyLabel = B.Add<UINotifyLabel>("notifyLabel", B.Put(notify, "notifyWindow", notify.gameObject, false));
 		notify.notifyLabel.gameObject.AddComponent<TweenPosition>();
 		UIChestReward reward = B.Add<UIChestReward>("UIChestReward", ui);
 		reward.parent = reward.gameObject;

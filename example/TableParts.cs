@@ -83,7 +83,7 @@ public static partial class TableScene {
 			MovingGradually road = roads.road[i] = Part<MovingGradually>("road" + i, -1f + i, -1f);
 			road.mTransform = road.transform;
 			road.mCollider = road.collider;
-			Set(road, road.gameObject, "targetTransform");
+			B.Set(road, road.gameObject, "targetTransform");
 			road.targetTransform.position = road.transform.position + Vector3.back * 0.1f;
 			RoadGroupTrigger trigger = Part<RoadGroupTrigger>("roadTrigger" + i, -1f + i, -1.5f);
 			trigger.mg = road;
@@ -99,10 +99,10 @@ public static partial class TableScene {
 		Part<TeleportDynamicReset>("teleportReset", -2f, 2f, true).td = dynamic;
 		Part<TeleportDynamicByLight>("teleportByLight", -2f, 3f, true).lightGroup = lights;
 		PushObject push = Part<PushObject>("push", 1f, 1f, true);
-		Set(push, table, "target");
+		B.Set(push, table, "target");
 		push.target.position = new Vector3(1f, 3f, 0f);
 		Acceleration ramp = Part<Acceleration>("acceleration", 0f, -2f, true);
-		Set(ramp, table, "target");
+		B.Set(ramp, table, "target");
 		ramp.target.position = new Vector3(0f, 2f, 0f);
 		// the rest: messages, stuck resets, golden ball
 		Part<StuckReset>("stuckReset", 2.5f, -2f);
@@ -166,7 +166,7 @@ public static partial class TableScene {
 		for (int i = 0; i < 2; i++) Part<DoorTrigger>("doorTrigger" + tigerDoors[i].name.Substring(4), i - 0.5f, 3.5f, true).door = tigerDoors[i];
 		FireController fire = Part<FireController>("fireCannon", 1f, 4f, true);
 		fire.lg = lights;
-		Set(fire, fire.gameObject, "pointer", "rotateCenter");
+		B.Set(fire, fire.gameObject, "pointer", "rotateCenter");
 		fire.pointer.position = new Vector3(1f, 4.5f, 0f);
 		BadMan man = Part<BadMan>("badMan", 1f, 5f, true);
 		man.door = Door();
@@ -181,7 +181,7 @@ public static partial class TableScene {
 		MovingGradually wall = Part<MovingGradually>("crossFireWall", -1.5f, 4f);
 		wall.mTransform = wall.transform;
 		wall.mCollider = wall.collider;
-		Set(wall, wall.gameObject, "targetTransform");
+		B.Set(wall, wall.gameObject, "targetTransform");
 		wall.targetTransform.position = wall.transform.position + Vector3.back * 0.1f;
 		for (int i = 0; i < 2; i++) {
 			CrossFireTrigger t = Part<CrossFireTrigger>(i == 0 ? "crossFireEnter" : "crossFireLeave", -1.5f, 3f + i, true);
@@ -249,7 +249,7 @@ public static partial class TableScene {
 		TakeInOut take = go.AddComponent<TakeInOut>();
 		take.lightEffect = light;
 		if (light == null) B.Leave(take, "lightEffect");
-		Set(take, table, "target");
+		B.Set(take, table, "target");
 		take.target.position = go.transform.position + Vector3.up;
 		return take;
 	}

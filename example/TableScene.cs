@@ -31,7 +31,7 @@ public static partial class TableScene {
 		ball.AddComponent<StuckDetection>();
 		B.Add<Shadow>("Shadow", shadow).target = ball.transform;
 		BallController balls = B.Add<BallController>("BallController", table);
-		Set(balls, table, "reviveTransform", "targetTransform");
+		B.Set(balls, table, "reviveTransform", "targetTransform");
 		balls.reviveTransform.position = new Vector3(0f, 3f, 0f);
 		balls.targetTransform.position = new Vector3(0.1f, 3.1f, 0f);
 		B.Add<GameController>("GameController", table);
@@ -85,13 +85,10 @@ public static partial class TableScene {
 		saver.saverCollider = saver.collider;
 		saver.gameObject.AddComponent<MeshRenderer>().material = new Material((Shader)null);
 		saver.gameObject.AddComponent<SaverColor>();
-		Set(saver, table, "targetTransform");
+		B.Set(saver, table, "targetTransform");
 		saver.targetTransform.position = new Vector3(0f, -4.5f, -0.05f);
-		Set(saver, ui, "saverState");
+		B.Set(saver, ui, "saverState");
 		Faded(saver.saverState);
-		switch (index) {
-		default: break;
-		}
 		Parts(index);
 	}
 
@@ -103,28 +100,28 @@ public static partial class TableScene {
 		extra.challenge.gameObject.AddComponent<UIGetChallenge>().challenge = extra.challenge.gameObject;
 		Window(extra, "rateWindow").AddComponent<UIRating>();
 		extra.chestTipController = Window(extra, "chestTipWindow").AddComponent<UIChestTip>();
-		Set(extra, Window(extra, "extraBallWindow"), "extraBallYesButton", "extraBallNoButton", "extraBallCloseButton");
-		Set(extra, Window(extra, "newPlayerWindow"), "newPlayerYesButton", "newPlayerNoButton", "newPlayerCloseButton", "userName");
+		B.Set(extra, Window(extra, "extraBallWindow"), "extraBallYesButton", "extraBallNoButton", "extraBallCloseButton");
+		B.Set(extra, Window(extra, "newPlayerWindow"), "newPlayerYesButton", "newPlayerNoButton", "newPlayerCloseButton", "userName");
 		Window(extra, "shakeWindow");
-		Set(extra, Window(extra, "waitWindow"), "waitConfirmButton", "waitCloseButton", "waitLabel");
-		Set(extra, Window(extra, "buyExtraWindow"), "buyExtraLabel", "buyExtraYesButton", "buyExtraNoButton", "buyExtraCloseButton");
+		B.Set(extra, Window(extra, "waitWindow"), "waitConfirmButton", "waitCloseButton", "waitLabel");
+		B.Set(extra, Window(extra, "buyExtraWindow"), "buyExtraLabel", "buyExtraYesButton", "buyExtraNoButton", "buyExtraCloseButton");
 		UICoin coin = Window(extra, "coinWindow").AddComponent<UICoin>();
 		coin.coinBuyButton = new GameObject[6];
 		coin.coinPriceLabel = new UILabel[6];
 		coin.notifyLabel = Notify(coin.notify = B.Obj("notify", coin.gameObject, false));
 		UITiming timing = extra.uiTiming = Window(extra, "timingWindow").AddComponent<UITiming>();
-		Set(timing, timing.gameObject, "timingTrans");
+		B.Set(timing, timing.gameObject, "timingTrans");
 		Hand(timing.timingTrans.gameObject, false).AddComponent<UILabel>();
-		Set(extra, ui, "extrasButton", "doubleScoreState");
+		B.Set(extra, ui, "extrasButton", "doubleScoreState");
 		extra.extrasUIButton = extra.extrasButton.AddComponent<UIButton>();
 		Faded(extra.doubleScoreState);
 		GameObject panel = B.Obj("extrasPanel", ui);
 		extra.tweenPos = Tween<TweenPosition>(panel);
-		Set(extra, panel, "ballSaverButton", "multiBallButton", "doubleScoreButton", "ballSaverLabel", "multiBallLabel", "doubleScoreLabel");
+		B.Set(extra, panel, "ballSaverButton", "multiBallButton", "doubleScoreButton", "ballSaverLabel", "multiBallLabel", "doubleScoreLabel");
 		UIFirstGuide first = Window(extra, "firstGuideWindow").AddComponent<UIFirstGuide>();
 		for (int i = 0; i < 3; i++) first.handTrans[i] = Hand(B.Obj("handTrans" + i, B.Obj("hand" + i, first.gameObject)), i == 0).AddComponent<UISprite>().transform;
-		Set(first, first.gameObject, "displayBoardGuide");
-		Set(first, first.displayBoardGuide, "tapButton");
+		B.Set(first, first.gameObject, "displayBoardGuide");
+		B.Set(first, first.displayBoardGuide, "tapButton");
 		UIExtrasGuide guide = Window(extra, "extrasGuideWindow").AddComponent<UIExtrasGuide>();
 		guide.extrasGuideNode = new GameObject[2];
 		guide.extraHand = new UIHand[2];
@@ -135,10 +132,10 @@ public static partial class TableScene {
 			hand.handTrans = Hand(B.Obj("handTrans", hand.gameObject), false).AddComponent<UISprite>().transform;
 		}
 		UIDisplayBoard board = B.Add<UIDisplayBoard>("UIDisplayBoard", ui);
-		Set(board, board.gameObject, "backgroundTransform", "alphaTransform");
+		B.Set(board, board.gameObject, "backgroundTransform", "alphaTransform");
 		board.backgroundTween = Tween<TweenScale>(board.backgroundTransform.gameObject);
 		board.alphaTween = Tween<TweenScale>(board.alphaTransform.gameObject);
-		Set(board, board.alphaTransform.gameObject, "alphaText");
+		B.Set(board, board.alphaTransform.gameObject, "alphaText");
 		board.lifeSprite = new UISprite[3];
 		UINotifyController notify = B.Add<UINotifyController>("UINotifyController", ui);
 		notify.notifyLabel = Notify(notify.notifyWindow = B.Obj("notifyWindow", ui, false));
@@ -154,18 +151,7 @@ public static partial class TableScene {
 
 	/// <summary>An inactive window of the in-game UI, put in the field of that name.</summary>
 	static GameObject Window(Component owner, string field) {
-		GameObject go = B.Obj(field, ui, false);
-		owner.GetType().GetField(field).SetValue(owner, go);
-		return go;
-	}
-
-	/// <summary>Objects under parent named after these fields of owner, put in them (a component of the field's type, or the object).</summary>
-	static void Set(Component owner, GameObject parent, params string[] fields) {
-		foreach (string field in fields) {
-			System.Reflection.FieldInfo f = owner.GetType().GetField(field);
-			GameObject go = B.Obj(field, parent);
-			f.SetValue(owner, f.FieldType == typeof(GameObject) ? go : f.FieldType == typeof(Transform) ? go.transform : (object)go.AddComponent(f.FieldType));
-		}
+		return B.Put(owner, field, ui, false);
 	}
 
 	static T Tween<T>(GameObject go) where T : UITweener {
