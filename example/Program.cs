@@ -38,7 +38,8 @@ public static class Program {
 			Show();
 			return;
 		case "click":
-			UICamera.Click(Find(words[1]));
+			if (Find(words[1]) != null) UICamera.Click(Find(words[1]));
+			else GUILayout.HostClick(string.Join(" ", words.Skip(1)));
 			break;
 		case "press":
 			UICamera.Press(Find(words[1]), true);

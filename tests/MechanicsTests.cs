@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -220,11 +221,15 @@ public class MechanicsRules {
 		Assert.Equal(2, Find<LightGroup>("lights").GetLighteningNum());
 		Assert.True(Find<RoadGroup>("roads").IsReady);
 		Assert.True(Find<LightInOrder>("lightsInOrder").IsFlicker);
-		TestDoor door = Find<TestDoor>("testDoor");
-		door.isTest = true;
-		Run("wait 0.1");
-		Assert.Equal(door.transform.position.x, BallController.Instance.BallTransform.position.x);
+		Run("click golden test", "wait 0.1");
+		Assert.Equal(Find<TestDoor>("testDoor").transform.position.x, BallController.Instance.BallTransform.position.x);
+		StringWriter log = new StringWriter();
+		TextWriter console = Console.Out;
+		Console.SetOut(log);
 		Program.Find("Test").transform.Find("StartOnEnable").gameObject.SetActive(true);
 		Run("wait 0.1");
+		Console.SetOut(console);
+		Assert.Contains("option enabel", log.ToString());
+		Assert.Contains("option started.", log.ToString());
 	}
 }

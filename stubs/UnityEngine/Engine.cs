@@ -140,6 +140,7 @@ namespace UnityEngine {
 			pendingLevel = null;
 			Time.Reset();
 			Input.Reset();
+			Physics.Reset();
 			Application.Reset();
 			Resources.Reset();
 		}

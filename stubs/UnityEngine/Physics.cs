@@ -254,6 +254,7 @@ namespace UnityEngine {
 	public static class Physics {
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		static List<Action> exits = new List<Action>(), due = new List<Action>();
+		static readonly List<Action> stays = new List<Action>();
 
 		public static bool Raycast(Vector3 origin, Vector3 direction) {
 			return false;
@@ -286,6 +287,7 @@ namespace UnityEngine {
 		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore) {}
 
 		internal static void Step(float dt) {
+			foreach (Action stay in stays.ToArray()) stay();
 			foreach (GameObject go in Engine.SceneObjects()) {
 				Rigidbody body = go.GetComponent<Rigidbody>();
 				if (body != null) body.Step(dt);
@@ -300,23 +302,28 @@ namespace UnityEngine {
 			Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
 			bool trigger = (ca != null && ca.isTrigger) || (cb != null && cb.isTrigger);
 			if (trigger) {
-				a.SendMessage("OnTriggerEnter", cb, SendMessageOptions.DontRequireReceiver);
-				b.SendMessage("OnTriggerEnter", ca, SendMessageOptions.DontRequireReceiver);
-				exits.Add(delegate {
-					if (a) a.SendMessage("OnTriggerExit", cb, SendMessageOptions.DontRequireReceiver);
-					if (b) b.SendMessage("OnTriggerExit", ca, SendMessageOptions.DontRequireReceiver);
-				});
+				Touch(a, b, "OnTrigger", cb, ca);
 				return;
 			}
 			Vector3 point = (a.transform.position + b.transform.position) * 0.5f;
 			Vector3 normal = (a.transform.position - b.transform.position).normalized;
 			Collision forA = MakeCollision(cb, ca, velocity, point, normal);
 			Collision forB = MakeCollision(ca, cb, -velocity, point, -normal);
-			a.SendMessage("OnCollisionEnter", forA, SendMessageOptions.DontRequireReceiver);
-			b.SendMessage("OnCollisionEnter", forB, SendMessageOptions.DontRequireReceiver);
+			Touch(a, b, "OnCollision", forA, forB);
+		}
+
+		// Enter now, Stay each fixed step while they touch, Exit the next frame.
+		static void Touch(GameObject a, GameObject b, string message, object forA, object forB) {
+			Action<string> send = delegate(string phase) {
+				if (a) a.SendMessage(message + phase, forA, SendMessageOptions.DontRequireReceiver);
+				if (b) b.SendMessage(message + phase, forB, SendMessageOptions.DontRequireReceiver);
+			};
+			Action stay = delegate { send("Stay"); };
+			send("Enter");
+			stays.Add(stay);
 			exits.Add(delegate {
-				if (a) a.SendMessage("OnCollisionExit", forA, SendMessageOptions.DontRequireReceiver);
-				if (b) b.SendMessage("OnCollisionExit", forB, SendMessageOptions.DontRequireReceiver);
+				stays.Remove(stay);
+				send("Exit");
 			});
 		}
 
@@ -326,6 +333,12 @@ namespace UnityEngine {
 			c.relativeVelocity = velocity;
 			c.contacts = new ContactPoint[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } };
 			return c;
+		}
+
+		internal static void Reset() {
+			exits.Clear();
+			due.Clear();
+			stays.Clear();
 		}
 
 		internal static void EndFrame() {

@@ -132,6 +132,7 @@ namespace UnityEngine {
 
 		internal static void EndFrame() {
 			keysDown.Clear();
+			GUILayout.clicked = null;
 			touches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
 			for (int i = 0; i < touches.Count; i++) {
 				Touch t = touches[i];
@@ -354,8 +355,16 @@ namespace UnityEngine {
 	}
 
 	public static class GUILayout {
+		internal static string clicked;
+
+		/// <summary>True in the frame the host clicked the button with this text.</summary>
 		public static bool Button(string text, params object[] options) {
-			return false;
+			return text == clicked;
+		}
+
+		/// <summary>The host: the player taps the immediate-mode button with this text this frame.</summary>
+		public static void HostClick(string text) {
+			clicked = text;
 		}
 	}
 }
