@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine {
 
-	public class AndroidJavaObject : IDisposable {
+	public class AndroidJavaObject {
 		protected readonly string className;
 
 		public AndroidJavaObject(string className, params object[] args) {
@@ -46,7 +46,6 @@ namespace UnityEngine {
 			return null;
 		}
 
-		public void Dispose() {}
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject {

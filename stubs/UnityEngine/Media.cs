@@ -38,11 +38,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public float normalizedTime {
-			get { return clip.length > 0f ? time / clip.length : 1f; }
-			set { time = value * clip.length; }
-		}
-
 		internal bool Playing(WrapMode owner) {
 			if (!enabled) return false;
 			WrapMode mode = wrapMode != WrapMode.Default ? wrapMode : owner;
@@ -55,7 +50,6 @@ namespace UnityEngine {
 	public class Animation : Behaviour, IEnumerable<AnimationState> {
 		public AnimationClip clip;
 		public WrapMode wrapMode;
-		public bool playAutomatically = true;
 		readonly List<AnimationState> states = new List<AnimationState>();
 
 		public AnimationState this[string name] {
@@ -79,21 +73,6 @@ namespace UnityEngine {
 				states.Add(s);
 			}
 			return s;
-		}
-
-		public void AddClip(AnimationClip c, string newName) {
-			c.name = newName;
-			State(c);
-		}
-
-		public AnimationClip GetClip(string name) {
-			AnimationState s = this[name];
-			return s != null ? s.clip : null;
-		}
-
-		public int GetClipCount() {
-			if (clip != null) State(clip);
-			return states.Count;
 		}
 
 		public bool isPlaying {
@@ -149,12 +128,6 @@ namespace UnityEngine {
 			s.startAt = 0f;
 		}
 
-		public void Rewind() {
-			foreach (AnimationState s in states) s.time = 0f;
-		}
-
-		public void Sample() {}
-
 		public IEnumerator<AnimationState> GetEnumerator() {
 			if (clip != null) State(clip);
 			return states.GetEnumerator();
@@ -172,10 +145,7 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public float volume = 1f;
-		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		float started = float.NegativeInfinity, pausedAt = -1f;
 
 		public bool isPlaying {
@@ -248,17 +218,6 @@ namespace UnityEngine {
 			properties = new Dictionary<string, object>(source.properties);
 		}
 
-		public void SetTextureOffset(string propertyName, Vector2 offset) {
-			if (propertyName == "_MainTex") mainTextureOffset = offset;
-			else properties[propertyName + "_offset"] = offset;
-		}
-
-		public Vector2 GetTextureOffset(string propertyName) {
-			if (propertyName == "_MainTex") return mainTextureOffset;
-			object v;
-			return properties.TryGetValue(propertyName + "_offset", out v) ? (Vector2)v : Vector2.zero;
-		}
-
 		public void SetFloat(string propertyName, float value) {
 			properties[propertyName] = value;
 		}
@@ -268,22 +227,10 @@ namespace UnityEngine {
 			return properties.TryGetValue(propertyName, out v) ? (float)v : 0f;
 		}
 
-		public void SetColor(string propertyName, Color value) {
-			if (propertyName == "_Color") color = value;
-			else properties[propertyName] = value;
-		}
-
-		public Color GetColor(string propertyName) {
-			if (propertyName == "_Color") return color;
-			object v;
-			return properties.TryGetValue(propertyName, out v) ? (Color)v : Color.clear;
-		}
 	}
 
 	public class Renderer : Component {
 		public bool enabled = true;
-		public bool castShadows;
-		public bool receiveShadows;
 		public Material sharedMaterial;
 		Material instance;
 
@@ -307,15 +254,6 @@ namespace UnityEngine {
 			set { material = value.Length > 0 ? value[0] : null; }
 		}
 
-		public Material[] sharedMaterials {
-			get { return sharedMaterial != null ? new Material[] { sharedMaterial } : new Material[0]; }
-			set { sharedMaterial = value.Length > 0 ? value[0] : null; }
-		}
-
-		public bool isVisible {
-			get { return enabled && gameObject.activeInHierarchy; }
-		}
-
 		public Bounds bounds {
 			get { return new Bounds(transform.position, transform.lossyScale); }
 		}
@@ -328,19 +266,16 @@ namespace UnityEngine {
 	public class LineRenderer : Renderer {
 		public void SetPosition(int index, Vector3 position) {}
 
-		public void SetVertexCount(int count) {}
 	}
 
 	public class Mesh : Object {
 		public Vector3[] vertices = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
-		public int[] triangles = new int[0];
 
 		public int vertexCount {
 			get { return vertices.Length; }
 		}
 
-		public void RecalculateBounds() {}
 	}
 
 	public class MeshFilter : Component {
@@ -357,7 +292,6 @@ namespace UnityEngine {
 
 	public class Light : Behaviour {
 		public Color color = Color.white;
-		public float intensity = 1f;
 		public float range = 10f;
 	}
 
@@ -366,11 +300,7 @@ namespace UnityEngine {
 		public float orthographicSize = 5f;
 		public bool orthographic;
 		public float depth;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public int cullingMask = -1;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
-		public Color backgroundColor = Color.black;
 
 		/// <summary>The first enabled camera tagged MainCamera.</summary>
 		public static Camera main {
@@ -381,10 +311,6 @@ namespace UnityEngine {
 				}
 				return null;
 			}
-		}
-
-		public static Camera[] allCameras {
-			get { return FindObjectsOfType<Camera>(); }
 		}
 
 		float HalfHeight(float depth) {
@@ -410,19 +336,6 @@ namespace UnityEngine {
 			return transform.position + transform.rotation * local;
 		}
 
-		public Vector3 WorldToViewportPoint(Vector3 position) {
-			Vector3 s = WorldToScreenPoint(position);
-			return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-		}
-
-		public Vector3 ViewportToWorldPoint(Vector3 position) {
-			return ScreenToWorldPoint(new Vector3(position.x * Screen.width, position.y * Screen.height, position.z));
-		}
-
-		public Ray ScreenPointToRay(Vector3 position) {
-			Vector3 far = ScreenToWorldPoint(new Vector3(position.x, position.y, 1f));
-			return new Ray(transform.position, far - transform.position);
-		}
 	}
 
 	public class AudioListener : Behaviour {

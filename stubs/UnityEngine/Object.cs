@@ -64,11 +64,6 @@ namespace UnityEngine {
 			Engine.QueueDestroy(obj, Time.time + t);
 		}
 
-		public static void DestroyImmediate(Object obj) {
-			if (IsNull(obj)) return;
-			Engine.DestroyNow(obj);
-		}
-
 		public static void DontDestroyOnLoad(Object target) {
 			GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
 			if (go != null) go.transform.root.gameObject.keepOnLoad = true;
@@ -128,8 +123,6 @@ namespace UnityEngine {
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-	public enum HideFlags { None }
-
 	public sealed class GameObject : Object {
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeSelfValue = true;
@@ -178,8 +171,6 @@ namespace UnityEngine {
 			get { return activeInHierarchy; }
 			set { SetActive(value); }
 		}
-
-		public bool isStatic { get; set; }
 
 		public void SetActive(bool value) {
 			if (activeSelfValue == value) return;
@@ -326,10 +317,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) {
-			for (Transform t = transform; t != null; t = t.parent) t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
-
 		public static GameObject Find(string name) {
 			if (name.Contains("/")) {
 				string[] parts = name.TrimStart('/').Split('/');
@@ -434,16 +421,11 @@ namespace UnityEngine {
 			}
 		}
 
-		public bool isActiveAndEnabled {
-			get { return enabledValue && gameObject.activeInHierarchy; }
-		}
 	}
 
 	public class MonoBehaviour : Behaviour {
 		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal bool awakeCalled, startCalled;
-
-		public bool useGUILayout = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) {
 			Coroutine co = new Coroutine(this, routine);
@@ -509,10 +491,6 @@ namespace UnityEngine {
 			foreach (Coroutine co in coroutines) {
 				if (co.invoke == methodName) co.done = true;
 			}
-		}
-
-		public bool IsInvoking(string methodName) {
-			return coroutines.Exists(co => co.invoke == methodName && !co.done);
 		}
 
 		public static void print(object message) {

@@ -10,25 +10,15 @@ namespace UnityEngine {
 
 	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
 
-	public enum RigidbodyConstraints { None = 0, FreezePositionY = 4, FreezeRotation = 112 }
-
-	public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
-
 	public class Rigidbody : Component {
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public bool isKinematic;
-		public bool useGravity = true;
 		public float mass = 1f;
 		public float drag;
-		public float angularDrag = 0.05f;
 		public float maxAngularVelocity = 7f;
 		public bool freezeRotation;
-		public bool detectCollisions = true;
 		public RigidbodyInterpolation interpolation;
-		public RigidbodyConstraints constraints;
-		public CollisionDetectionMode collisionDetectionMode;
-		bool sleeping;
 
 		public Vector3 position {
 			get { return transform.position; }
@@ -44,10 +34,6 @@ namespace UnityEngine {
 			transform.position = position;
 		}
 
-		public void MoveRotation(Quaternion rot) {
-			transform.rotation = rot;
-		}
-
 		public void AddForce(Vector3 force) {
 			AddForce(force, ForceMode.Force);
 		}
@@ -60,32 +46,21 @@ namespace UnityEngine {
 			case ForceMode.Impulse: velocity += force / mass; break;
 			case ForceMode.VelocityChange: velocity += force; break;
 			}
-			sleeping = false;
 		}
 
 		public void AddForce(float x, float y, float z, ForceMode mode) {
 			AddForce(new Vector3(x, y, z), mode);
 		}
 
-		public void AddTorque(Vector3 torque, ForceMode mode) {
-			if (!isKinematic) angularVelocity += mode == ForceMode.Force ? torque * (Time.fixedDeltaTime / mass) : torque;
-		}
-
-		public void Sleep() {
-			sleeping = true;
-			velocity = angularVelocity = Vector3.zero;
-		}
-
-		public void WakeUp() {
-			sleeping = false;
-		}
+		// Bodies never sleep here: nothing to wake.
+		public void WakeUp() {}
 
 		public bool IsSleeping() {
-			return sleeping || (velocity == Vector3.zero && angularVelocity == Vector3.zero);
+			return velocity == Vector3.zero && angularVelocity == Vector3.zero;
 		}
 
 		internal void Step(float dt) {
-			if (isKinematic || sleeping || !gameObject.activeInHierarchy) return;
+			if (isKinematic || !gameObject.activeInHierarchy) return;
 			transform.position += velocity * dt;
 			float speed = angularVelocity.magnitude;
 			if (speed > 0f && !freezeRotation) transform.rotation = Quaternion.AngleAxis(speed * dt * Mathf.Rad2Deg, angularVelocity / speed) * transform.rotation;
@@ -148,10 +123,6 @@ namespace UnityEngine {
 	public class BoxCollider : Collider {
 		public Vector3 center;
 
-		public Vector3 boxSize {
-			get { return size; }
-			set { size = value; }
-		}
 	}
 
 	public class SphereCollider : Collider {
@@ -170,7 +141,6 @@ namespace UnityEngine {
 	}
 
 	public class MeshCollider : Collider {
-		public bool convex;
 	}
 
 	public struct ContactPoint {
@@ -222,22 +192,10 @@ namespace UnityEngine {
 	public struct JointLimits {
 		public float min;
 		public float max;
-		public float minBounce;
-		public float maxBounce;
-	}
-
-	public struct JointMotor {
-		public float targetVelocity;
-		public float force;
-		public bool freeSpin;
 	}
 
 	public class Joint : Component {
-		public Rigidbody connectedBody;
 		public Vector3 axis = Vector3.right;
-		public Vector3 anchor;
-		public float breakForce = Mathf.Infinity;
-		public float breakTorque = Mathf.Infinity;
 	}
 
 	public class HingeJoint : Joint {
@@ -245,8 +203,6 @@ namespace UnityEngine {
 		public bool useSpring;
 		public JointLimits limits;
 		public bool useLimits;
-		public JointMotor motor;
-		public bool useMotor;
 		public float angle;
 		public float velocity;
 	}
@@ -283,8 +239,6 @@ namespace UnityEngine {
 			hitInfo = new RaycastHit();
 			return false;
 		}
-
-		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore) {}
 
 		internal static void Step(float dt) {
 			foreach (Action stay in stays.ToArray()) stay();
@@ -358,8 +312,5 @@ namespace UnityEngine {
 			this.direction = direction.normalized;
 		}
 
-		public Vector3 GetPoint(float distance) {
-			return origin + direction * distance;
-		}
 	}
 }

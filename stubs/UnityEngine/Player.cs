@@ -21,10 +21,6 @@ namespace UnityEngine {
 			get { return Engine.inFixed ? fixedDeltaTime : frameDelta; }
 		}
 
-		public static float fixedTime {
-			get { return time; }
-		}
-
 		internal static void Reset() {
 			frameDelta = time = realtimeSinceStartup = unscaledDeltaTime = timeSinceLevelLoad = 0f;
 			timeScale = 1f;
@@ -50,7 +46,6 @@ namespace UnityEngine {
 		static readonly List<Touch> touches = new List<Touch>();
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		public static Vector3 acceleration;
-		public static bool multiTouchEnabled = true;
 
 		public static int touchCount {
 			get { return touches.Count; }
@@ -60,40 +55,16 @@ namespace UnityEngine {
 			return touches[index];
 		}
 
-		public static Touch[] touchesArray {
-			get { return touches.ToArray(); }
-		}
-
 		public static bool GetKeyDown(KeyCode key) {
 			return keysDown.Contains(key);
-		}
-
-		public static bool GetKey(KeyCode key) {
-			return keysDown.Contains(key);
-		}
-
-		public static bool GetKeyUp(KeyCode key) {
-			return false;
 		}
 
 		public static bool GetButton(string buttonName) {
 			return false;
 		}
 
-		public static bool GetButtonDown(string buttonName) {
-			return false;
-		}
-
 		public static bool GetMouseButton(int button) {
 			return button == 0 && touches.Count > 0 && touches[0].phase != TouchPhase.Ended;
-		}
-
-		public static bool GetMouseButtonDown(int button) {
-			return button == 0 && touches.Count > 0 && touches[0].phase == TouchPhase.Began;
-		}
-
-		public static bool GetMouseButtonUp(int button) {
-			return button == 0 && touches.Count > 0 && touches[0].phase == TouchPhase.Ended;
 		}
 
 		public static Vector3 mousePosition {
@@ -159,10 +130,6 @@ namespace UnityEngine {
 			get { return RuntimePlatform.Android; }
 		}
 
-		public static bool isEditor {
-			get { return false; }
-		}
-
 		public static int loadedLevel {
 			get {
 				string digits = loadedLevelName.TrimStart("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz".ToCharArray());
@@ -188,10 +155,6 @@ namespace UnityEngine {
 			if (isQuitting) return;
 			isQuitting = true;
 			Engine.Quit();
-		}
-
-		public static void OpenURL(string url) {
-			Debug.Log("open url " + url);
 		}
 
 		internal static void Reset() {
@@ -239,18 +202,11 @@ namespace UnityEngine {
 
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) {}
 
-		public static void DrawRay(Vector3 start, Vector3 dir) {}
 	}
 
 	public static class Screen {
 		public static int width = 480;
 		public static int height = 800;
-		public static int sleepTimeout;
-		public static float dpi = 240f;
-	}
-
-	public static class SleepTimeout {
-		public const int NeverSleep = -1;
 	}
 
 	public static class QualitySettings {
@@ -264,9 +220,6 @@ namespace UnityEngine {
 			level = index;
 		}
 
-		public static int GetQualityLevel() {
-			return level;
-		}
 	}
 
 	public static class SystemInfo {
@@ -278,9 +231,6 @@ namespace UnityEngine {
 			get { return "Generic Android Phone"; }
 		}
 
-		public static int processorCount {
-			get { return Environment.ProcessorCount; }
-		}
 	}
 
 	public static class Handheld {
@@ -322,9 +272,6 @@ namespace UnityEngine {
 	}
 
 	public class AsyncOperation : YieldInstruction {
-		public bool isDone {
-			get { return true; }
-		}
 	}
 
 	public struct LayerMask {

@@ -57,21 +57,6 @@ namespace UnityEngine {
 			return t;
 		}
 
-		public Transform FindChild(string name) {
-			return Find(name);
-		}
-
-		public bool IsChildOf(Transform other) {
-			for (Transform t = this; t != null; t = t.parentValue) {
-				if (t == other) return true;
-			}
-			return false;
-		}
-
-		public void DetachChildren() {
-			foreach (Transform child in children.ToArray()) child.parent = null;
-		}
-
 		public Vector3 lossyScale {
 			get {
 				Vector3 s = parentValue == null ? Vector3.one : parentValue.lossyScale;
@@ -92,11 +77,6 @@ namespace UnityEngine {
 		public Vector3 eulerAngles {
 			get { return rotation.eulerAngles; }
 			set { rotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 localEulerAngles {
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 forward {
@@ -124,14 +104,6 @@ namespace UnityEngine {
 
 		static float Div(float a, float b) {
 			return b == 0f ? 0f : a / b;
-		}
-
-		public Vector3 TransformDirection(Vector3 d) {
-			return rotation * d;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 d) {
-			return Quaternion.Inverse(rotation) * d;
 		}
 
 		public void Translate(Vector3 translation) {
