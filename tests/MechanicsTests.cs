@@ -7,18 +7,12 @@ using Xunit;
 
 // The table's mechanics T7-T13, played through the example as the player does.
 public class MechanicsTests {
-	static readonly string[] Shoot = { "wait 3", "hit Plunger", "touch 0 400 300", "touch 0 400 100", "lift 0", "wait 0.1", "hit ShooterTrigger", "wait 3" };
 	static readonly string[] AnyMission = { "hit bumper0 0 5 0", "hit bumper0 0 5 0", "hit bank0 0 5 0", "hit bank0 0 5 0", "hit missionLane 0 5 0",
 		"hit light0", "hit light1", "hit lightsTrigger", "wait 0.1", "hit takeIn 0 5 0", "wait 1.6" };
 
 	/// <summary>Plays table MAP (tutorials done, table open) from its first shot.</summary>
 	static string Play(int map, params string[] commands) {
-		string save = Host.NewSave();
-		Host.Set(save, "bool", "ftGe_14", "true");
-		Host.Set(save, "bool", "etGd", "true");
-		Host.Set(save, "bool", "isMPLK_" + map, "false");
-		string output = Host.Run(save, new[] { "click startGameButton", "click indexButton" + map, "click resumeButton" }.Concat(Shoot).Concat(commands).ToArray());
-		Assert.DoesNotContain("Exception", output);
+		string output = Host.Table(Host.NewSave(), map, new[] { "wait 3" }.Concat(commands).ToArray());
 		return output.Substring(output.IndexOf("scene Map" + map));
 	}
 
@@ -95,7 +89,7 @@ public class MechanicsRules {
 		SceneData.SetGuideFinished(GuideType.FirstGuide);
 		SceneData.SetExtrasGuideFinished();
 		SceneData.SetMapLock(map);
-		Run(new[] { "click startGameButton", "click indexButton" + map, "click resumeButton", "wait 3", "hit Plunger", "touch 0 400 300", "touch 0 400 100", "lift 0", "wait 0.1", "hit ShooterTrigger", "wait 3" }.Concat(commands).ToArray());
+		Run(new[] { "click startGameButton", "click indexButton" + map, "click resumeButton", "wait 3" }.Concat(Host.Shoot).Concat(new[] { "wait 3" }).Concat(commands).ToArray());
 	}
 
 	static void Run(params string[] commands) {

@@ -8,16 +8,6 @@ public class MenuTests {
 	const string Coins = "UIChestController/coinLabel: ";
 	const string CoinWindow = "coinWindow/coinPriceLabel0: 5000";
 
-	// A save left by an earlier play, with these "type key value" entries; its next start opens the bonus window.
-	static string Save(params string[] entries) {
-		string save = Host.NewSave();
-		foreach (string e in entries) {
-			string[] p = e.Split(' ');
-			Host.Set(save, p[0], p[1], p[2]);
-		}
-		return save;
-	}
-
 	static string Run(string save, params string[] commands) {
 		string output = Host.Run(save, commands);
 		Assert.DoesNotContain("Exception", output);
@@ -44,10 +34,6 @@ public class MenuTests {
 		}
 	}
 
-	static string Saved(string save, string key) {
-		return File.ReadAllLines(Path.Combine(save, "PlayerPrefs.txt")).Select(l => l.Split('\t')).Last(p => p[1] == key)[2];
-	}
-
 	static long Ticks(int seconds) {
 		return DateTime.Now.AddSeconds(seconds).Ticks;
 	}
@@ -62,7 +48,7 @@ public class MenuTests {
 
 	[Fact]
 	public void M2_TableSelectMovesBetweenTablesAndPlays() {
-		string output = Run(Save("bool ftGe_0 true", "bool ldSt_0 true", "int lf_0 2"), "click bonusReturnButton", "click startGameButton", "show",
+		string output = Run(Host.Save("bool ftGe_0 true", "bool ldSt_0 true", "int lf_0 2"), "click bonusReturnButton", "click startGameButton", "show",
 			"click nextButton", "show", "click indexButton3", "click lockButton", "show", "click buyMapNoButton", "click prevButton", "key Escape", "show",
 			"click startGameButton", "click indexButton2", "click indexButton0", "click mapReturnButton", "show", "click startGameButton", "click resumeButton", "wait 1");
 		InOrder(output, "resumeLabel: Resume", "nameLabel: Pirate", "Challenge: Finish the game!", "resumeLabel: Buy", "buy the table Westbar ?",
@@ -73,21 +59,21 @@ public class MenuTests {
 
 	[Fact]
 	public void M3_BuyingTablesSpendsCoinsUntilTooFew() {
-		string save = Save("int cNN 2000");
+		string save = Host.Save("int cNN 2000");
 		string output = Again(save, "click startGameButton", "click nextButton", "click lockButton", "click buyMapYesButton", "click nextButton",
 			"click resumeButton", "click buyMapYesButton", "show", "click nextButton", "click resumeButton", "click buyMapYesButton", "show",
 			"key Escape", "click buyMapNoButton", "click prevButton", "click resumeButton", "wait 1");
 		InOrder(output, "resumeLabel: Play", Coins + "0", CoinWindow, "scene Loading", "scene Map2");
-		Assert.Equal(new[] { "false", "false", "false", "true" }, Enumerable.Range(0, 4).Select(i => Saved(save, "isMPLK_" + i)));
+		Assert.Equal(new[] { "false", "false", "false", "true" }, Enumerable.Range(0, 4).Select(i => Host.Saved(save, "isMPLK_" + i)));
 	}
 
 	[Fact]
 	public void M4_MarketSellsExtrasForCoins() {
-		string save = Save("int cNN 10000");
+		string save = Host.Save("int cNN 10000");
 		string output = Again(save, "click mainMarketButton", "click extraBuyButton0", "click extraBuyButton2", "show", "wait 1.5", "click extraBuyButton1", "show");
 		InOrder(output, "uiGetExtraNum0: 18", "uiGetExtraNum1: 3", "uiGetExtraNum2: 13", "uiGetExtraNum4: 0", "itemLabel: Purchase successfully!", CoinWindow);
 		Assert.Equal(1, Count(output, "Purchase successfully!"));
-		Assert.Equal(new[] { "18", "3", "13" }, new[] { Saved(save, "srBx"), Saved(save, "eaBl"), Saved(save, "mlBl") });
+		Assert.Equal(new[] { "18", "3", "13" }, new[] { Host.Saved(save, "srBx"), Host.Saved(save, "eaBl"), Host.Saved(save, "mlBl") });
 	}
 
 	[Theory]
@@ -95,9 +81,9 @@ public class MenuTests {
 	[InlineData(3, "dbSc", "13", "mlBl", "3")]
 	[InlineData(4, "srBx", "11", "dbSc", "8")]
 	public void MarketPricesAndAmounts(int item, string key, string count, string other, string otherCount) {
-		string save = Save("int cNN " + (item == 4 ? 9000 : 5000));
+		string save = Host.Save("int cNN " + (item == 4 ? 9000 : 5000));
 		Again(save, "click mainMarketButton", "click extraBuyButton" + item);
-		Assert.Equal(new[] { "0", count, otherCount }, new[] { Saved(save, "cNN"), Saved(save, key), Saved(save, other) });
+		Assert.Equal(new[] { "0", count, otherCount }, new[] { Host.Saved(save, "cNN"), Host.Saved(save, key), Host.Saved(save, other) });
 	}
 
 	[Fact]
@@ -117,7 +103,7 @@ public class MenuTests {
 
 	[Fact]
 	public void M7_QuestsShowRewardsGiveCoinsAndChangeOnce() {
-		string output = Again(Save("bool isQuestFinished_0 true"), "click mainQuestButton", "show", "click confirmButton1", "click confirmButton0", "show",
+		string output = Again(Host.Save("bool isQuestFinished_0 true"), "click mainQuestButton", "show", "click confirmButton1", "click confirmButton0", "show",
 			"wait 1", "click changeableButton1", "wait 1", "show", "click changeableButton0", "wait 1", "show", "key Escape", "click startGameButton", "show");
 		InOrder(output, "awardLabel0: x200", "descriptionLabel0: Use item Mutiball once.", "awardLabel1: x160", "descriptionLabel1: Play the table PIRATE once.",
 			"Objective complete, you receive 200 coins!", Coins + "200");
@@ -131,16 +117,16 @@ public class MenuTests {
 	[InlineData(3600, false)]
 	[InlineData(-1, true)]
 	public void QuestChangeComesBackAfterSixHours(int timeLeft, bool changes) {
-		string output = Again(Save("bool isQuestChange false", "long questTime " + Ticks(timeLeft)), "click mainQuestButton", "click changeableButton0", "wait 1", "show");
+		string output = Again(Host.Save("bool isQuestChange false", "long questTime " + Ticks(timeLeft)), "click mainQuestButton", "click changeableButton0", "wait 1", "show");
 		Assert.Equal(!changes, output.Contains("descriptionLabel0: Use item Mutiball once."));
 	}
 
 	[Fact]
 	public void M8_SaleSellsTodaysItemAtHalfPrice() {
-		string save = Save("int cNN 2500", "int sequenceSale_0 2");
+		string save = Host.Save("int cNN 2500", "int sequenceSale_0 2");
 		string output = Again(save, "click saleButton", "show", "click buyButton", "show", "click saleReturnButton", "click saleButton", "click buyButton", "show");
 		InOrder(output, "buyLabel: Buy", "numLabel: X10", "priceLabel: 5000", "halfLabel: 2500", "timeLeftLabel: 23:5", "buyLabel: Purchased", "buyLabel: Purchased");
-		Assert.Equal(new[] { "0", "13", "true" }, new[] { Saved(save, "cNN"), Saved(save, "mlBl"), Saved(save, "isPurchased_2") });
+		Assert.Equal(new[] { "0", "13", "true" }, new[] { Host.Saved(save, "cNN"), Host.Saved(save, "mlBl"), Host.Saved(save, "isPurchased_2") });
 	}
 
 	[Theory]
@@ -148,10 +134,10 @@ public class MenuTests {
 	[InlineData("int cNN 1999", "click startGameButton", "click customBallButton", "click pirates_2", "click buyMatYesButton")]
 	[InlineData("int cNN 4999", "click startGameButton", "click customBallButton", "click magic_9", "click buyMatYesButton")]
 	public void TooFewCoinsOpenTheCoinWindow(string coins, params string[] commands) {
-		string save = Save(coins, "int sequenceSale_0 2");
+		string save = Host.Save(coins, "int sequenceSale_0 2");
 		string output = Again(save, commands.Append("show").ToArray());
 		Assert.Contains(CoinWindow, output);
-		Assert.Equal(coins.Split(' ')[2], Saved(save, "cNN"));
+		Assert.Equal(coins.Split(' ')[2], Host.Saved(save, "cNN"));
 	}
 
 	[Fact]
@@ -170,7 +156,7 @@ public class MenuTests {
 
 	[Fact]
 	public void M10_RankListsTheTablesBestGames() {
-		string output = Again(Save("int rank_0_count 2", "string rank_0_0_name Ann", "long rank_0_0_score 900000", "string rank_0_0_data 01-02-24",
+		string output = Again(Host.Save("int rank_0_count 2", "string rank_0_0_name Ann", "long rank_0_0_score 900000", "string rank_0_0_data 01-02-24",
 			"string rank_0_1_name Bob", "long rank_0_1_score 1500", "string rank_0_1_data 03-02-24"),
 			"click startGameButton", "click rankButton", "show", "click rankReturnButton", "click nextButton", "click rankButton", "show");
 		InOrder(output, "noLabel0: 1", "noLabel1: 2", "nameLabel0: Ann", "nameLabel1: Bob", "scoreLabel0: 900 000", "scoreLabel1: 1 500", "dateLabel0: 01-02-24", "dateLabel1: 03-02-24",
@@ -188,11 +174,11 @@ public class MenuTests {
 
 	[Fact]
 	public void M12_CustomBallIsBoughtChosenAndOnTheTable() {
-		string save = Save("int cNN 2000");
+		string save = Host.Save("int cNN 2000");
 		string output = Again(save, "click startGameButton", "click customBallButton", "click pirates_2", "show", "click buyMatYesButton",
 			"click pirates_9", "click buyMatYesButton", "show", "key Escape", "click buyMatNoButton", "click pirates_2", "click yesButton", "click resumeButton", "wait 2", "show");
 		InOrder(output, "spend 2000 to buy the Ball?", CoinWindow, "spend 5000 to buy the Ball?", "scene Map0", "ball Table/BallShadow/Ball: pirates_2");
-		Assert.Equal(new[] { "0", "false", "1" }, new[] { Saved(save, "cNN"), Saved(save, "isMTLK_1"), Saved(save, "currentMat") });
+		Assert.Equal(new[] { "0", "false", "1" }, new[] { Host.Saved(save, "cNN"), Host.Saved(save, "isMTLK_1"), Host.Saved(save, "currentMat") });
 	}
 
 	// Plays the Pirate table to game over with no extra ball, typing NAME into the rank.
@@ -201,7 +187,7 @@ public class MenuTests {
 
 	[Fact]
 	public void M13_AChallengeWinsAChestThatUnlocks() {
-		string output = Run(Save("bool ftGe_14 true", "bool etGd true", "bool ftGe_0 true"), GameOver.Concat(new[] {
+		string output = Run(Host.Save("bool ftGe_14 true", "bool etGd true", "bool ftGe_0 true"), GameOver.Concat(new[] {
 			"click rankReturnButton", "show", "click chest0", "show", "click chest1", "show" }).ToArray());
 		InOrder(output, "Challenge: Finish the game!", "scene Map0", "chest chestReceive Pirate", "scene Main",
 			"chest0/timeLeftLabel: 15S", "chest0/stateLabel: Tap To Unlock", "chest0/stateLabel: Unlocking", "Complete the challenge to win a chest!");
@@ -209,7 +195,7 @@ public class MenuTests {
 
 	[Fact]
 	public void RankKeepsTheBestFirst() {
-		string output = Run(Save("bool ftGe_14 true", "bool etGd true", "bool ftGe_0 true", "int rank_0_count 2", "string rank_0_0_name Ann", "long rank_0_0_score 900000",
+		string output = Run(Host.Save("bool ftGe_14 true", "bool etGd true", "bool ftGe_0 true", "int rank_0_count 2", "string rank_0_0_name Ann", "long rank_0_0_score 900000",
 			"string rank_0_1_name Bob", "long rank_0_1_score 0"), GameOver);
 		InOrder(output, "nameLabel0: Ann", "nameLabel1: Zed", "nameLabel2: Bob");
 	}
@@ -218,12 +204,12 @@ public class MenuTests {
 	[InlineData(-5, "chest0/stateLabel: Open Now")]
 	[InlineData(3600, "chest0/timeLeftLabel: 59M")]
 	public void ChestTimerRunsOnTheClock(int timeLeft, string shown) {
-		Assert.Contains(shown, Again(Save("int chtSta_0 3", "int cTP_0 1", "int ctMp_0 0", "long chestLimitedTime_0 " + Ticks(timeLeft)), "click startGameButton", "show"));
+		Assert.Contains(shown, Again(Host.Save("int chtSta_0 3", "int cTP_0 1", "int ctMp_0 0", "long chestLimitedTime_0 " + Ticks(timeLeft)), "click startGameButton", "show"));
 	}
 
 	[Fact]
 	public void OneChestUnlocksAtATime() {
-		string output = Again(Save("int chtSta_0 1", "int cTP_0 1", "int ctMp_0 0", "int chtSta_1 1", "int cTP_1 2", "int ctMp_1 1"),
+		string output = Again(Host.Save("int chtSta_0 1", "int cTP_0 1", "int ctMp_0 0", "int chtSta_1 1", "int cTP_1 2", "int ctMp_1 1"),
 			"click startGameButton", "click chest0", "click chest1", "show");
 		InOrder(output, "chest0/stateLabel: Unlocking", "chest1/timeLeftLabel: 1H", "chest1/stateLabel: Locked", "Another unlock is still in progress!");
 	}
@@ -232,10 +218,10 @@ public class MenuTests {
 	[InlineData(3, "you receive a new ball", "isMTLK_0", "false")]
 	[InlineData(4, "you receive 200 coins", "cNN", "200")]
 	public void OpenedChestGivesItsReward(int type, string message, string key, string value) {
-		string save = Save("int chtSta_0 3", "int cTP_0 " + type, "int ctMp_0 0", "long chestLimitedTime_0 " + Ticks(-5));
+		string save = Host.Save("int chtSta_0 3", "int cTP_0 " + type, "int ctMp_0 0", "long chestLimitedTime_0 " + Ticks(-5));
 		string output = Again(save, "click startGameButton", "click chest0", "show", "wait 2.5", "show");
 		InOrder(output, message, Coins);
-		Assert.Equal(value, Saved(save, key));
+		Assert.Equal(value, Host.Saved(save, key));
 	}
 
 	[Fact]
@@ -247,7 +233,7 @@ public class MenuTests {
 
 	[Fact]
 	public void BuyMapGuideLeadsThroughBuyingTheNextTable() {
-		string output = Again(Save("int cNN 1000", "bool ftGe_0 true", "bool ftGe_1 true", "bool ftGe_2 true", "bool ftGe_4 true", "bool ftGe_5 true"),
+		string output = Again(Host.Save("int cNN 1000", "bool ftGe_0 true", "bool ftGe_1 true", "bool ftGe_2 true", "bool ftGe_4 true", "bool ftGe_5 true"),
 			"click startGameButton", "wait 0.2", "show", "click nextButton", "show", "click lockButton", "show", "click buyMapYesButton", "show");
 		InOrder(output, "tip: MoveMap", "tip: BuyMap", "tip: BuyMapYes", Coins + "0", "tip: PlayNewMap");
 	}
@@ -262,7 +248,7 @@ public class MenuTests {
 
 	[Fact]
 	public void M16_ToastsGoAwayAndBadgesHide() {
-		string output = Again(Save("int cNN 5000"), "show", "click mainQuestButton", "click questReturnButton", "click moreGamesButton", "show",
+		string output = Again(Host.Save("int cNN 5000"), "show", "click mainQuestButton", "click questReturnButton", "click moreGamesButton", "show",
 			"click mainMarketButton", "click extraBuyButton0", "show", "wait 1.5", "show");
 		InOrder(output, "UIMoreGames: NEW", "mainQuestButton/notify: !", "android: internalMoreGames", "itemLabel: Purchase successfully!");
 		Assert.Equal(1, Count(output, "NEW"));
@@ -274,6 +260,6 @@ public class MenuTests {
 	[InlineData(false, 0)]
 	[InlineData(true, 1)]
 	public void QuestBadgeStaysWhileARewardWaits(bool finished, int badges) {
-		Assert.Equal(badges, Count(Again(Save("bool isQuestFinished_0 " + finished.ToString().ToLower()), "click mainQuestButton", "click questReturnButton", "show"), "notify: !"));
+		Assert.Equal(badges, Count(Again(Host.Save("bool isQuestFinished_0 " + finished.ToString().ToLower()), "click mainQuestButton", "click questReturnButton", "show"), "notify: !"));
 	}
 }

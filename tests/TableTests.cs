@@ -4,30 +4,11 @@ using Xunit;
 
 // The table's play jobs (T1-T6, T14-T19), played through the example from the map screen.
 public class TableTests {
-	static readonly string[] Shoot = { "hit Plunger", "touch 0 400 300", "touch 0 400 100", "lift 0", "wait 0.1", "hit ShooterTrigger" };
+	static readonly string[] Shoot = Host.Shoot;
 
 	/// <summary>A save with the tutorials done and these "type key value" entries, as an earlier play left it.</summary>
 	static string Save(params string[] entries) {
-		string save = Host.NewSave();
-		foreach (string e in new[] { "bool ftGe_14 true", "bool etGd true" }.Concat(entries)) {
-			string[] w = e.Split(' ');
-			Host.Set(save, w[0], w[1], w[2]);
-		}
-		return save;
-	}
-
-	/// <summary>Opens table map from the map screen (unlocked in the save), shoots the ball once the welcome is over, then the commands.
-	/// The ball meets the plunger within a second, as it falls there, else it counts as stuck.</summary>
-	static string Play(string save, int map, params string[] commands) {
-		if (map > 0) Host.Set(save, "bool", "isMPLK_" + map, "false");
-		string output = Host.Run(save, new[] { "click startGameButton", "click indexButton" + map, "click resumeButton", "wait 1", "hit Plunger", "wait 3" }.Concat(Shoot).Concat(commands).ToArray());
-		Assert.DoesNotContain("Exception", output);
-		return output;
-	}
-
-	static string Pref(string save, string key) {
-		string line = File.ReadAllLines(Path.Combine(save, "PlayerPrefs.txt")).FirstOrDefault(l => l.Contains("\t" + key + "\t"));
-		return line == null ? null : line.Substring(line.LastIndexOf('\t') + 1);
+		return Host.Save(new[] { "bool ftGe_14 true", "bool etGd true" }.Concat(entries).ToArray());
 	}
 
 	static string[] Balls(int n) {
@@ -40,7 +21,7 @@ public class TableTests {
 	[InlineData(2)]
 	[InlineData(3)]
 	public void T1_PlayABall(int map) {
-		string output = Play(Save(), map, "show", "touch 1 100 400", "wait 0.1", "show", "lift 1", "hit bumper0", "hit slingshot1", "hit scoreTrigger0", "wait 2", "show");
+		string output = Host.Table(Save(), map, "show", "touch 1 100 400", "wait 0.1", "show", "lift 1", "hit bumper0", "hit slingshot1", "hit scoreTrigger0", "wait 2", "show");
 		Assert.Contains("ball Table/BallShadow/Ball: default at -2.2 -2.06 0", output);
 		Assert.Contains("audio Table/SoundManager/sound1: SHOOT", output);
 		Assert.Contains("audio Table/SoundManager/sound7: FLIPPER", output);
@@ -50,11 +31,11 @@ public class TableTests {
 	[Fact]
 	public void T2_LoseABall() {
 		string save = Save();
-		string[] shows = Play(save, 1, "hit Drain", "show", "wait 3", "show", "click pauseButton").Split("audio MusicManager");
+		string[] shows = Host.Table(save, 1, "hit Drain", "show", "wait 3", "show", "click pauseButton").Split("audio MusicManager");
 		Assert.Contains("alphaText: BALL LOST", shows[0]);
 		Assert.DoesNotContain("ball Table", shows[0]);
 		Assert.Contains("Ball: default at -2.2 -4.5", shows[1]);
-		Assert.Equal("2", Pref(save, "lf_1"));
+		Assert.Equal("2", Host.Saved(save, "lf_1"));
 	}
 
 	[Theory]
@@ -67,13 +48,13 @@ public class TableTests {
 		string output = Host.Run(save, "click startGameButton", "click resumeButton", "wait 4", "hit bumper0", "show", "wait 3", "show", "click pauseButton");
 		Assert.Contains("scoreText: " + text, output);
 		Assert.Equal(extra, output.Contains("alphaText: EXTRA LIFE"));
-		Assert.Equal(livesAfter, Pref(save, "lf_0"));
+		Assert.Equal(livesAfter, Host.Saved(save, "lf_0"));
 	}
 
 	[Fact]
 	public void T3_GameOver() {
 		string save = Save();
-		string output = Play(save, 2, Balls(2).Concat(new[] { "hit Drain", "wait 2.5", "click extraBallNoButton", "wait 1", "show", "type userName Ann", "click newPlayerYesButton", "wait 2", "show" }).ToArray());
+		string output = Host.Table(save, 2, Balls(2).Concat(new[] { "hit Drain", "wait 2.5", "click extraBallNoButton", "wait 1", "show", "type userName Ann", "click newPlayerYesButton", "wait 2", "show" }).ToArray());
 		Assert.Contains("alphaText: GAME OVER", output);
 		Assert.Contains("scene Main", output);
 		Assert.Contains("rankWindow/nameLabel0: Ann", output);
@@ -84,19 +65,19 @@ public class TableTests {
 	[InlineData(2, false)]
 	[InlineData(3, true)]
 	public void TheOfferAndGameOverComeOnlyWithTheLastLife(int lost, bool over) {
-		string output = Play(Save(), 3, Balls(lost - 1).Concat(new[] { "hit Drain", "wait 2.5", "click extraBallNoButton", "wait 1", "show" }).ToArray());
+		string output = Host.Table(Save(), 3, Balls(lost - 1).Concat(new[] { "hit Drain", "wait 2.5", "click extraBallNoButton", "wait 1", "show" }).ToArray());
 		Assert.Equal(over, output.Contains("GAME OVER"));
 	}
 
 	[Fact]
 	public void T4_Extras() {
 		string save = Save();
-		string output = Play(save, 3, "wait 1", "click extrasButton", "click multiBallButton", "show", "wait 3.5", "show",
+		string output = Host.Table(save, 3, "wait 1", "click extrasButton", "click multiBallButton", "show", "wait 3.5", "show",
 			"click extrasButton", "click doubleScoreButton", "wait 3.5", "hit bumper0", "wait 2", "show", "wait 3", "click extrasButton", "click ballSaverButton", "wait 3.5");
 		Assert.Contains("timingTrans: 3", output);
 		Assert.Contains("ball BallShadow(Clone)/Ball", output);
 		Assert.Contains("scoreText: $ 1 000", output);
-		Assert.Equal(new[] { "2", "2", "2" }, new[] { Pref(save, "mlBl"), Pref(save, "dbSc"), Pref(save, "srBx") });
+		Assert.Equal(new[] { "2", "2", "2" }, new[] { Host.Saved(save, "mlBl"), Host.Saved(save, "dbSc"), Host.Saved(save, "srBx") });
 	}
 
 	[Theory]
@@ -105,9 +86,9 @@ public class TableTests {
 	[InlineData("doubleScoreButton", "hit Plunger", "You must wait for game started!", "3")]
 	public void ASecondOrEarlyUseSaysWhyNot(string button, string before, string why, string doubles) {
 		string save = Save();
-		string output = Play(save, 0, before.Split('|').Concat(new[] { "click extrasButton", "click " + button, "show" }).ToArray());
+		string output = Host.Table(save, 0, before.Split('|').Concat(new[] { "click extrasButton", "click " + button, "show" }).ToArray());
 		Assert.Contains("waitLabel: " + why, output);
-		Assert.Equal(doubles, Pref(save, "dbSc"));
+		Assert.Equal(doubles, Host.Saved(save, "dbSc"));
 	}
 
 	[Theory]
@@ -115,25 +96,25 @@ public class TableTests {
 	[InlineData(100, "100", "0")]
 	public void WithNoneLeftTheBuyDialogSpendsCoinsElseOpensTheCoinWindow(int coins, string coinsAfter, string multiAfter) {
 		string save = Save("int mlBl 0", "int cNN " + coins);
-		string output = Play(save, 0, "click extrasButton", "click multiBallButton", "show", "click buyExtraYesButton", "wait 3.5", "show");
+		string output = Host.Table(save, 0, "click extrasButton", "click multiBallButton", "show", "click buyExtraYesButton", "wait 3.5", "show");
 		Assert.Contains("buyExtraLabel: Would you like to spend 5000 to buy 10 MultiBall?", output);
 		Assert.Equal(coins >= 5000, output.Contains("ball BallShadow(Clone)/Ball"));
 		Assert.Equal(coins < 5000, output.Contains("coinWindow/coinPriceLabel0"));
-		Assert.Equal(new[] { coinsAfter, multiAfter }, new[] { Pref(save, "cNN"), Pref(save, "mlBl") });
+		Assert.Equal(new[] { coinsAfter, multiAfter }, new[] { Host.Saved(save, "cNN"), Host.Saved(save, "mlBl") });
 	}
 
 	[Fact]
 	public void TheExtraBallOfferYesPlaysOn() {
 		string save = Save();
-		string output = Play(save, 1, Balls(2).Concat(new[] { "hit Drain", "wait 2.5", "click extraBallYesButton", "wait 2", "show" }).Concat(Shoot).Concat(new[] { "hit bumper0", "wait 2", "show" }).ToArray());
+		string output = Host.Table(save, 1, Balls(2).Concat(new[] { "hit Drain", "wait 2.5", "click extraBallYesButton", "wait 2", "show" }).Concat(Shoot).Concat(new[] { "hit bumper0", "wait 2", "show" }).ToArray());
 		Assert.DoesNotContain("GAME OVER", output);
 		Assert.Contains("scoreText: $ 500", output);
-		Assert.Equal("2", Pref(save, "eaBl"));
+		Assert.Equal("2", Host.Saved(save, "eaBl"));
 	}
 
 	[Fact]
 	public void T5_Pause() {
-		string output = Play(Save(), 0, "hit bumper0", "key Escape", "show", "key Escape", "show", "click pauseButton", "click restartOnPauseButton", "wait 4", "show",
+		string output = Host.Table(Save(), 0, "hit bumper0", "key Escape", "show", "key Escape", "show", "click pauseButton", "click restartOnPauseButton", "wait 4", "show",
 			"click pauseButton", "click mainMenuOnPauseButton", "wait 2");
 		string[] shows = output.Split("ball Table");
 		Assert.Contains("levelPause Pirate", shows[0]);
@@ -147,18 +128,18 @@ public class TableTests {
 	[Fact]
 	public void T6_SaveAndResume() {
 		string save = Save();
-		Play(save, 0, new[] { "hit bumper0", "hit bumper1" }.Concat(Balls(1)).Concat(new[] { "hit doorTrigger0 0 1 0", "hit bumper2", "click pauseButton", "click mainMenuOnPauseButton", "wait 2" }).ToArray());
+		Host.Table(save, 0, new[] { "hit bumper0", "hit bumper1" }.Concat(Balls(1)).Concat(new[] { "hit doorTrigger0 0 1 0", "hit bumper2", "click pauseButton", "click mainMenuOnPauseButton", "wait 2" }).ToArray());
 		string output = Host.Run(save, "click startGameButton", "show", "click resumeButton", "wait 4", "show", "click pauseButton");
 		Assert.Contains("resumeLabel: Resume", output);
 		Assert.Contains("scoreText: $ 1 500", output);
-		Assert.Equal(new[] { "1500", "2", "1", "true" }, new[] { Pref(save, "sce_0"), Pref(save, "lf_0"), Pref(save, "blNm_0"), Pref(save, "doorState_0_0") });
+		Assert.Equal(new[] { "1500", "2", "1", "true" }, new[] { Host.Saved(save, "sce_0"), Host.Saved(save, "lf_0"), Host.Saved(save, "blNm_0"), Host.Saved(save, "doorState_0_0") });
 	}
 
 	[Fact]
 	public void ASavedMultiBallResumesWithItsClone() {
 		string save = Save();
-		Play(save, 2, "click extrasButton", "click multiBallButton", "wait 3.5", "click pauseButton");
-		Assert.Equal("2", Pref(save, "blNm_2"));
+		Host.Table(save, 2, "click extrasButton", "click multiBallButton", "wait 3.5", "click pauseButton");
+		Assert.Equal("2", Host.Saved(save, "blNm_2"));
 		Assert.Contains("ball BallShadow(Clone)/Ball", Host.Run(save, "click startGameButton", "click indexButton2", "click resumeButton", "wait 2", "show"));
 	}
 
@@ -166,7 +147,7 @@ public class TableTests {
 	[InlineData(true)]
 	[InlineData(false)]
 	public void T14_StuckBallShakesBackToTheRevivePoint(bool stuck) {
-		string output = Play(Save(), 0, stuck ? "hit Wall 0 0 0" : "wait 0.1", "wait 2", "tilt 3 3 0", "tilt 0 0 0", "wait 1.1", "show");
+		string output = Host.Table(Save(), 0, stuck ? "hit Wall 0 0 0" : "wait 0.1", "wait 2", "tilt 3 3 0", "tilt 0 0 0", "wait 1.1", "show");
 		Assert.Equal(stuck, output.Contains("Shake event"));
 		Assert.Equal(stuck, output.Contains("ball Table/BallShadow/Ball: default at 0 "));
 	}
@@ -176,8 +157,8 @@ public class TableTests {
 	[InlineData(550, "0", "0")]
 	public void T15_TwoFingerSwipeTogglesTheViewport(int to, string global, string viewport) {
 		string save = Save();
-		Play(save, 2, "touch 0 200 600 1 300 600", "touch 0 200 " + to + " 1 300 " + to, "lift 0", "lift 1", "click pauseButton");
-		Assert.Equal(new[] { global, viewport }, new[] { Pref(save, "gbVp"), Pref(save, "vwpt_2") });
+		Host.Table(save, 2, "touch 0 200 600 1 300 600", "touch 0 200 " + to + " 1 300 " + to, "lift 0", "lift 1", "click pauseButton");
+		Assert.Equal(new[] { global, viewport }, new[] { Host.Saved(save, "gbVp"), Host.Saved(save, "vwpt_2") });
 		if (global == "1") Assert.Contains("viewportText: STATIC", Host.Run(save, "click settingButton", "show"));
 	}
 
@@ -186,8 +167,8 @@ public class TableTests {
 	[InlineData("click extrasButton|click multiBallButton|wait 3.5", "1")]
 	public void TriggersAndMultiBallSwitchTheViewport(string commands, string viewport) {
 		string save = Save();
-		Play(save, 3, commands.Split('|').Append("click pauseButton").ToArray());
-		Assert.Equal(viewport, Pref(save, "vwpt_3"));
+		Host.Table(save, 3, commands.Split('|').Append("click pauseButton").ToArray());
+		Assert.Equal(viewport, Host.Saved(save, "vwpt_3"));
 	}
 
 	[Theory]
@@ -198,10 +179,10 @@ public class TableTests {
 		string output = Host.Run(save, "click startGameButton", "click resumeButton", "wait 2", "hit Plunger", "wait 1", "hit Plunger", "touch 0 400 300", "touch 0 400 100", "lift 0", "wait 0.1", "hit ShooterTrigger",
 			"hit leftGuide", "wait 0.5", "touch 1 100 400", "lift 1", "hit rightGuide", "wait 0.5", right ? "touch 1 400 400" : "wait 0.1", "lift 1",
 			"wait 1.5", "click tapButton", "hit ExtrasGuideTrigger", "wait 0.5", "click extrasButton", "click multiBallButton", "wait 3.5", "show");
-		Assert.Equal(right ? "true" : null, Pref(save, "ftGe_14"));
+		Assert.Equal(right ? "true" : null, Host.Saved(save, "ftGe_14"));
 		Assert.Equal(right, output.Contains("ui hand MultiBall start"));
 		Assert.Equal(right, output.Contains("ball BallShadow(Clone)/Ball"));
-		Assert.Equal(right ? "true" : null, Pref(save, "etGd"));
+		Assert.Equal(right ? "true" : null, Host.Saved(save, "etGd"));
 	}
 
 	[Theory]
@@ -210,11 +191,11 @@ public class TableTests {
 	[InlineData(1, true, false)]
 	public void T17_RatingPromptOnTheSecondRoundsLastBall(int round, bool rated, bool shows) {
 		string save = Save("int roundNum " + round, "bool rating " + rated.ToString().ToLower());
-		string output = Play(save, 0, Balls(1).Concat(new[] { "hit Drain", "wait 3", "click rateButton", "click closeButton", "wait 1.5", "show" }).ToArray());
+		string output = Host.Table(save, 0, Balls(1).Concat(new[] { "hit Drain", "wait 3", "click rateButton", "click closeButton", "wait 1.5", "show" }).ToArray());
 		Assert.Equal(shows, output.Contains("flurrySend rateShow"));
 		Assert.Equal(shows, output.Contains("android: internalRating"));
 		Assert.Contains("ball Table/BallShadow/Ball", output);
-		Assert.Equal((shows || rated).ToString().ToLower(), Pref(save, "rating"));
+		Assert.Equal((shows || rated).ToString().ToLower(), Host.Saved(save, "rating"));
 	}
 
 	[Theory]
