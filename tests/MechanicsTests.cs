@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -83,8 +82,7 @@ public class MechanicsTests {
 [Collection("game statics")]
 public class MechanicsRules {
 	static void Play(int map, params string[] commands) {
-		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Host.NewSave());
-		typeof(SceneData).GetField("isInit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		SaveTests.FreshFolder();
 		Program.Start();
 		SceneData.SetGuideFinished(GuideType.FirstGuide);
 		SceneData.SetExtrasGuideFinished();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -7,9 +6,13 @@ using Xunit;
 // The rules of the save file and the score, run in-process on the game's static state.
 [Collection("game statics")]
 public class SaveTests {
-	static void FreshFolder() {
-		string dir = Path.Combine(Path.GetTempPath(), "pinball-test-" + Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dir);
+	// A new save folder, and SceneData ready to load again, as a fresh start of the program has it.
+	internal static void FreshFolder() {
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Host.NewSave());
+		Reload();
+	}
+
+	internal static void Reload() {
 		typeof(SceneData).GetField("isInit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 	}
 
@@ -31,7 +34,7 @@ public class SaveTests {
 		SceneData.SaveCommonData();
 		GameController.CoinNum = 0;
 		GameController.MultiNum = 0;
-		typeof(SceneData).GetField("isInit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		Reload();
 		SceneData.LoadData();
 		SceneData.RestoreCommonData();
 		Assert.Equal(1234, GameController.CoinNum);
