@@ -96,9 +96,11 @@ public class MenuTests {
 
 	[Fact]
 	public void M6_DailyBonusGivesTodaysRewardOnly() {
-		string output = Run(Host.NewSave(), "click bonusButton", "click claimButton1", "show", "click claimButton0", "show", "click bonusReturnButton", "click startGameButton", "show");
-		InOrder(output, "android: internalGetBonusDayCount", "android: internalSetBonusDay", "claimCheck0: claimed", Coins + "500");
-		Assert.Equal(1, Count(output, "claimed"));
+		string save = Host.NewSave();
+		string output = Run(save, "click bonusButton", "click claimButton1", "show", "click claimButton0", "click claimButton0", "show", "click bonusReturnButton", "click bonusButton", "show");
+		InOrder(output, "android: internalGetBonusDayCount", "android: internalSetBonusDay", "claimCheck0: claimed", "claimCheck0: claimed");
+		Assert.Equal(2, Count(output, "claimed"));
+		Assert.Equal("500", Host.Saved(save, "cNN"));
 	}
 
 	[Fact]

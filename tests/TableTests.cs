@@ -128,10 +128,12 @@ public class TableTests {
 	[Fact]
 	public void T6_SaveAndResume() {
 		string save = Save();
-		Host.Table(save, 0, new[] { "hit bumper0", "hit bumper1" }.Concat(Balls(1)).Concat(new[] { "hit doorTrigger0 0 1 0", "hit bumper2", "click pauseButton", "click mainMenuOnPauseButton", "wait 2" }).ToArray());
-		string output = Host.Run(save, "click startGameButton", "show", "click resumeButton", "wait 4", "show", "click pauseButton");
-		Assert.Contains("resumeLabel: Resume", output);
-		Assert.Contains("scoreText: $ 1 500", output);
+		Host.Table(save, 0, new[] { "hit bumper0", "hit bumper1" }.Concat(Balls(1)).Concat(new[] { "hit doorTrigger0 0 1 0", "hit bumper2", "hit goldenBallTrigger", "wait 12", "click pauseButton", "click mainMenuOnPauseButton", "wait 2" }).ToArray());
+		string[] shows = Host.Run(save, "click startGameButton", "show", "click resumeButton", "wait 4", "show", "wait 5", "show", "click pauseButton").Split("label UI Root/challenge");
+		Assert.Contains("resumeLabel: Resume", shows[0]);
+		Assert.Contains("scoreText: $ 1 500", shows[1]);
+		Assert.Contains("Ball: golden", shows[1]);
+		Assert.Contains("Ball: default", shows[2]);
 		Assert.Equal(new[] { "1500", "2", "1", "true" }, new[] { Host.Saved(save, "sce_0"), Host.Saved(save, "lf_0"), Host.Saved(save, "blNm_0"), Host.Saved(save, "doorState_0_0") });
 	}
 

@@ -76,7 +76,7 @@ namespace UnityEngine {
 			case "internalGetBonusDayCount":
 				return lastBonus == DateTime.Today ? -1 : bonusDays % 7;
 			case "internalGetBonusAlreadyGet":
-				return bonusDays;
+				return (bonusDays - 1) % 7;
 			case "internalSetBonusDay":
 				if (lastBonus != DateTime.Today) {
 					lastBonus = DateTime.Today;

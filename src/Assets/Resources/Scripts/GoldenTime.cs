@@ -90,6 +90,6 @@ public class GoldenTime : MonoBehaviour {
 		multiply   = multi;
 		isGoldenTime = true;
 		maxTime    = mTime;
-		countTime  = 0;
+		countTime  = cTime;
 	}
 }

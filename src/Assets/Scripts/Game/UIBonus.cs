@@ -77,6 +77,7 @@ public class UIBonus : MonoBehaviour
 			SceneData.SaveCommonData();
 			Platform.SetNotification(Notification.DailyBonus, true, 0, Notification.DailyBonus + string.Empty, Platform.notification[0]);
 			Platform.FlurrySend("dailyBonus", "dailyBonus", bonusDay.ToString());
+			bonusDay = -1;
 		}
 	}
 
