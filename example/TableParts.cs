@@ -157,12 +157,11 @@ public static partial class TableScene {
 		TigerDoor tigerDoor = B.Add<TigerDoor>("tigerDoor", table);
 		tigerDoor.door = tigerDoors;
 		tigerDoor.textureScroll = new TextureScroll[4];
-		TigerInit init = B.Add<TigerInit>("TigerInit", table);
-		init.onScrollEnter = new string[4];
 		for (int i = 0; i < 4; i++) {
-			tigerDoor.textureScroll[i] = Reel("doorReel" + i, init.onScrollEnter[i] = "doorReel" + i, 2);
+			tigerDoor.textureScroll[i] = Reel("doorReel" + i, "doorReel" + i, 2);
 			Part<TextureScrollOnTrigger>("reelTrigger" + i, i - 1.5f, 4f, true).onScrollEnter = "doorReel" + i;
 		}
+		B.Add<TigerInit>("TigerInit", table).onScrollEnter = Array.ConvertAll(tigerDoor.textureScroll, reel => reel.onScrollEnter);
 		for (int i = 0; i < 2; i++) Part<DoorTrigger>("doorTrigger" + tigerDoors[i].name.Substring(4), i - 0.5f, 3.5f, true).door = tigerDoors[i];
 		FireController fire = Part<FireController>("fireCannon", 1f, 4f, true);
 		fire.lg = lights;

@@ -34,7 +34,6 @@ public static partial class TableScene {
 		B.Set(balls, table, "reviveTransform", "targetTransform");
 		balls.reviveTransform.position = new Vector3(0f, 3f, 0f);
 		balls.targetTransform.position = new Vector3(0.1f, 3.1f, 0f);
-		B.Add<GameController>("GameController", table);
 		B.Add<MatController>("MatController", table);
 		B.Add<GoldenController>("GoldenController", table);
 		B.Add<ExtraLife>("ExtraLife", table);
@@ -90,6 +89,7 @@ public static partial class TableScene {
 		B.Set(saver, ui, "saverState");
 		Faded(saver.saverState);
 		Parts(index);
+		B.Add<GameController>("GameController", table);
 	}
 
 	static void UI() {

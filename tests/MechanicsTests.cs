@@ -68,14 +68,6 @@ public class MechanicsTests {
 		Assert.Contains("audio Table/SoundManager/sound20: PITATE_MAN", output);
 	}
 
-	[Fact]
-	public void WestbarCrossfire() {
-		// x2, x4 on the target's hits: the bumper's 500 counts 2000; after the exit 500
-		string output = Play(3, "hit crossFireTarget 0 5 0", "wait 0.3", "show", "hit crossFireTarget 0 5 0", "hit bumper1 0 5 0",
-			"hit crossFireExit", "hit bumper1 0 5 0", "wait 8", "show");
-		Assert.Contains("alphaText: PULL GUN", output);
-		Assert.Contains("scoreText: $ 2 500", output);
-	}
 }
 
 // The rules under the mechanics and the designer switches (T20), in-process on the example's scenes.
@@ -176,14 +168,30 @@ public class MechanicsRules {
 	}
 
 	[Fact]
-	public void DoorReelsOfTwoOnesCloseTheirOpenDoor() {
+	public void T12_DoorReelsPayOnAFreshTable() {
+		// the tiger's start-up spin leaves one reel of each pair on 1: the other's 1 makes two ones, which close the open door
 		Play(0, "hit doorTrigger3", "wait 0.1");
 		Assert.True(Find<DoorController>("Door3").IsOpened);
-		for (int i = 0; i < 4; i++) Messenger.Broadcast<float, int>("doorReel" + i, 0.1f, i < 2 ? 1 : 0);
+		Messenger.Broadcast<float, int>("doorReel" + Find<TextureScroll>("doorReel0").Current, 0.1f, 1);
 		Messenger.Broadcast("onChanged");
 		Run("wait 0.5");
 		Assert.False(Find<DoorController>("Door3").IsOpened);
 		Assert.Equal("REVIVAL", Alpha());
+	}
+
+	[Fact]
+	public void T13_WestbarCrossfireAndMovingBumper() {
+		// x2, x4 on the target's hits: the bumper's 500 counts 2000; after the exit 500
+		Play(3, "hit crossFireTarget 0 5 0", "wait 0.3");
+		Assert.Equal("PULL GUN", Alpha());
+		Run("hit crossFireTarget 0 5 0", "hit bumper1 0 5 0", "hit crossFireExit", "hit bumper1 0 5 0", "wait 8");
+		Assert.Equal("$ 2 500", Find<UILabel>("scoreText").text);
+		Transform bumper = Program.Find("movingBumper").transform;
+		Vector3 start = bumper.position;
+		Run("touch 1 100 400", "wait 0.5", "lift 1");
+		Assert.NotEqual(start.x, bumper.position.x);
+		Run("hit Drain", "wait 0.1");
+		Assert.Equal(start, bumper.position);
 	}
 
 	[Fact]
