@@ -45,6 +45,13 @@ public static class Build {
 		return go;
 	}
 
+	/// <summary>A SoundManager under parent (or at the root) with one source a Sound, each with a clip named after it.</summary>
+	public static void Sounds(GameObject parent) {
+		SoundManager sounds = Add<SoundManager>("SoundManager", parent);
+		sounds.sound = new AudioSource[Enum.GetValues(typeof(Sound)).Length];
+		for (int i = 0; i < sounds.sound.Length; i++) (sounds.sound[i] = Add<AudioSource>("sound" + i, sounds.gameObject)).clip = Clip<AudioClip>(((Sound)i).ToString(), 0.5f);
+	}
+
 	/// <summary>A placeholder clip that lasts this long.</summary>
 	public static T Clip<T>(string name, float length) where T : Object, new() {
 		T clip = new T();

@@ -52,7 +52,7 @@ public static class MainScene {
 		music.gameObject.AddComponent<AudioSource>();
 		music.music = new AudioClip[1 + UIMap.mapName.Length];
 		for (int i = 0; i < music.music.Length; i++) music.music[i] = B.Clip<AudioClip>(i == 0 ? "menu" : UIMap.mapName[i - 1], 120f);
-		B.Add<SoundManager>("SoundManager").sound = new AudioSource[Enum.GetValues(typeof(Sound)).Length];
+		B.Sounds(null);
 		GameObject cam = B.Obj("Main Camera");
 		cam.tag = "MainCamera";
 		cam.AddComponent<Camera>();
@@ -151,6 +151,7 @@ public static class MainScene {
 		B.Put(m, "saleReturnButton", sale.gameObject);
 		sale.buyUIButton = B.Put(sale, "buyButton", sale.gameObject).AddComponent<UIButton>();
 		B.Put(sale, "buyLabel", sale.buyButton);
+		B.Add<UILabel>("UIGetSaleTimeLeft", m.saleButton).gameObject.AddComponent<UIGetSaleTimeLeft>().saleController = sale;
 
 		UISetting setting = m.settingController = Window<UISetting>(m, "settingWindow");
 		GameObject sw = setting.gameObject;
@@ -225,7 +226,7 @@ public static class MainScene {
 				move.curGuide = (GuideType)i;
 				move.isContinueNext = true;
 				move.nextGuide = (GuideType)next[i];
-				UIEventListener.Get(map.nextButton).onClick += go => { if (move.gameObject.activeSelf) move.ContinueNext(); };
+				UIEventListener.Get(map.nextButton).onClick += go => move.gameObject.SendMessage("ContinueNext", go, SendMessageOptions.DontRequireReceiver);
 			} else {
 				UIHand h = nodes[i].AddComponent<UIHand>();
 				hand.AddComponent<TweenScale>();

@@ -27,6 +27,9 @@ public static class Scenes {
 	static void Loading() {
 		SceneController controller = Build.Add<SceneController>("SceneController");
 		controller.anims = new GameObject[3];
-		for (int i = 0; i < controller.anims.Length; i++) controller.anims[i] = Build.Obj("anim" + i, controller.gameObject);
+		for (int i = 0; i < controller.anims.Length; i++) {
+			controller.anims[i] = Build.Obj("anim" + i, controller.gameObject);
+			Build.Add<UISprite>("rotation", controller.anims[i]).gameObject.AddComponent<UIRotation>();
+		}
 	}
 }

@@ -61,7 +61,8 @@ public static partial class TableScene {
 		B.Add<EffectByPerformance>("effectByPerformance", table);
 		EffectInOrder order = B.Add<EffectInOrder>("effectInOrder", table);
 		order.effect = new[] { Effect<Effect>("order0", false), Effect<Effect>("order1", false), Effect<Effect>("order2", false) };
-		Part<Flame>("flame", -1f, 1f, true);
+		Flame flame = Part<Flame>("flame", -1f, 1f, true);
+		B.Put(flame, "flameTransform", flame.gameObject, false);
 		B.Add<Flies>("flies", table);
 		OscillationPosition osc = B.Add<OscillationPosition>("oscillation", table);
 		table.transform.Find("bank0").GetComponent<OscillationOnCollision>().osc = osc;
@@ -69,14 +70,18 @@ public static partial class TableScene {
 		B.Add<IntervalOscillation>("intervalOscillation", table).osc = new Oscillation[] { osc, B.Add<OscillationRotation>("oscillationRotation", table) };
 		RandomShake shake = B.Add<RandomShake>("shake", table);
 		Part<ShakeOnTrigger>("shakeTrigger", -0.5f, 0f, true).shake = shake;
-		B.Add<IntervalShake>("intervalShake", table);
+		IntervalShake interval = B.Add<IntervalShake>("intervalShake", table);
+		interval.shake = interval.gameObject.AddComponent<RandomShake>();
 		B.Add<IntervalAnim>("intervalAnim", table).mAnim = Anim("anim", table, 1f);
+		Anim("animDelay", table, 1f).gameObject.AddComponent<AnimDelay>();
 		BirdController birds = B.Add<BirdController>("birds", table);
 		birds.birdAnim = new Animation[4];
 		for (int i = 0; i < 4; i++) birds.birdAnim[i] = Anim("bird" + i, birds.gameObject, 2f + i);
 		Rendered(B.Add<TextureScrollAlways>("textureScroll", table).gameObject);
 		// teleports and roads
-		Part<Teleport>("teleport", -2f, 0f, true).isUp = true;
+		Teleport teleport = Part<Teleport>("teleport", -2f, 0f, true);
+		teleport.isUp = true;
+		Target(teleport, "target", 2f, 5f);
 		RoadGroup roads = B.Add<RoadGroup>("roads", table);
 		roads.road = new MovingGradually[2];
 		for (int i = 0; i < 2; i++) {
@@ -96,19 +101,23 @@ public static partial class TableScene {
 		roadEffect.windowEffect = new[] { Effect<Effect>("window0", false), Effect<Effect>("window1", false) };
 		TeleportDynamic dynamic = Part<TeleportDynamic>("teleportDynamic", -2f, 1f, true);
 		dynamic.roadGroup = roads;
+		Target(dynamic, "defaultTarget", -2f, 5f);
+		Target(dynamic, "newTarget", -1f, 5f);
 		Part<TeleportDynamicReset>("teleportReset", -2f, 2f, true).td = dynamic;
-		Part<TeleportDynamicByLight>("teleportByLight", -2f, 3f, true).lightGroup = lights;
-		PushObject push = Part<PushObject>("push", 1f, 1f, true);
-		B.Set(push, table, "target");
-		push.target.position = new Vector3(1f, 3f, 0f);
-		Acceleration ramp = Part<Acceleration>("acceleration", 0f, -2f, true);
-		B.Set(ramp, table, "target");
-		ramp.target.position = new Vector3(0f, 2f, 0f);
+		TeleportDynamicByLight byLights = Part<TeleportDynamicByLight>("teleportByLight", -2f, 3f, true);
+		byLights.lightGroup = lights;
+		Target(byLights, "defaultTarget", -2f, 5.5f);
+		Target(byLights, "newTarget", -1f, 5.5f);
+		Target(Part<PushObject>("push", 1f, 1f, true), "target", 1f, 3f);
+		Target(Part<Acceleration>("acceleration", 0f, -2f, true), "target", 0f, 2f);
 		// the rest: messages, stuck resets, golden ball
 		Part<StuckReset>("stuckReset", 2.5f, -2f);
 		Part<StuckResetInBumper>("stuckBumper", 2.5f, -1f);
 		foreach (FlipperController f in table.GetComponentsInChildren<FlipperController>()) f.gameObject.AddComponent<StuckResetInFlipper>();
 		Part<GoldenBallOnTrigger>("goldenBallTrigger", 0f, 1f, true);
+		Part<Thrilling>("Thrilling", 0f, 2.2f);
+		Part<SoundOnTrigger>("soundTrigger", 0.5f, 0f, true).sound = Sound.HIT;
+		Part<SoundOnCollision>("soundCollision", 0.5f, -0.5f).gameObject.AddComponent<AudioSource>().clip = B.Clip<AudioClip>("collision", 0.5f);
 		MessageOnTrigger message = Part<MessageOnTrigger>("messageTrigger", 0.5f, 1f, true);
 		message.point = 1000;
 		message.isPlay = true;
@@ -116,7 +125,7 @@ public static partial class TableScene {
 		message.sound = new[] { Sound.PIRATE_TREASURE, Sound.SNOW_RING, Sound.MAGIC_TREE, Sound.WEST_CROSSFIRE }[index];
 		Switches(door0, door1, lights, inOrder, order, roads, warehouse);
 		if (index == 0) Pirate(lights);
-		if (index == 1) TakeIn("snowTree", Effect<Effect>("treeLight", false));
+		if (index == 1) Tree(TakeIn("snowTree", Effect<Effect>("treeLight", false)));
 		if (index == 2) dynamic.gameObject.AddComponent<MessageOnMagicSchool>();
 		if (index == 3) Westbar(warehouse);
 	}
@@ -251,6 +260,18 @@ public static partial class TableScene {
 		B.Set(take, table, "target");
 		take.target.position = go.transform.position + Vector3.up;
 		return take;
+	}
+
+	/// <summary>The snow tree, which shakes now and then and turns when the ball is taken in.</summary>
+	static void Tree(TakeInOut take) {
+		GameObject tree = B.Put(take, "treeShake", table);
+		tree.GetComponent<IntervalShake>().shake = tree.AddComponent<RandomShake>();
+		take.treeRotate = tree.AddComponent<OscillationRotation>();
+	}
+
+	/// <summary>The point named after owner's field, at x, y.</summary>
+	static void Target(Component owner, string field, float x, float y) {
+		B.Put(owner, field, table).transform.position = new Vector3(x, y, 0f);
 	}
 
 	static TextureScroll Reel(string name, string onScrollEnter, int items) {

@@ -1,5 +1,4 @@
 // Scenes "Map0".."Map3": a table, with the parts every table uses and the special parts of its own.
-using System;
 using UnityEngine;
 using B = Build;
 
@@ -29,6 +28,8 @@ public static partial class TableScene {
 		ball.AddComponent<SphereCollider>();
 		ball.AddComponent<MeshRenderer>();
 		ball.AddComponent<StuckDetection>();
+		ball.AddComponent<DontGoThroughThings>();
+		ball.AddComponent<VelocityController>();
 		B.Add<Shadow>("Shadow", shadow).target = ball.transform;
 		BallController balls = B.Add<BallController>("BallController", table);
 		B.Set(balls, table, "reviveTransform", "targetTransform");
@@ -39,9 +40,7 @@ public static partial class TableScene {
 		B.Add<ExtraLife>("ExtraLife", table);
 		B.Add<ShakeDetection>("ShakeDetection", table);
 		B.Add<CameraZoom>("CameraZoom", table);
-		SoundManager sounds = B.Add<SoundManager>("SoundManager", table);
-		sounds.sound = new AudioSource[Enum.GetValues(typeof(Sound)).Length];
-		for (int i = 0; i < sounds.sound.Length; i++) (sounds.sound[i] = B.Add<AudioSource>("sound" + i, sounds.gameObject)).clip = B.Clip<AudioClip>(((Sound)i).ToString(), 0.5f);
+		B.Sounds(table);
 		Part<ReadyGo>("Plunger", -2.2f, -3.8f);
 		Part<Shooter>("Shooter", -2.2f, -4f);
 		Part<ShooterTrigger>("ShooterTrigger", -2.2f, 2f, true);
@@ -96,6 +95,7 @@ public static partial class TableScene {
 		ui = B.Obj("UI Root");
 		UIExtra extra = B.Add<UIExtra>("UIExtra", ui);
 		UIPause pause = Window(extra, "pauseWindow").AddComponent<UIPause>();
+		B.Add<UILabel>("UIGetRecord", pause.gameObject).gameObject.AddComponent<UIGetRecord>();
 		extra.challenge = pause.challenge = B.Add<UISprite>("challenge", ui);
 		extra.challenge.gameObject.AddComponent<UIGetChallenge>().challenge = extra.challenge.gameObject;
 		Window(extra, "rateWindow").AddComponent<UIRating>();

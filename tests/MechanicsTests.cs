@@ -42,11 +42,17 @@ public class MechanicsTests {
 	}
 
 	[Fact]
-	public void TeleportsAndRoads() {
-		Assert.Contains("alphaText: MAGIC SCHOOL", Play(2, "hit teleportDynamic", "wait 0.3", "show"));
-		string output = Play(1, "hit snowTree 0 -5 0", "hit snowTree 0 5 0", "wait 0.3", "show", "wait 2.5", "hit roadTrigger0 0 5 0", "hit roadTrigger1 0 5 0", "wait 1", "show");
-		Assert.Contains("alphaText: MERRY CHRISTMAS", output);
-		Assert.Contains("alphaText: MYSTERY FOREST OPEN", output);
+	public void T10_TeleportsAndRoads() {
+		// each teleport lands on its default target, then on its new one once the light group flickers or the roads are up
+		string[] shows = Shows(Play(2, "hit teleportByLight 0 5 0", "wait 1.1", "show", "hit light0", "hit light1", "hit lightsTrigger", "wait 0.1", "hit teleportByLight 0 5 0", "wait 1.1", "show",
+			"hit teleportDynamic 0 5 0", "wait 1.1", "show", "hit roadTrigger0 0 5 0", "hit roadTrigger1 0 5 0", "wait 1", "hit teleportDynamic 0 5 0", "wait 1.1", "show"));
+		Assert.StartsWith("default at -2 5.5 0", shows[1]);
+		Assert.StartsWith("default at -1 5.5 0", shows[2]);
+		Assert.Contains("alphaText: MAGIC SCHOOL", shows[2]);
+		Assert.StartsWith("default at -2 5 0", shows[3]);
+		Assert.Contains("alphaText: MYSTERY FOREST OPEN", shows[3]);
+		Assert.StartsWith("default at -1 5 0", shows[4]);
+		Assert.Contains("alphaText: MERRY CHRISTMAS", Play(1, "hit snowTree 0 -5 0", "hit snowTree 0 5 0", "wait 0.3", "show"));
 	}
 
 	[Fact]
@@ -195,11 +201,12 @@ public class MechanicsRules {
 	}
 
 	[Fact]
-	public void EffectsFlamesAndShakesComeAndGo() {
+	public void T9_EffectsFlamesAndShakesComeAndGo() {
 		Play(0);
 		GameObject effect = Find<Effect>("effect").target, flame = Find<Flame>("flame").flameTransform.gameObject;
 		RandomShake shake = Find<RandomShake>("shake");
 		Vector3 at = shake.target.position;
+		Assert.False(flame.activeSelf);
 		Run("hit effectTrigger", "hit flame", "hit effectSwitch", "hit shakeTrigger", "wait 0.1");
 		Assert.True(effect.activeSelf && flame.activeSelf && Find<Effect>("switchEffect").target.activeSelf);
 		Assert.NotEqual(at, shake.target.position);

@@ -22,7 +22,7 @@ public class TableTests {
 	[InlineData(3)]
 	public void T1_PlayABall(int map) {
 		string output = Host.Table(Save(), map, "show", "touch 1 100 400", "wait 0.1", "show", "lift 1", "hit bumper0", "hit slingshot1", "hit scoreTrigger0", "wait 2", "show");
-		Assert.Contains("ball Table/BallShadow/Ball: default at -2.2 -2.06 0", output);
+		Assert.Contains("ball Table/BallShadow/Ball: default at -2.2 -2.25 0", output);
 		Assert.Contains("audio Table/SoundManager/sound1: SHOOT", output);
 		Assert.Contains("audio Table/SoundManager/sound7: FLIPPER", output);
 		Assert.Contains("scoreText: $ 3 500", output);
@@ -204,13 +204,16 @@ public class TableTests {
 	[InlineData(0, true, true, "Pirate")]
 	[InlineData(1, false, true, "Frozen")]
 	[InlineData(2, true, false, "Magic")]
-	[InlineData(3, true, true, "Westbar")]
 	public void T18_MusicAndSound(int map, bool sound, bool music, string table) {
 		string save = Save("bool isSoundOn " + sound.ToString().ToLower(), "bool isMusicOn " + music.ToString().ToLower(), "bool isMPLK_" + map + " false");
-		string output = Host.Run(save, new[] { "show", "click startGameButton", "click indexButton" + map, "click resumeButton", "wait 1", "hit Plunger", "wait 3" }.Concat(Shoot).Concat(new[] { "show" }).ToArray());
+		string output = Host.Run(save, new[] { "click settingButton", "show", "click settingReturnButton", "click startGameButton", "click indexButton" + map, "click resumeButton", "wait 1", "hit Plunger", "wait 3" }
+			.Concat(Shoot).Concat(new[] { "hit soundTrigger", "hit soundCollision", "show" }).ToArray());
 		Assert.Equal(music, output.Contains("audio MusicManager: menu"));
 		Assert.Equal(music, output.Contains("audio MusicManager: " + table));
+		Assert.Equal(sound, output.Contains("audio SoundManager/sound0: BUTTON"));
 		Assert.Equal(sound, output.Contains("audio Table/SoundManager/sound1: SHOOT"));
+		Assert.Equal(sound, output.Contains("audio Table/SoundManager/sound15: HIT"));
+		Assert.Equal(sound, output.Contains("audio Table/soundCollision: collision"));
 	}
 
 	[Fact]

@@ -66,7 +66,7 @@ public class UICamera : MonoBehaviour {
 	}
 
 	static void Notify(GameObject go, string funcName, object obj) {
-		if (go != null && go.activeInHierarchy) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+		if (go != null) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 	}
 
 	// A tap on go, as NGUI delivers it: OnPress(true), OnPress(false), then OnClick (each to the

@@ -288,6 +288,7 @@ namespace UnityEngine {
 		}
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
+			if (!activeInHierarchy) return;
 			bool received = false;
 			foreach (Component c in components.ToArray()) {
 				if (c is MonoBehaviour && !c.destroyed) received |= Engine.Send(c, methodName, value, true);
