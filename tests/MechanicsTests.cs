@@ -20,7 +20,7 @@ public class MechanicsTests {
 	}
 
 	[Fact]
-	public void MissionsRewardAndEverySecondGivesABall() {
+	public void T7_MissionsRewardAndEverySecondGivesABall() {
 		string output = Play(0, new[] { "hit MissionController", "wait 0.3", "show" }.Concat(AnyMission).Concat(new[] { "show", "wait 2.5", "hit MissionController" })
 			.Concat(AnyMission).Concat(new[] { "wait 2.6", "show" }).ToArray());
 		Assert.Contains("alphaText: NEW MISSION", output);
@@ -29,7 +29,7 @@ public class MechanicsTests {
 	}
 
 	[Fact]
-	public void DoorsAndLights() {
+	public void T8_DoorsAndLights() {
 		string output = Play(0, "hit bumperLight0", "hit bumperLight2", "hit bumper0 0 5 0", "show", "hit lightSwitch", "hit lightSwitch", "wait 1",
 			"hit doorTrigger0 0 -5 0", "hit reviveLight0", "hit reviveLight1", "hit reviveTrigger", "wait 0.3", "show", "wait 3",
 			"hit doorTrigger0 0 5 0", "hit reviveLight0", "hit reviveLight1", "hit reviveTrigger", "wait 0.3", "show", "wait 2.5",
@@ -56,7 +56,7 @@ public class MechanicsTests {
 	}
 
 	[Fact]
-	public void SaverDropsAndGoldenBallEnds() {
+	public void T11_SaverDropsAndGoldenBallEnds() {
 		string output = Play(0, "wait 2.5", "show", "hit goldenBallTrigger", "wait 0.3", "show", "wait 20", "show");
 		string[] shows = Shows(output);
 		Assert.Contains("audio Table/SoundManager/sound8: SAVER_BOX", shows[1]);
@@ -76,7 +76,7 @@ public class MechanicsTests {
 
 }
 
-// The rules under the mechanics and the designer switches (T20), in-process on the example's scenes.
+// The rules under the mechanics, the designer switches (T20) and the table guide's pan (M11), in-process on the example's scenes.
 [Collection("game statics")]
 public class MechanicsRules {
 	static void Play(int map, params string[] commands) {
@@ -217,7 +217,20 @@ public class MechanicsRules {
 	}
 
 	[Fact]
-	public void DesignerSwitchesActInPlay() {
+	public void M11_TableGuideShowsTheCurrentTableAndPans() {
+		SaveTests.FreshFolder();
+		Program.Start();
+		Run("click startGameButton", "click nextButton", "click guideButton");
+		Transform page = Program.Find("mapGuide1").transform;
+		Assert.Null(Program.Find("mapGuide0"));
+		Assert.Equal("Frozen guide", page.Find("title").GetComponent<UILabel>().text);
+		float x = page.localPosition.x;
+		Run("touch 0 300 400", "touch 0 100 400", "lift 0");
+		Assert.True(page.localPosition.x < x);
+	}
+
+	[Fact]
+	public void T20_DesignerSwitchesActInPlay() {
 		Play(0);
 		Find<TestWarehouse>("testWarehouse").test = true;
 		Find<TestLight>("testLight").isBright = true;

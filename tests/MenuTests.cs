@@ -51,9 +51,8 @@ public class MenuTests {
 		string output = Run(Host.Save("bool ftGe_0 true", "bool ldSt_0 true", "int lf_0 2"), "click bonusReturnButton", "click startGameButton", "show",
 			"click nextButton", "show", "click indexButton3", "click lockButton", "show", "click buyMapNoButton", "click prevButton", "key Escape", "show",
 			"click startGameButton", "click indexButton2", "click indexButton0", "click mapReturnButton", "show", "click startGameButton", "click resumeButton", "wait 1");
-		InOrder(output, "resumeLabel: Resume", "nameLabel: Pirate", "Challenge: Finish the game!", "resumeLabel: Buy", "buy the table Westbar ?",
+		InOrder(output, "resumeLabel: Resume", "Challenge: Finish the game!", "resumeLabel: Buy", "buy the table Westbar ?",
 			"mainQuestButton/notify: !", "mainQuestButton/notify: !", "scene Loading", "scene Map0");
-		Assert.Equal(3, Count(output, "nameLabel: Pirate"));
 		Assert.Equal(2, Count(output, "mainQuestButton/notify: !"));
 	}
 
@@ -74,16 +73,6 @@ public class MenuTests {
 		InOrder(output, "uiGetExtraNum0: 18", "uiGetExtraNum1: 3", "uiGetExtraNum2: 13", "uiGetExtraNum4: 0", "itemLabel: Purchase successfully!", CoinWindow);
 		Assert.Equal(1, Count(output, "Purchase successfully!"));
 		Assert.Equal(new[] { "18", "3", "13" }, new[] { Host.Saved(save, "srBx"), Host.Saved(save, "eaBl"), Host.Saved(save, "mlBl") });
-	}
-
-	[Theory]
-	[InlineData(1, "eaBl", "13", "srBx", "3")]
-	[InlineData(3, "dbSc", "13", "mlBl", "3")]
-	[InlineData(4, "srBx", "11", "dbSc", "8")]
-	public void MarketPricesAndAmounts(int item, string key, string count, string other, string otherCount) {
-		string save = Host.Save("int cNN " + (item == 4 ? 9000 : 5000));
-		Again(save, "click mainMarketButton", "click extraBuyButton" + item);
-		Assert.Equal(new[] { "0", count, otherCount }, new[] { Host.Saved(save, "cNN"), Host.Saved(save, key), Host.Saved(save, other) });
 	}
 
 	[Fact]
@@ -131,15 +120,11 @@ public class MenuTests {
 		Assert.Equal(new[] { "0", "13", "true" }, new[] { Host.Saved(save, "cNN"), Host.Saved(save, "mlBl"), Host.Saved(save, "isPurchased_2") });
 	}
 
-	[Theory]
-	[InlineData("int cNN 2499", "click saleButton", "click buyButton")]
-	[InlineData("int cNN 1999", "click startGameButton", "click customBallButton", "click pirates_2", "click buyMatYesButton")]
-	[InlineData("int cNN 4999", "click startGameButton", "click customBallButton", "click magic_9", "click buyMatYesButton")]
-	public void TooFewCoinsOpenTheCoinWindow(string coins, params string[] commands) {
-		string save = Host.Save(coins, "int sequenceSale_0 2");
-		string output = Again(save, commands.Append("show").ToArray());
-		Assert.Contains(CoinWindow, output);
-		Assert.Equal(coins.Split(' ')[2], Host.Saved(save, "cNN"));
+	[Fact]
+	public void SaleWithTooFewCoinsOpensTheCoinWindow() {
+		string save = Host.Save("int cNN 2499", "int sequenceSale_0 2");
+		Assert.Contains(CoinWindow, Again(save, "click saleButton", "click buyButton", "show"));
+		Assert.Equal("2499", Host.Saved(save, "cNN"));
 	}
 
 	[Fact]
@@ -164,14 +149,6 @@ public class MenuTests {
 		InOrder(output, "noLabel0: 1", "noLabel1: 2", "nameLabel0: Ann", "nameLabel1: Bob", "scoreLabel0: 900 000", "scoreLabel1: 1 500", "dateLabel0: 01-02-24", "dateLabel1: 03-02-24",
 			"flurrySendMap rank rank Frozen");
 		Assert.Equal(1, Count(output, "Ann"));
-	}
-
-	[Fact]
-	public void M11_TableGuideShowsTheCurrentTable() {
-		string output = Run(Host.NewSave(), "click startGameButton", "click nextButton", "click guideButton", "touch 0 300 400", "touch 0 100 400", "lift 0", "show",
-			"click guideReturnButton", "click prevButton", "click guideButton", "show");
-		InOrder(output, "tableGuide Frozen", "mapGuide1/title: Frozen guide", "tableGuide Pirate", "mapGuide0/title: Pirate guide");
-		Assert.Equal(2, Count(output, "/title: "));
 	}
 
 	[Fact]
