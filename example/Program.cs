@@ -93,7 +93,7 @@ public static class Program {
 		if (ball == null || other == null) return;
 		Vector3 velocity = words.Length >= 5 ? new Vector3(Number(words[2]), Number(words[3]), Number(words[4])) : Vector3.zero;
 		if (words.Length >= 5 && ball.GetComponent<Rigidbody>() != null) ball.GetComponent<Rigidbody>().velocity = velocity;
-		Physics.HostContact(ball, other, velocity);
+		Physics.HostContact(ball, other);
 	}
 
 	static void Show() {

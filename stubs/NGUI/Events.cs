@@ -1,16 +1,14 @@
 // Stand-in for the NGUI plug-in's event side (UIEventListener, UICamera): no raycasts; the host names the
-// object the player touches and UICamera's static helpers send it NGUI's messages (OnPress, OnClick, OnDrag).
+// object the player touches and UICamera's static helpers send it NGUI's messages (OnPress, OnClick).
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour {
 	public delegate void VoidDelegate(GameObject go);
 	public delegate void BoolDelegate(GameObject go, bool state);
-	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
 	public VoidDelegate onClick;
 	public BoolDelegate onPress;
-	public VectorDelegate onDrag;
 
 	void OnClick() {
 		if (onClick != null) onClick(gameObject);
@@ -18,10 +16,6 @@ public class UIEventListener : MonoBehaviour {
 
 	void OnPress(bool isPressed) {
 		if (onPress != null) onPress(gameObject, isPressed);
-	}
-
-	void OnDrag(Vector2 delta) {
-		if (onDrag != null) onDrag(gameObject, delta);
 	}
 
 	public static UIEventListener Get(GameObject go) {
@@ -79,21 +73,10 @@ public class UICamera : MonoBehaviour {
 		return true;
 	}
 
-	// The finger goes down on go (pressed) or lifts from it: OnPress(pressed); a scroll view above go follows.
+	// The finger goes down on go (pressed) or lifts from it: OnPress(pressed).
 	public static bool Press(GameObject go, bool pressed) {
 		if (pressed && !IsInteractive(go)) return false;
 		Notify(go, "OnPress", pressed);
-		UIScrollView sv = NGUITools.FindInParents<UIScrollView>(go);
-		if (sv != null && sv.enabled) sv.Press(pressed);
-		return true;
-	}
-
-	// The held finger moves by delta pixels over go: OnDrag(delta); a scroll view above go is dragged.
-	public static bool Drag(GameObject go, Vector2 delta) {
-		if (!IsInteractive(go)) return false;
-		Notify(go, "OnDrag", delta);
-		UIScrollView sv = NGUITools.FindInParents<UIScrollView>(go);
-		if (sv != null && sv.enabled) sv.Drag(delta);
 		return true;
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for the NGUI plug-in's layout parts (UIGrid, UIScrollView, UICenterOnChild): children laid out in
-// cells, a scroll view moved by drags, centring snaps at once (no spring animation, no clipping).
+// cells, a scroll view that is never dragged, centring snaps at once (no spring animation, no clipping).
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour {
@@ -47,16 +47,12 @@ public class UIScrollView : MonoBehaviour {
 
 	public Movement movement = Movement.Horizontal;
 
-	public delegate void OnDragNotification();
-	public OnDragNotification onDragFinished;
-
-	bool mPressed;
-	bool mDragStarted;
 	bool mOriginSet;
 	Vector3 mOrigin;
 
+	// The host has no drag command: the view is never dragged.
 	public bool isDragging {
-		get { return mPressed && mDragStarted; }
+		get { return false; }
 	}
 
 	public bool canMoveHorizontally {
@@ -81,27 +77,6 @@ public class UIScrollView : MonoBehaviour {
 		mOrigin = transform.localPosition;
 	}
 
-	public void Press(bool pressed) {
-		if (pressed) {
-			mPressed = true;
-			mDragStarted = false;
-			return;
-		}
-		if (!mPressed) return;
-		bool dragged = mDragStarted;
-		mPressed = false;
-		mDragStarted = false;
-		if (dragged && onDragFinished != null) onDragFinished();
-	}
-
-	public void Drag(Vector2 delta) {
-		if (!mPressed) return;
-		mDragStarted = true;
-		EnsureOrigin();
-		Vector3 move = new Vector3(canMoveHorizontally ? delta.x : 0f, canMoveVertically ? delta.y : 0f, 0f);
-		transform.localPosition = transform.localPosition + move;
-	}
-
 	// Moves the content so that the scroll-view-space point p is in the view's centre.
 	public void MoveToCenter(Vector3 p) {
 		Vector3 offset = p - viewCenter;
@@ -109,14 +84,6 @@ public class UIScrollView : MonoBehaviour {
 		if (!canMoveVertically) offset.y = 0f;
 		offset.z = 0f;
 		transform.localPosition = transform.localPosition - offset;
-	}
-
-	void OnPress(bool pressed) {
-		Press(pressed);
-	}
-
-	void OnDrag(Vector2 delta) {
-		Drag(delta);
 	}
 }
 
@@ -133,18 +100,8 @@ public class UICenterOnChild : MonoBehaviour {
 	}
 
 	UIScrollView FindScrollView() {
-		if (mScrollView == null) {
-			mScrollView = NGUITools.FindInParents<UIScrollView>(gameObject);
-			if (mScrollView != null) {
-				mScrollView.onDragFinished -= OnDragFinished;
-				mScrollView.onDragFinished += OnDragFinished;
-			}
-		}
+		if (mScrollView == null) mScrollView = NGUITools.FindInParents<UIScrollView>(gameObject);
 		return mScrollView;
-	}
-
-	void OnDragFinished() {
-		if (enabled) Recenter();
 	}
 
 	// Centres on the active child nearest to the view's centre.

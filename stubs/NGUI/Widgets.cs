@@ -72,7 +72,8 @@ public class UIPanel : UIRect {
 }
 
 public class UIButton : MonoBehaviour {
-	// As in NGUI: the button is enabled while its collider is; without a collider, the component itself.
+	// Enabled while the component is enabled and its collider (if any) is; setting it switches the collider,
+	// or the component itself when there is no collider.
 	public bool isEnabled {
 		get {
 			if (!enabled) return false;
@@ -99,11 +100,6 @@ public class UIInput : MonoBehaviour {
 			mValue = value ?? "";
 			UpdateLabel();
 		}
-	}
-
-	public string text {
-		get { return value; }
-		set { this.value = value; }
 	}
 
 	public string defaultText {

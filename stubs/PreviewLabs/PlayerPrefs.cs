@@ -55,7 +55,6 @@ namespace PreviewLabs {
 		public static bool GetBool(string key) { return Get(key, false); }
 		public static bool GetBool(string key, bool defaultValue) { return Get(key, defaultValue); }
 		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
 		public static long GetLong(string key) { return Get(key, 0L); }
 		public static long GetLong(string key, long defaultValue) { return Get(key, defaultValue); }
 		public static string GetString(string key) { return Get(key, ""); }

@@ -24,20 +24,8 @@ namespace UnityEngine {
 			return result == null ? default(T) : (T)Convert.ChangeType(result, typeof(T));
 		}
 
-		public void CallStatic(string methodName, params object[] args) {
-			Invoke(methodName, args);
-		}
-
-		public T CallStatic<T>(string methodName, params object[] args) {
-			return Call<T>(methodName, args);
-		}
-
 		public T GetStatic<T>(string fieldName) {
 			if (fieldName == "currentActivity" && typeof(T) == typeof(AndroidJavaObject)) return (T)(object)Activity.current;
-			return default(T);
-		}
-
-		public T Get<T>(string fieldName) {
 			return default(T);
 		}
 
@@ -71,8 +59,6 @@ namespace UnityEngine {
 				return 0;
 			case "internalGetServerTime":
 				return DateTimeOffset.Now.ToUnixTimeMilliseconds();
-			case "internalGetTimeLeft":
-				return (long)(DateTime.Today.AddDays(1) - DateTime.Now).TotalMilliseconds;
 			case "internalGetBonusDayCount":
 				return lastBonus == DateTime.Today ? -1 : bonusDays % 7;
 			case "internalGetBonusAlreadyGet":
@@ -84,7 +70,7 @@ namespace UnityEngine {
 				}
 				return null;
 			case "getModel":
-				return "Pixel 8";
+				return SystemInfo.deviceModel;
 			case "getCpuType":
 				return "arm64-v8a";
 			}

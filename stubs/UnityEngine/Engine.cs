@@ -157,14 +157,12 @@ namespace UnityEngine {
 			}
 			objects.RemoveAll(o => o.destroyed);
 			Application.loadedLevelName = name;
-			Time.timeSinceLevelLoad = 0f;
 			suspended++;
 			try {
 				if (sceneLoader != null) sceneLoader(name);
 			} finally {
 				Resume();
 			}
-			foreach (MonoBehaviour mb in Behaviours()) Send(mb, "OnLevelWasLoaded", Application.loadedLevel, false);
 		}
 
 		static IEnumerable<MonoBehaviour> Behaviours() {
@@ -185,12 +183,9 @@ namespace UnityEngine {
 			}
 		}
 
-		/// <summary>Runs one frame of dt seconds (real time): fixed steps, Start, Update, coroutines, LateUpdate, OnGUI, then destroys and a requested scene load.</summary>
+		/// <summary>Runs one frame of dt seconds: fixed steps, Start, Update, coroutines, LateUpdate, OnGUI, then destroys and a requested scene load.</summary>
 		public static void Frame(float dt) {
-			Time.unscaledDeltaTime = dt;
-			Time.realtimeSinceStartup += dt;
-			float scaled = dt * Time.timeScale;
-			fixedAccum += scaled;
+			fixedAccum += dt;
 			while (fixedAccum >= Time.fixedDeltaTime - 1e-6f && Time.fixedDeltaTime > 0f) {
 				fixedAccum -= Time.fixedDeltaTime;
 				inFixed = true;
@@ -202,10 +197,8 @@ namespace UnityEngine {
 					inFixed = false;
 				}
 			}
-			Time.frameDelta = scaled;
-			Time.time += scaled;
-			Time.timeSinceLevelLoad += scaled;
-			Time.frameCount++;
+			Time.frameDelta = dt;
+			Time.time += dt;
 			RunStarts();
 			Broadcast("Update");
 			foreach (MonoBehaviour mb in live.ToArray().OfType<MonoBehaviour>()) {
@@ -266,11 +259,6 @@ namespace UnityEngine {
 			}
 			c.destroyed = true;
 			live.Remove(c);
-		}
-
-		internal static MethodInfo FindMethod(Type type, string name) {
-			MethodInfo[] found = FindMethods(type, name);
-			return found.Length > 0 ? found[0] : null;
 		}
 
 		static MethodInfo[] FindMethods(Type type, string name) {

@@ -7,8 +7,6 @@ namespace UnityEngine {
 
 	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-
 	public class AnimationClip : Object {
 		public float length;
 		public WrapMode wrapMode;
@@ -88,10 +86,6 @@ namespace UnityEngine {
 			return clip != null && Play(clip.name);
 		}
 
-		public bool Play(PlayMode mode) {
-			return Play();
-		}
-
 		public bool Play(string animation) {
 			AnimationState s = this[animation];
 			if (s == null) return false;
@@ -100,18 +94,6 @@ namespace UnityEngine {
 			s.started = Time.time;
 			s.startAt = s.speed < 0f && s.startAt <= 0f ? s.clip.length : (s.Playing(wrapMode) ? s.time : (s.speed < 0f ? s.clip.length : 0f));
 			return true;
-		}
-
-		public bool Play(string animation, PlayMode mode) {
-			return Play(animation);
-		}
-
-		public void CrossFade(string animation) {
-			Play(animation);
-		}
-
-		public void CrossFade(string animation, float fadeLength) {
-			Play(animation);
 		}
 
 		public void Stop() {
@@ -144,7 +126,6 @@ namespace UnityEngine {
 
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
-		public float volume = 1f;
 		public bool loop;
 		float started = float.NegativeInfinity, pausedAt = -1f;
 
@@ -165,14 +146,6 @@ namespace UnityEngine {
 			pausedAt = -1f;
 		}
 
-		public void Play(ulong delay) {
-			Play();
-		}
-
-		public void PlayOneShot(AudioClip clip) {}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale) {}
-
 		public void Stop() {
 			started = float.NegativeInfinity;
 			pausedAt = -1f;
@@ -183,24 +156,11 @@ namespace UnityEngine {
 		}
 	}
 
-	public class Texture : Object {
-		public int width;
-		public int height;
-	}
-
-	public class Texture2D : Texture {}
-
-	public class Shader : Object {
-		public static Shader Find(string name) {
-			return new Shader { name = name };
-		}
-	}
+	public class Shader : Object {}
 
 	public class Material : Object {
 		public Color color = Color.white;
-		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
-		public Vector2 mainTextureScale = Vector2.one;
 		public Shader shader;
 		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 
@@ -211,9 +171,7 @@ namespace UnityEngine {
 		public Material(Material source) {
 			name = source.name;
 			color = source.color;
-			mainTexture = source.mainTexture;
 			mainTextureOffset = source.mainTextureOffset;
-			mainTextureScale = source.mainTextureScale;
 			shader = source.shader;
 			properties = new Dictionary<string, object>(source.properties);
 		}
@@ -261,13 +219,6 @@ namespace UnityEngine {
 
 	public class MeshRenderer : Renderer {}
 
-	public class SkinnedMeshRenderer : Renderer {}
-
-	public class LineRenderer : Renderer {
-		public void SetPosition(int index, Vector3 position) {}
-
-	}
-
 	public class Mesh : Object {
 		public Vector3[] vertices = new Vector3[0];
 		public Vector2[] uv = new Vector2[0];
@@ -288,11 +239,6 @@ namespace UnityEngine {
 			}
 			set { sharedMesh = value; }
 		}
-	}
-
-	public class Light : Behaviour {
-		public Color color = Color.white;
-		public float range = 10f;
 	}
 
 	public class Camera : Behaviour {
@@ -336,22 +282,5 @@ namespace UnityEngine {
 			return transform.position + transform.rotation * local;
 		}
 
-	}
-
-	public class AudioListener : Behaviour {
-		public static float volume = 1f;
-		public static bool pause;
-	}
-
-	public class ParticleSystem : Component {
-		public bool isPlaying;
-
-		public void Play() {
-			isPlaying = true;
-		}
-
-		public void Stop() {
-			isPlaying = false;
-		}
 	}
 }

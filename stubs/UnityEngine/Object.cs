@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine {
 
@@ -275,18 +274,6 @@ namespace UnityEngine {
 			foreach (Transform child in t.children) CollectInChildren(child, includeInactive, list);
 		}
 
-		public void SendMessage(string methodName) {
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value) {
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options) {
-			SendMessage(methodName, null, options);
-		}
-
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			if (!activeInHierarchy) return;
 			bool received = false;
@@ -295,26 +282,6 @@ namespace UnityEngine {
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver) {
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-			}
-		}
-
-		public void BroadcastMessage(string methodName) {
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter) {
-			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options) {
-			BroadcastMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) {
-			if (!activeInHierarchy) return;
-			SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-			foreach (Transform child in transform.children.ToArray()) {
-				child.gameObject.BroadcastMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 
@@ -392,15 +359,6 @@ namespace UnityEngine {
 		public Component[] GetComponentsInChildren(Type type) { return owner.GetComponentsInChildren(type); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return owner.GetComponentsInChildren(type, includeInactive); }
 
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { owner.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { owner.BroadcastMessage(methodName, parameter); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { owner.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { owner.BroadcastMessage(methodName, parameter, options); }
-
 		public Renderer renderer { get { return owner.renderer; } }
 		public Rigidbody rigidbody { get { return owner.rigidbody; } }
 		public Collider collider { get { return owner.collider; } }
@@ -435,67 +393,9 @@ namespace UnityEngine {
 			return co;
 		}
 
-		public Coroutine StartCoroutine(string methodName) {
-			return StartCoroutine(methodName, null);
-		}
-
-		public Coroutine StartCoroutine(string methodName, object value) {
-			MethodInfo m = Engine.FindMethod(GetType(), methodName);
-			object result = m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null);
-			return StartCoroutine((IEnumerator)result);
-		}
-
-		public void StopCoroutine(string methodName) {
-			foreach (Coroutine co in coroutines.ToArray()) {
-				if (co.methodName == methodName) co.done = true;
-			}
-		}
-
-		public void StopCoroutine(IEnumerator routine) {
-			foreach (Coroutine co in coroutines.ToArray()) {
-				if (co.Runs(routine)) co.done = true;
-			}
-		}
-
-		public void StopCoroutine(Coroutine routine) {
-			if (routine != null) routine.done = true;
-		}
-
 		public void StopAllCoroutines() {
 			foreach (Coroutine co in coroutines) co.done = true;
 			coroutines.Clear();
-		}
-
-		public void Invoke(string methodName, float time) {
-			InvokeRepeating(methodName, time, 0f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate) {
-			StartCoroutine(InvokeLater(methodName, time, repeatRate));
-		}
-
-		IEnumerator InvokeLater(string methodName, float time, float repeatRate) {
-			yield return new WaitForSeconds(time);
-			do {
-				Engine.Send(this, methodName, null, false);
-				if (repeatRate > 0f) yield return new WaitForSeconds(repeatRate);
-			} while (repeatRate > 0f);
-		}
-
-		public void CancelInvoke() {
-			foreach (Coroutine co in coroutines) {
-				if (co.invoke != null) co.done = true;
-			}
-		}
-
-		public void CancelInvoke(string methodName) {
-			foreach (Coroutine co in coroutines) {
-				if (co.invoke == methodName) co.done = true;
-			}
-		}
-
-		public static void print(object message) {
-			Debug.Log(message);
 		}
 	}
 
@@ -517,24 +417,12 @@ namespace UnityEngine {
 		readonly MonoBehaviour owner;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal bool done;
-		internal string methodName, invoke;
 		float waitUntil = -1f;
 		Coroutine waitFor;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) {
 			this.owner = owner;
 			stack.Push(routine);
-			methodName = routine.GetType().Name;
-			int end = methodName.IndexOf('>');
-			if (methodName.StartsWith("<") && end > 0) methodName = methodName.Substring(1, end - 1);
-			if (methodName == "InvokeLater") {
-				FieldInfo f = routine.GetType().GetField("methodName");
-				invoke = f != null ? (string)f.GetValue(routine) : "";
-			}
-		}
-
-		internal bool Runs(IEnumerator routine) {
-			return stack.Contains(routine);
 		}
 
 		internal void Step() {
@@ -591,14 +479,4 @@ namespace UnityEngine {
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute {}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class RangeAttribute : Attribute {
-		public RangeAttribute(float min, float max) {}
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class TooltipAttribute : Attribute {
-		public TooltipAttribute(string tooltip) {}
-	}
 }

@@ -14,10 +14,8 @@ namespace UnityEngine {
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public bool isKinematic;
-		public float mass = 1f;
 		public float drag;
 		public float maxAngularVelocity = 7f;
-		public bool freezeRotation;
 		public RigidbodyInterpolation interpolation;
 
 		public Vector3 position {
@@ -38,18 +36,15 @@ namespace UnityEngine {
 			AddForce(force, ForceMode.Force);
 		}
 
+		// Every body has unit mass: a force acts as an acceleration, an impulse as a velocity change.
 		public void AddForce(Vector3 force, ForceMode mode) {
 			if (isKinematic) return;
 			switch (mode) {
-			case ForceMode.Force: velocity += force * (Time.fixedDeltaTime / mass); break;
+			case ForceMode.Force:
 			case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-			case ForceMode.Impulse: velocity += force / mass; break;
+			case ForceMode.Impulse:
 			case ForceMode.VelocityChange: velocity += force; break;
 			}
-		}
-
-		public void AddForce(float x, float y, float z, ForceMode mode) {
-			AddForce(new Vector3(x, y, z), mode);
 		}
 
 		// Bodies never sleep here: nothing to wake.
@@ -63,7 +58,7 @@ namespace UnityEngine {
 			if (isKinematic || !gameObject.activeInHierarchy) return;
 			transform.position += velocity * dt;
 			float speed = angularVelocity.magnitude;
-			if (speed > 0f && !freezeRotation) transform.rotation = Quaternion.AngleAxis(speed * dt * Mathf.Rad2Deg, angularVelocity / speed) * transform.rotation;
+			if (speed > 0f) transform.rotation = Quaternion.AngleAxis(speed * dt * Mathf.Rad2Deg, angularVelocity / speed) * transform.rotation;
 		}
 	}
 
@@ -93,13 +88,9 @@ namespace UnityEngine {
 		}
 	}
 
-	public class PhysicMaterial : Object {}
-
 	public class Collider : Component {
 		public bool enabled = true;
 		public bool isTrigger;
-		public PhysicMaterial material;
-		public PhysicMaterial sharedMaterial;
 		internal Vector3 size = Vector3.one;
 
 		public Rigidbody attachedRigidbody {
@@ -134,24 +125,12 @@ namespace UnityEngine {
 		}
 	}
 
-	public class CapsuleCollider : Collider {
-		public Vector3 center;
-		public float radius = 0.5f;
-		public float height = 2f;
-	}
-
-	public class MeshCollider : Collider {
-	}
-
 	public struct ContactPoint {
 		public Vector3 point;
 		public Vector3 normal;
-		public Collider thisCollider;
-		public Collider otherCollider;
 	}
 
 	public class Collision {
-		public Vector3 relativeVelocity;
 		public Collider collider;
 		public ContactPoint[] contacts = new ContactPoint[0];
 
@@ -194,11 +173,7 @@ namespace UnityEngine {
 		public float max;
 	}
 
-	public class Joint : Component {
-		public Vector3 axis = Vector3.right;
-	}
-
-	public class HingeJoint : Joint {
+	public class HingeJoint : Component {
 		public JointSpring spring;
 		public bool useSpring;
 		public JointLimits limits;
@@ -208,34 +183,10 @@ namespace UnityEngine {
 	}
 
 	public static class Physics {
-		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		static List<Action> exits = new List<Action>(), due = new List<Action>();
 		static readonly List<Action> stays = new List<Action>();
 
-		public static bool Raycast(Vector3 origin, Vector3 direction) {
-			return false;
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) {
-			return false;
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) {
-			hitInfo = new RaycastHit();
-			return false;
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) {
-			hitInfo = new RaycastHit();
-			return false;
-		}
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) {
-			hitInfo = new RaycastHit();
-			return false;
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) {
 			hitInfo = new RaycastHit();
 			return false;
 		}
@@ -249,10 +200,10 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// The host: the two objects meet, with the given velocity of a relative to b. When either collider is a
-		/// trigger both get OnTriggerEnter(other collider), else OnCollisionEnter(Collision); the Exit follows next frame.
+		/// The host: the two objects meet. When either collider is a trigger both get OnTriggerEnter(other
+		/// collider), else OnCollisionEnter(Collision); the Exit follows next frame.
 		/// </summary>
-		public static void HostContact(GameObject a, GameObject b, Vector3 velocity) {
+		public static void HostContact(GameObject a, GameObject b) {
 			Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
 			bool trigger = (ca != null && ca.isTrigger) || (cb != null && cb.isTrigger);
 			if (trigger) {
@@ -261,8 +212,8 @@ namespace UnityEngine {
 			}
 			Vector3 point = (a.transform.position + b.transform.position) * 0.5f;
 			Vector3 normal = (a.transform.position - b.transform.position).normalized;
-			Collision forA = MakeCollision(cb, ca, velocity, point, normal);
-			Collision forB = MakeCollision(ca, cb, -velocity, point, -normal);
+			Collision forA = MakeCollision(cb, point, normal);
+			Collision forB = MakeCollision(ca, point, -normal);
 			Touch(a, b, "OnCollision", forA, forB);
 		}
 
@@ -281,11 +232,10 @@ namespace UnityEngine {
 			});
 		}
 
-		static Collision MakeCollision(Collider other, Collider self, Vector3 velocity, Vector3 point, Vector3 normal) {
+		static Collision MakeCollision(Collider other, Vector3 point, Vector3 normal) {
 			Collision c = new Collision();
 			c.collider = other;
-			c.relativeVelocity = velocity;
-			c.contacts = new ContactPoint[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } };
+			c.contacts = new ContactPoint[] { new ContactPoint { point = point, normal = normal } };
 			return c;
 		}
 
@@ -301,16 +251,5 @@ namespace UnityEngine {
 			exits = new List<Action>();
 			foreach (Action exit in pending) exit();
 		}
-	}
-
-	public struct Ray {
-		public Vector3 origin;
-		public Vector3 direction;
-
-		public Ray(Vector3 origin, Vector3 direction) {
-			this.origin = origin;
-			this.direction = direction.normalized;
-		}
-
 	}
 }

@@ -10,22 +10,15 @@ namespace UnityEngine {
 	public static class Time {
 		internal static float frameDelta;
 		public static float time;
-		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
-		public static float realtimeSinceStartup;
-		public static float unscaledDeltaTime;
-		public static float timeSinceLevelLoad;
-		public static int frameCount;
 
 		public static float deltaTime {
 			get { return Engine.inFixed ? fixedDeltaTime : frameDelta; }
 		}
 
 		internal static void Reset() {
-			frameDelta = time = realtimeSinceStartup = unscaledDeltaTime = timeSinceLevelLoad = 0f;
-			timeScale = 1f;
+			frameDelta = time = 0f;
 			fixedDeltaTime = 0.02f;
-			frameCount = 0;
 		}
 	}
 
@@ -35,8 +28,6 @@ namespace UnityEngine {
 		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
-		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 
@@ -76,7 +67,7 @@ namespace UnityEngine {
 			int i = touches.FindIndex(t => t.fingerId == id);
 			Vector2 pos = new Vector2(x, y);
 			if (i < 0) {
-				touches.Add(new Touch { fingerId = id, position = pos, phase = TouchPhase.Began, tapCount = 1, deltaTime = Time.unscaledDeltaTime });
+				touches.Add(new Touch { fingerId = id, position = pos, phase = TouchPhase.Began });
 				return;
 			}
 			Touch t = touches[i];
@@ -128,14 +119,6 @@ namespace UnityEngine {
 
 		public static RuntimePlatform platform {
 			get { return RuntimePlatform.Android; }
-		}
-
-		public static int loadedLevel {
-			get {
-				string digits = loadedLevelName.TrimStart("ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz".ToCharArray());
-				int n;
-				return int.TryParse(digits, out n) ? n : 0;
-			}
 		}
 
 		public static string persistentDataPath {
@@ -196,10 +179,6 @@ namespace UnityEngine {
 			Console.WriteLine(exception.GetType().Name + ": " + exception.Message + Environment.NewLine + exception.StackTrace);
 		}
 
-		public static void DrawLine(Vector3 start, Vector3 end) {}
-
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) {}
-
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) {}
 
 	}
@@ -222,6 +201,7 @@ namespace UnityEngine {
 
 	}
 
+	// The phone: the same model the activity's getModel answers.
 	public static class SystemInfo {
 		public static int systemMemorySize {
 			get { return 4096; }
@@ -254,10 +234,6 @@ namespace UnityEngine {
 		public static Object Load(string path, Type systemTypeInstance) {
 			Object found = Load(path);
 			return found != null && systemTypeInstance.IsInstanceOfType(found) ? found : null;
-		}
-
-		public static T Load<T>(string path) where T : Object {
-			return Load(path, typeof(T)) as T;
 		}
 
 		public static void UnloadAsset(Object assetToUnload) {}

@@ -118,10 +118,6 @@ namespace UnityEngine {
 			Translate(new Vector3(x, y, z), Space.Self);
 		}
 
-		public void Translate(float x, float y, float z, Space relativeTo) {
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
 		public void Rotate(Vector3 eulerAngles) {
 			Rotate(eulerAngles, Space.Self);
 		}
@@ -130,14 +126,6 @@ namespace UnityEngine {
 			Quaternion q = Quaternion.Euler(eulerAngles);
 			if (relativeTo == Space.Self) localRotation = localRotation * q;
 			else rotation = q * rotation;
-		}
-
-		public void Rotate(float x, float y, float z) {
-			Rotate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Rotate(float x, float y, float z, Space relativeTo) {
-			Rotate(new Vector3(x, y, z), relativeTo);
 		}
 
 		public void Rotate(Vector3 axis, float angle) {
@@ -153,15 +141,6 @@ namespace UnityEngine {
 			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			position = point + q * (position - point);
 			rotation = q * rotation;
-		}
-
-		public void LookAt(Transform target) {
-			LookAt(target.position);
-		}
-
-		public void LookAt(Vector3 worldPosition) {
-			Vector3 dir = worldPosition - position;
-			if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir);
 		}
 	}
 }
