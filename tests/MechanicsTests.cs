@@ -73,7 +73,6 @@ public class MechanicsTests {
 		Assert.Contains("alphaText: SHOOTING", output);
 		Assert.Contains("audio Table/SoundManager/sound20: PITATE_MAN", output);
 	}
-
 }
 
 // The rules under the mechanics, the designer switches (T20) and the table guide's pan (M11), in-process on the example's scenes.
