@@ -36,15 +36,6 @@ public static class Build {
 		foreach (string field in fields) Put(owner, field, parent);
 	}
 
-	/// <summary>The child at this path below go, made when missing.</summary>
-	public static GameObject Child(GameObject go, string path) {
-		foreach (string part in path.Split('/')) {
-			Transform t = go.transform.Find(part);
-			go = t != null ? t.gameObject : Obj(part, go);
-		}
-		return go;
-	}
-
 	/// <summary>A SoundManager under parent (or at the root) with one source a Sound, each with a clip named after it.</summary>
 	public static void Sounds(GameObject parent) {
 		SoundManager sounds = Add<SoundManager>("SoundManager", parent);

@@ -17,16 +17,7 @@ namespace UnityEngine {
 		public float speed = 1f;
 		public WrapMode wrapMode;
 		public bool enabled;
-		public float weight = 1f;
 		internal float started = float.NegativeInfinity, startAt;
-
-		public string name {
-			get { return clip.name; }
-		}
-
-		public float length {
-			get { return clip.length; }
-		}
 
 		public float time {
 			get { return enabled ? startAt + (Time.time - started) * speed : startAt; }
@@ -75,11 +66,6 @@ namespace UnityEngine {
 
 		public bool isPlaying {
 			get { return states.Exists(s => s.Playing(wrapMode)); }
-		}
-
-		public bool IsPlaying(string name) {
-			AnimationState s = this[name];
-			return s != null && s.Playing(wrapMode);
 		}
 
 		public bool Play() {
@@ -136,11 +122,6 @@ namespace UnityEngine {
 			}
 		}
 
-		public float time {
-			get { return pausedAt >= 0f ? pausedAt : (isPlaying ? Time.time - started : 0f); }
-			set { started = Time.time - value; }
-		}
-
 		public void Play() {
 			started = Time.time - (pausedAt >= 0f ? pausedAt : 0f);
 			pausedAt = -1f;
@@ -162,7 +143,6 @@ namespace UnityEngine {
 		public Color color = Color.white;
 		public Vector2 mainTextureOffset;
 		public Shader shader;
-		readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 
 		public Material(Shader shader) {
 			this.shader = shader;
@@ -173,18 +153,7 @@ namespace UnityEngine {
 			color = source.color;
 			mainTextureOffset = source.mainTextureOffset;
 			shader = source.shader;
-			properties = new Dictionary<string, object>(source.properties);
 		}
-
-		public void SetFloat(string propertyName, float value) {
-			properties[propertyName] = value;
-		}
-
-		public float GetFloat(string propertyName) {
-			object v;
-			return properties.TryGetValue(propertyName, out v) ? (float)v : 0f;
-		}
-
 	}
 
 	public class Renderer : Component {
@@ -205,15 +174,6 @@ namespace UnityEngine {
 				instance = value;
 				sharedMaterial = value;
 			}
-		}
-
-		public Material[] materials {
-			get { return material != null ? new Material[] { material } : new Material[0]; }
-			set { material = value.Length > 0 ? value[0] : null; }
-		}
-
-		public Bounds bounds {
-			get { return new Bounds(transform.position, transform.lossyScale); }
 		}
 	}
 
@@ -245,7 +205,6 @@ namespace UnityEngine {
 		public float fieldOfView = 60f;
 		public float orthographicSize = 5f;
 		public bool orthographic;
-		public float depth;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
 		/// <summary>The first enabled camera tagged MainCamera.</summary>

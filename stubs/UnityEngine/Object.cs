@@ -185,10 +185,6 @@ namespace UnityEngine {
 			foreach (Transform child in t.children) SetSelfRecursively(child, state);
 		}
 
-		public bool CompareTag(string tag) {
-			return this.tag == tag;
-		}
-
 		public T AddComponent<T>() where T : Component {
 			return (T)AddComponent(typeof(T));
 		}
@@ -351,7 +347,6 @@ namespace UnityEngine {
 		public T GetComponent<T>() where T : Component { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public Component GetComponent(string type) { return owner.GetComponent(type); }
-		public T[] GetComponents<T>() where T : Component { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return owner.GetComponentInChildren<T>(); }
 		public Component GetComponentInChildren(Type type) { return owner.GetComponentInChildren(type); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return owner.GetComponentsInChildren<T>(); }
@@ -408,10 +403,6 @@ namespace UnityEngine {
 			this.seconds = seconds;
 		}
 	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction {}
-
-	public sealed class WaitForFixedUpdate : YieldInstruction {}
 
 	public sealed class Coroutine : YieldInstruction {
 		readonly MonoBehaviour owner;

@@ -23,11 +23,6 @@ namespace UnityEngine {
 			set { transform.position = value; }
 		}
 
-		public Quaternion rotation {
-			get { return transform.rotation; }
-			set { transform.rotation = value; }
-		}
-
 		public void MovePosition(Vector3 position) {
 			transform.position = position;
 		}
@@ -71,10 +66,6 @@ namespace UnityEngine {
 			extents = size * 0.5f;
 		}
 
-		public Vector3 size {
-			get { return extents * 2f; }
-		}
-
 		public Vector3 min {
 			get { return center - extents; }
 		}
@@ -111,19 +102,9 @@ namespace UnityEngine {
 		}
 	}
 
-	public class BoxCollider : Collider {
-		public Vector3 center;
+	public class BoxCollider : Collider {}
 
-	}
-
-	public class SphereCollider : Collider {
-		public Vector3 center;
-
-		public float radius {
-			get { return size.x * 0.5f; }
-			set { size = Vector3.one * (value * 2f); }
-		}
-	}
+	public class SphereCollider : Collider {}
 
 	public struct ContactPoint {
 		public Vector3 point;
@@ -152,14 +133,6 @@ namespace UnityEngine {
 		public Vector3 normal;
 		public float distance;
 		public Collider collider;
-
-		public Transform transform {
-			get { return collider != null ? collider.transform : null; }
-		}
-
-		public Rigidbody rigidbody {
-			get { return collider != null ? collider.attachedRigidbody : null; }
-		}
 	}
 
 	public struct JointSpring {
@@ -178,8 +151,6 @@ namespace UnityEngine {
 		public bool useSpring;
 		public JointLimits limits;
 		public bool useLimits;
-		public float angle;
-		public float velocity;
 	}
 
 	public static class Physics {

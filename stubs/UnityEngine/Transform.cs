@@ -1,12 +1,11 @@
 // Stand-in for Unity's Transform: a plain position/rotation/scale hierarchy.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
 
 	public enum Space { World, Self }
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		internal Transform parentValue;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
@@ -38,10 +37,6 @@ namespace UnityEngine {
 
 		public Transform GetChild(int index) {
 			return children[index];
-		}
-
-		public IEnumerator GetEnumerator() {
-			return children.ToArray().GetEnumerator();
 		}
 
 		public Transform Find(string name) {
@@ -76,19 +71,6 @@ namespace UnityEngine {
 
 		public Vector3 eulerAngles {
 			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 forward {
-			get { return rotation * Vector3.forward; }
-		}
-
-		public Vector3 up {
-			get { return rotation * Vector3.up; }
-		}
-
-		public Vector3 right {
-			get { return rotation * Vector3.right; }
 		}
 
 		public Vector3 TransformPoint(Vector3 p) {
