@@ -82,7 +82,6 @@ namespace UnityEngine {
 	public class Collider : Component {
 		public bool enabled = true;
 		public bool isTrigger;
-		internal Vector3 size = Vector3.one;
 
 		public Rigidbody attachedRigidbody {
 			get {
@@ -94,10 +93,11 @@ namespace UnityEngine {
 			}
 		}
 
+		// A unit box, scaled by the transform.
 		public Bounds bounds {
 			get {
 				Vector3 s = transform.lossyScale;
-				return new Bounds(transform.position, new Vector3(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y), Mathf.Abs(size.z * s.z)));
+				return new Bounds(transform.position, new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)));
 			}
 		}
 	}
