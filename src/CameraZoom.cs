@@ -114,6 +114,8 @@ public class CameraZoom : MonoBehaviour
                             // enlarge camera
                             Singleton<CameraController>.Instance.OnEnlarge();
                             isEnlarge = false;
+                            beginPosition[0] = endPosition[0];
+                            beginPosition[1] = endPosition[1];
                         }
                     }
                 }

@@ -41,7 +41,7 @@ public class MusicManager : SingletonDontDestroyOnLoad<MusicManager>
         }
 
         // load other clip
-        if (index >= 0)
+        if (index >= 0 && music != null)
         {
             mAudioClip = music[index];
         }

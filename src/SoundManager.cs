@@ -5,10 +5,12 @@ public class SoundManager : Singleton<SoundManager>
     public AudioSource[] sound;
 
     int length;
+    bool[] isPaused;
 
     void Start()
     {
         length = sound.Length;
+        isPaused = new bool[length];
     }
 	
 	public void Play(Sound SOUND_ID)
@@ -34,6 +36,7 @@ public class SoundManager : Singleton<SoundManager>
             if (sound[i].isPlaying)
             {
                 sound[i].Pause();
+                isPaused[i] = true;
             }
         }
     }
@@ -44,7 +47,8 @@ public class SoundManager : Singleton<SoundManager>
 
         for (int i = 0; i < length; i++)
         {
-            if (sound[i] == null) continue;
+            if (sound[i] == null || !isPaused[i]) continue;
+            isPaused[i] = false;
             sound[i].Play();
         }
     }

@@ -765,6 +765,8 @@ public class UIExtrasGuide : Singleton<UIExtrasGuide>
 		GuideEnd (0);
 		if (current == 0 && !SceneData.GetGuideFinished (GuideType.MultiBall) && GameController.MultiNum > 0) {
 			GuideStart (current+1);
+		} else {
+			SetExtraState (0);
 		}
 	}
 

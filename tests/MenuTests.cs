@@ -179,6 +179,14 @@ public class MenuTests {
 		InOrder(output, "nameLabel0: Ann", "nameLabel1: Zed", "nameLabel2: Bob");
 	}
 
+	[Fact]
+	public void AFullRankKeepsItsEntriesOverALowerScore() {
+		string save = Host.Save(new[] { "bool ftGe_14 true", "bool etGd true", "bool ftGe_0 true", "int rank_0_count 15" }
+			.Concat(Enumerable.Range(0, 15).SelectMany(i => new[] { "string rank_0_" + i + "_name P" + i, "long rank_0_" + i + "_score " + (100000 - i) })).ToArray());
+		Run(save, GameOver);
+		Assert.Equal("P14", Host.Saved(save, "rank_0_14_name"));
+	}
+
 	[Theory]
 	[InlineData(-5, "chest0/stateLabel: Open Now")]
 	[InlineData(3600, "chest0/timeLeftLabel: 59M")]

@@ -156,7 +156,8 @@ public class TableTests {
 	[InlineData(550, "0", "0")]
 	public void T15_TwoFingerSwipeTogglesTheViewport(int to, string global, string viewport) {
 		string save = Save();
-		Host.Table(save, 2, "touch 0 200 600 1 300 600", "touch 0 200 " + to + " 1 300 " + to, "lift 0", "lift 1", "click pauseButton");
+		// the fingers moving on after a toggle do not toggle again
+		Host.Table(save, 2, "touch 0 200 600 1 300 600", "touch 0 200 " + to + " 1 300 " + to, "touch 0 200 " + (to - 10) + " 1 300 " + (to - 10), "lift 0", "lift 1", "click pauseButton");
 		Assert.Equal(new[] { global, viewport }, new[] { Host.Saved(save, "gbVp"), Host.Saved(save, "vwpt_2") });
 		if (global == "1") Assert.Contains("viewportText: STATIC", Host.Run(save, "click settingButton", "show"));
 	}

@@ -463,9 +463,9 @@ public class UIChestController : Singleton<UIChestController>
 		                                               coinTrans.position, 
 		                                               coinTweenNum);
 
-		int newNum = GameController.CoinNum + coinNum;
 		StartCoroutine(DelayAction.Do(1.5f, () =>
 		{
+			int newNum = GameController.CoinNum + coinNum;
 			PlayNumberAnim(GameController.CoinNum, newNum);
 			GameController.CoinNum = newNum;
 			SceneData.SaveCommonData();

@@ -185,8 +185,8 @@ public class UIMain : Singleton<UIMain>
 		if (UIController.CurState == UIState.Map) {
 			UIController.SetState(UIState.Loading);
 			Platform.ShowFeatureView();
+			ReturnToMain();
 			if (Singleton<TweenCamera>.Instance) {
-				ReturnToMain();
 				Singleton<TweenCamera>.Instance.Recover();
 			}
 		}

@@ -523,7 +523,7 @@ public class UIQuest : MonoBehaviour
 	
 	private int GetTimeLeft()
 	{
-		return (int)((limitedTime - DateTime.Now.Ticks) / TimeSpan.TicksPerSecond);
+		return (int)Math.Max(int.MinValue, Math.Min(int.MaxValue, (limitedTime - DateTime.Now.Ticks) / TimeSpan.TicksPerSecond));
 	}
 	
 	private void SetLimitedTime()

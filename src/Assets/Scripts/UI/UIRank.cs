@@ -107,7 +107,10 @@ public class UIRank : Singleton<UIRank>
 		else
 		{
 			count[map] = maxNum;
-			scoreRank[map][maxNum - 1] = new ScoreData {Name = player, Score = score, Date = date};
+			if (score > scoreRank[map][maxNum - 1].Score)
+			{
+				scoreRank[map][maxNum - 1] = new ScoreData {Name = player, Score = score, Date = date};
+			}
 		}
 
 		// save

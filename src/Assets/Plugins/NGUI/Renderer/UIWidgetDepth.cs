@@ -30,7 +30,7 @@ public class UIWidgetDepth : MonoBehaviour {
 			int tmpDepth;
 			for (int i=0; i<length; i++) {
 				tmpDepth = widget[i].depth;
-				if (tmpDepth < increase) {
+				if (i == 0 || tmpDepth < increase) {
 					increase = tmpDepth;
 				}
 			}

@@ -26,7 +26,7 @@ public class UICustomBallGuide : Singleton<UICustomBallGuide>
     public void Init()
     {
         var name = UICustomBall.GetMatName();
-        if (!mSprite.name.Equals(name))
+        if (!mSprite.spriteName.Equals(name))
         {
             mSprite.spriteName = name;
         }
