@@ -14,7 +14,8 @@ public static class MainScene {
 		for (int i = 0; i < n; i++) {
 			gos[i] = B.Obj(field + i, parent);
 			if (t != null) gos[i].AddComponent(t);
-			a.SetValue(item == typeof(GameObject) ? gos[i] : item == typeof(Transform) ? gos[i].transform : (object)(gos[i].GetComponent(item) ?? gos[i].AddComponent(item)), i);
+			Component c = gos[i].GetComponent(item);
+			a.SetValue(item == typeof(GameObject) ? gos[i] : item == typeof(Transform) ? gos[i].transform : (object)(c != null ? c : gos[i].AddComponent(item)), i);
 		}
 		f.SetValue(owner, a);
 		return gos;

@@ -241,9 +241,11 @@ public static partial class TableScene {
 	static T Effect<T>(string name, bool trigger) where T : Component {
 		GameObject go = B.Obj(name, table);
 		if (trigger) go.AddComponent<BoxCollider>().isTrigger = true;
-		Effect effect = go.GetComponent<Effect>() ?? (typeof(Effect).IsAssignableFrom(typeof(T)) ? (Effect)(Component)go.AddComponent<T>() : go.AddComponent<Effect>());
+		Effect effect = go.GetComponent<Effect>();
+		if (effect == null) effect = typeof(Effect).IsAssignableFrom(typeof(T)) ? (Effect)(Component)go.AddComponent<T>() : go.AddComponent<Effect>();
 		effect.target = B.Obj("target", go, false);
-		return go.GetComponent<T>() ?? go.AddComponent<T>();
+		T part = go.GetComponent<T>();
+		return part != null ? part : go.AddComponent<T>();
 	}
 
 	static void Flickers(string name, float x, float y, LightGroup group) {

@@ -44,7 +44,7 @@ public static class Host {
 		return line == null ? null : line[2];
 	}
 
-	public static readonly string[] Shoot = { "hit Plunger", "touch 0 400 300", "touch 0 400 100", "lift 0", "wait 0.1", "hit ShooterTrigger" };
+	public static readonly string[] Shoot = { "hit Plunger 0 0 0", "touch 0 400 300", "touch 0 400 100", "lift 0", "wait 0.1", "hit ShooterTrigger" };
 
 	/// <summary>Opens table map from the map screen (tutorials done and the table open in the save), shoots the ball once
 	/// the welcome is over, then the commands. The ball meets the plunger within a second, as it falls there, else it counts as stuck.</summary>

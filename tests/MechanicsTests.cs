@@ -21,7 +21,8 @@ public class MechanicsTests {
 
 	[Fact]
 	public void T7_MissionsRewardAndEverySecondGivesABall() {
-		string output = Play(0, new[] { "hit MissionController", "wait 0.3", "show" }.Concat(AnyMission).Concat(new[] { "show", "wait 2.5", "hit MissionController" })
+		// the cannon spends the lights' flicker, so that a light mission given again is lit anew
+		string output = Play(0, new[] { "hit MissionController", "wait 0.3", "show" }.Concat(AnyMission).Concat(new[] { "show", "hit fireCannon", "wait 3.5", "hit MissionController" })
 			.Concat(AnyMission).Concat(new[] { "wait 2.6", "show" }).ToArray());
 		Assert.Contains("alphaText: NEW MISSION", output);
 		Assert.Contains("alphaText: MISSION REAWARD", output);
@@ -124,6 +125,20 @@ public class MechanicsRules {
 		}
 	}
 
+	[Theory]
+	[InlineData(0, "hit bumper0 0 5 0|hit bumper0 0 5 0", "hit bumper0 0 5 0")]
+	[InlineData(3, "hit light0|hit light1|hit lightsTrigger", "wait 0.1")]
+	public void T7_AMissionGivenAgainStartsAfresh(int mission, string complete, string again) {
+		Play(0);
+		MissionController missions = Find<MissionController>("MissionController");
+		missions.test = true;
+		missions.testNo = mission;
+		Run(new[] { "hit MissionController" }.Concat(complete.Split('|')).Append("wait 0.1").ToArray());
+		Assert.Equal(-1, missions.MissionNo);
+		Run(new[] { "hit MissionController" }.Concat(again.Split('|')).Append("wait 0.1").ToArray());
+		Assert.Equal(mission, missions.MissionNo);
+	}
+
 	[Fact]
 	public void LightGroupFlickersOnlyWhenAllLitAndOpensItsDoor() {
 		Play(0, "hit light0", "hit lightsTrigger");
@@ -142,6 +157,14 @@ public class MechanicsRules {
 		Assert.True(Find<DoorController>("Door1").IsOpened);
 		Assert.False(Find<DoorController>("Door0").IsOpened);
 		Run("hit doorTrigger0 0 5 0", "wait 0.1", "hit doorTrigger0 0 5 0", "wait 0.1");
+		Assert.True(Find<DoorController>("Door0").IsOpened);
+	}
+
+	[Fact]
+	public void T8_ACountingDoorTriggerCountsAfreshWithTheNextBall() {
+		Play(0);
+		Find<DoorTrigger>("doorTrigger0").isCounting = true;
+		Run(new[] { "hit doorTrigger0 0 5 0", "hit Drain", "wait 3" }.Concat(Host.Shoot).Concat(new[] { "hit doorTrigger0 0 -5 0", "hit doorTrigger0 0 5 0", "wait 0.1" }).ToArray());
 		Assert.True(Find<DoorController>("Door0").IsOpened);
 	}
 
@@ -185,6 +208,26 @@ public class MechanicsRules {
 	}
 
 	[Fact]
+	public void T10_FastRoadsStillReachTheirTarget() {
+		Play(2);
+		RoadGroup roads = Find<RoadGroup>("roads");
+		foreach (MovingGradually road in roads.road) road.speed = 10f;
+		Run("hit roadTrigger0 0 5 0", "hit roadTrigger1 0 5 0", "wait 1");
+		Assert.True(roads.IsReady);
+	}
+
+	[Fact]
+	public void T12_FireCannonFiresAndARestartPutsItsPointerBack() {
+		Play(0, "hit light0", "hit light1", "hit lightsTrigger");
+		Transform pointer = Find<FireController>("fireCannon").pointer;
+		Vector3 at = pointer.position;
+		Run("hit fireCannon", "wait 4");
+		Assert.NotEqual(at, pointer.position);
+		Run("click pauseButton", "click restartOnPauseButton", "wait 0.1");
+		Assert.Equal(at, pointer.position);
+	}
+
+	[Fact]
 	public void T13_WestbarCrossfireAndMovingBumper() {
 		// x2, x4 on the target's hits: the bumper's 500 counts 2000; after the exit 500
 		Play(3, "hit crossFireTarget 0 5 0", "wait 0.3");
@@ -213,6 +256,26 @@ public class MechanicsRules {
 		Run("wait 1.5", "hit effectSwitch");
 		Assert.False(effect.activeSelf || flame.activeSelf || Find<Effect>("switchEffect").target.activeSelf);
 		Assert.True(at == shake.target.position);
+		Transform scale = Find<OscillationScale>("oscillationScale").target;
+		Run("hit bank1", "wait 0.05");
+		Assert.True(scale.localScale.y < 0.9f);
+	}
+
+	[Fact]
+	public void T1_PlungerHoldsTheBallReadyTillItLeavesAndFlippersSwingWithinTheirLimits() {
+		Play(0, "hit Drain", "wait 3", "hit Plunger 0 0 0", "wait 0.1");
+		Assert.True(ReadyGo.Instance.IsReady);
+		Run("touch 0 400 300", "touch 0 400 100", "lift 0", "wait 0.1");
+		Assert.False(ReadyGo.Instance.IsReady);
+		foreach (string flipper in new[] { "leftFlipper", "rightFlipper" }) Assert.True(Find<HingeJoint>(flipper).limits.min < Find<HingeJoint>(flipper).limits.max);
+	}
+
+	[Fact]
+	public void T6_ADroppedSaverBoxResumesDropped() {
+		Play(0, "wait 3");
+		Assert.True(SaverBox.Instance.IsDrop);
+		Run("click pauseButton", "click mainMenuOnPauseButton", "wait 2", "click startGameButton", "click resumeButton", "wait 2");
+		Assert.Equal(SaverBox.Instance.targetTransform.position, SaverBox.Instance.SaverPosition);
 	}
 
 	[Fact]

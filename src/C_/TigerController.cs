@@ -240,6 +240,9 @@ public class TigerController : MonoBehaviour {
       // start delay cost time
       StartCoroutine(DelayAction.Do(delayTime, ScrollNow));
     }
+    else {
+      isAnimation = false;
+    }
   }
 
   void ScrollNow() {

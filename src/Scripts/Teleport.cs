@@ -73,6 +73,7 @@ public class Teleport : MonoBehaviour {
 			if(isMoved){
 				isMoved=false;
 				countTime=0;
+				movedRb.Clear();
 			}
 		}
 

@@ -107,7 +107,8 @@ public class TweenAlpha : UITweener {
 
 	// The widget or panel on this object, else the first in its children.
 	protected override void OnUpdate(float factor) {
-		UIRect rect = GetComponent<UIRect>() ?? GetComponentInChildren<UIRect>();
+		UIRect rect = GetComponent<UIRect>();
+		if (rect == null) rect = GetComponentInChildren<UIRect>();
 		if (rect != null) rect.alpha = Mathf.Lerp(from, to, factor);
 	}
 }

@@ -172,7 +172,7 @@ namespace UnityEngine {
 
 		/// <summary>
 		/// The host: the two objects meet. When either collider is a trigger both get OnTriggerEnter(other
-		/// collider), else OnCollisionEnter(Collision); the Exit follows next frame.
+		/// collider), else OnCollisionEnter(Collision); the Exit follows next frame, or once a ball that met at rest moves.
 		/// </summary>
 		public static void HostContact(GameObject a, GameObject b) {
 			Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
@@ -188,19 +188,28 @@ namespace UnityEngine {
 			Touch(a, b, "OnCollision", forA, forB);
 		}
 
-		// Enter now, Stay each fixed step while they touch, Exit the next frame.
+		// Enter now, Stay each fixed step while they touch, Exit the next frame; a ball (a) that meets at rest,
+		// as on the plunger, touches until it moves.
 		static void Touch(GameObject a, GameObject b, string message, object forA, object forB) {
 			Action<string> send = delegate(string phase) {
 				if (a) a.SendMessage(message + phase, forA, SendMessageOptions.DontRequireReceiver);
 				if (b) b.SendMessage(message + phase, forB, SendMessageOptions.DontRequireReceiver);
 			};
 			Action stay = delegate { send("Stay"); };
-			send("Enter");
-			stays.Add(stay);
-			exits.Add(delegate {
+			Rigidbody body = a.GetComponent<Rigidbody>();
+			Vector3 at = a.transform.position;
+			Action exit = null;
+			exit = delegate {
+				if (a && body != null && body.velocity == Vector3.zero && a.transform.position == at) {
+					due.Add(exit);
+					return;
+				}
 				stays.Remove(stay);
 				send("Exit");
-			});
+			};
+			send("Enter");
+			stays.Add(stay);
+			exits.Add(exit);
 		}
 
 		static Collision MakeCollision(Collider other, Vector3 point, Vector3 normal) {

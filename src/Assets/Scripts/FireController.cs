@@ -36,7 +36,8 @@ public class FireController : Singleton<FireController>
     private float countAutoTime;
     private float countManualTime;
     private int clockWise = -1;
-    private Transform initTransform;
+    private Vector3 initPosition;
+    private Quaternion initRotation;
 
     public bool IsReady
     {
@@ -50,7 +51,8 @@ public class FireController : Singleton<FireController>
     }
     void Start()
     {
-        initTransform = pointer;
+        initPosition = pointer.position;
+        initRotation = pointer.rotation;
 
         targetPosition = rotateCenter.position;
         Vector3 ballPos = Singleton<BallController>.Instance.BallTransform.position;
@@ -246,6 +248,8 @@ public class FireController : Singleton<FireController>
     public void Reset()
     {
         ResetPointer();
-        pointer.transform.position = initTransform.position;
+        pointer.transform.position = initPosition;
+        pointer.transform.rotation = initRotation;
+        curAngle = preAngle = initAngle;
     }
 }

@@ -75,8 +75,8 @@ public class FlipperController : MonoBehaviour {
 		flipperHingeJoint.spring = tempSpring;
 		
 		flipperHingeJoint.useLimits = true;
-		tempLimits.min = restPosition;
-		tempLimits.max = pressedPosition;
+		tempLimits.min = Mathf.Min(restPosition, pressedPosition);
+		tempLimits.max = Mathf.Max(restPosition, pressedPosition);
 		flipperHingeJoint.limits = tempLimits;
 		
 		velocityRange = maxVelocity - minVelocity;

@@ -67,7 +67,7 @@ public class MovingGradually : MonoBehaviour
         if (!isReached)
         {
             mTransform.position += Vector3.back * acceleration * Time.deltaTime;
-            if (Mathf.Abs(endPosition.z - mTransform.position.z) <= minDistance)
+            if (mTransform.position.z - endPosition.z <= minDistance)
             {
                 SetTriggerState(true);
                 mTransform.position = endPosition;
@@ -82,7 +82,7 @@ public class MovingGradually : MonoBehaviour
         if (isReached)
         {
             mTransform.position += Vector3.forward * acceleration * Time.deltaTime;
-            if (Mathf.Abs(beginPosition.z - mTransform.position.z) <= minDistance)
+            if (beginPosition.z - mTransform.position.z <= minDistance)
             {
                 SetTriggerState(false);
                 mTransform.position = beginPosition;

@@ -45,7 +45,7 @@ public class ReadyGo : Singleton<ReadyGo>
             isReady = true;
         }
     }
-    void OnCollionExit()
+    void OnCollisionExit()
     {
         if (isReady)
         {

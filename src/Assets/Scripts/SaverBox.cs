@@ -220,8 +220,8 @@ public class SaverBox : Singleton<SaverBox>
             if (pos.z < targetPosition.z)
             {
                 pos.z = targetPosition.z;
-                saverTransform.position = pos;
             }
+            saverTransform.position = pos;
             saverCollider.isTrigger = true;
             saverColor.LightOff();
             NGUITools.SetActive(saverState, false);

@@ -41,6 +41,9 @@ public class GoldenTime : MonoBehaviour {
 	public virtual void SetGoldenTime( float mTime, int multi ) {
 		countTime 	= 0f;
 		maxTime 	= mTime;
+		if( isGoldenTime ) {
+			GameController.Multiply = GameController.Multiply / multiply * multi;
+		}
 		multiply 	= multi;
 		if( !isGoldenTime ) {
 			isGoldenTime 		 = true;

@@ -20,7 +20,7 @@ public class DoorTrigger : MonoBehaviour
 	void Update ()
 	{
 		if (GameController.CurState == GameState.Lost||Singleton<ReadyGo>.Instance.IsReady) {
-		    if(isCounting&&count>0){
+		    if(isCounting&&count!=0){
 				count=0;
 			}
 		}

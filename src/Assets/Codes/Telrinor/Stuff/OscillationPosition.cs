@@ -15,7 +15,7 @@ public class OscillationPosition : Oscillation
 	protected override void Move ()
 	{
 		offset=Mathf.Sin(CountTime);
-		target.position=originPos+offset*amplitude*Time.deltaTime;
+		target.position=originPos+offset*amplitude;
 	}
 	
 	public override void Reset ()

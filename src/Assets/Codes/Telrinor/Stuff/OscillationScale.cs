@@ -15,7 +15,7 @@ public class OscillationScale : Oscillation
 	protected override void Move ()
 	{
 		offset=Mathf.Sin(CountTime);		
-		target.localScale=originPos+offset*amplitude*Time.deltaTime;
+		target.localScale=originPos+offset*amplitude;
 	}
 	
 	public override void Reset ()

@@ -588,7 +588,7 @@ public class SceneData
 			
 			if (k + 1 != ballNum[current] && k < ballNum[current])
 			{
-				ballNum[current] = k;
+				ballNum[current] = k + 1;
 				PlayerPrefs.SetInt(BALL_NUM + current, ballNum[current]);
 			}
 			
@@ -708,6 +708,21 @@ public class SceneData
 	private static void SetGoldenTime()
 	{
 		GoldenTime[] allGoldenTime = UnityEngine.Object.FindObjectsOfType(typeof(GoldenTime)) as GoldenTime[];
+		// No golden ball unless SetGoldenBall finds one.
+		isGoldenBall[current] = false;
+		PlayerPrefs.SetBool(IS_GOLDEN_BALL + current, isGoldenBall[current]);
+		// Only save golden time in stage 1, as GetGoldenTime reads it; the other stages keep their golden ball.
+		if (current != 0)
+		{
+			foreach (GoldenTime each in allGoldenTime)
+			{
+				if (each.GetType() == typeof(GoldenBall))
+				{
+					SetGoldenBall((GoldenBall)each);
+				}
+			}
+			return;
+		}
 		goldenTimeNum = allGoldenTime.Length;
 		foreach(var each in allGoldenTime)
 		{

@@ -23,6 +23,7 @@ public class BumperMission : MonoBehaviour {
 				if (num[i] >= 2) {
 					GameController.AddScore(point);
 					Singleton<MissionController>.Instance.MissionReward();
+					num[i] = 0;
 				}
 				if (SceneData.Current == 1 && num[1] >= 10) {
 					GameController.AddScore(nicePoint);

@@ -12,9 +12,9 @@ public class LightMission : MonoBehaviour {
 		if (!isFlicker && lg.IsFlicker && Singleton<MissionController>.Instance.MissionNo == missionNo) {
 			GameController.AddScore(point);
 			Singleton<MissionController>.Instance.MissionReward();
-			isFlicker = false;
+			isFlicker = true;
 		}
-		if (GameController.CurState == GameState.Lost) {
+		if (GameController.CurState == GameState.Lost || !lg.IsFlicker) {
 			isFlicker = false;
 		}
 	}
