@@ -267,7 +267,10 @@ public class MechanicsRules {
 		Assert.True(ReadyGo.Instance.IsReady);
 		Run("touch 0 400 300", "touch 0 400 100", "lift 0", "wait 0.1");
 		Assert.False(ReadyGo.Instance.IsReady);
-		foreach (string flipper in new[] { "leftFlipper", "rightFlipper" }) Assert.True(Find<HingeJoint>(flipper).limits.min < Find<HingeJoint>(flipper).limits.max);
+		foreach (string flipper in new[] { "leftFlipper", "rightFlipper" }) {
+			JointLimits limits = Find<HingeJoint>(flipper).limits;
+			Assert.True(limits.min < limits.max);
+		}
 	}
 
 	[Fact]

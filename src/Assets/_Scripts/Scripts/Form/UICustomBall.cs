@@ -152,13 +152,12 @@ public class UICustomBall : Singleton<UICustomBall>
         }
         Debuger.Log("uicustomball length:" + mLockSprite.Length);
         mLockSprite[current].spriteName = currentSpriteName;
-        if (cachedCurrent != current)
+        cachedPrevious = cachedCurrent;
+        cachedCurrent = current;
+        if (cachedPrevious != cachedCurrent)
         {
-            cachedPrevious = cachedCurrent;
-            cachedCurrent = current;
             SwithSelection();
         }
-        cachedCurrent = current;
     }
 
     private void UpdateButton(int i)

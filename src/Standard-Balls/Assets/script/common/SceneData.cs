@@ -762,8 +762,6 @@ public class SceneData
 		else
 		{
 			PlayerPrefs.SetInt(GOLDEN_TIME_NUM, 0);
-			isGoldenBall[current] = false;
-			PlayerPrefs.SetBool(IS_GOLDEN_BALL + current, isGoldenBall[current]);
 		}
 	}
 	
