@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The table's mechanics T7-T13, played through the example as the player does.
+// The table's mechanics, played through the example as the player does.
 public class MechanicsTests {
 	static readonly string[] AnyMission = { "hit bumper0 0 5 0", "hit bumper0 0 5 0", "hit bank0 0 5 0", "hit bank0 0 5 0", "hit missionLane 0 5 0",
 		"hit light0", "hit light1", "hit lightsTrigger", "wait 0.1", "hit takeIn 0 5 0", "wait 1.6" };
@@ -20,7 +20,7 @@ public class MechanicsTests {
 	}
 
 	[Fact]
-	public void T7_MissionsRewardAndEverySecondGivesABall() {
+	public void MissionsRewardAndEverySecondGivesABall() {
 		// the cannon spends the lights' flicker, so that a light mission given again is lit anew
 		string output = Play(0, new[] { "hit MissionController", "wait 0.3", "show" }.Concat(AnyMission).Concat(new[] { "show", "hit fireCannon", "wait 3.5", "hit MissionController" })
 			.Concat(AnyMission).Concat(new[] { "wait 2.6", "show" }).ToArray());
@@ -30,7 +30,7 @@ public class MechanicsTests {
 	}
 
 	[Fact]
-	public void T8_DoorsAndLights() {
+	public void DoorsAndLights() {
 		string output = Play(0, "hit bumperLight0", "hit bumperLight2", "hit bumper0 0 5 0", "show", "hit lightSwitch", "hit lightSwitch", "wait 1",
 			"hit doorTrigger0 0 -5 0", "hit reviveLight0", "hit reviveLight1", "hit reviveTrigger", "wait 0.3", "show", "wait 3",
 			"hit doorTrigger0 0 5 0", "hit reviveLight0", "hit reviveLight1", "hit reviveTrigger", "wait 0.3", "show", "wait 2.5",
@@ -43,7 +43,7 @@ public class MechanicsTests {
 	}
 
 	[Fact]
-	public void T10_TeleportsAndRoads() {
+	public void TeleportsAndRoads() {
 		// each teleport lands on its default target, then on its new one once the light group flickers or the roads are up
 		string[] shows = Shows(Play(2, "hit teleportByLight 0 5 0", "wait 1.1", "show", "hit light0", "hit light1", "hit lightsTrigger", "wait 0.1", "hit teleportByLight 0 5 0", "wait 1.1", "show",
 			"hit teleportDynamic 0 5 0", "wait 1.1", "show", "hit roadTrigger0 0 5 0", "hit roadTrigger1 0 5 0", "wait 1", "hit teleportDynamic 0 5 0", "wait 1.1", "show"));
@@ -57,7 +57,7 @@ public class MechanicsTests {
 	}
 
 	[Fact]
-	public void T11_SaverDropsAndGoldenBallEnds() {
+	public void SaverDropsAndGoldenBallEnds() {
 		string output = Play(0, "wait 2.5", "show", "hit goldenBallTrigger", "wait 0.3", "show", "wait 20", "show");
 		string[] shows = Shows(output);
 		Assert.Contains("audio Table/SoundManager/sound8: SAVER_BOX", shows[1]);
@@ -76,7 +76,7 @@ public class MechanicsTests {
 	}
 }
 
-// The rules under the mechanics, the designer switches (T20) and the table guide's pan (M11), in-process on the example's scenes.
+// The rules under the mechanics, the designer switches and the table guide's pan, in-process on the example's scenes.
 [Collection("game statics")]
 public class MechanicsRules {
 	static void Play(int map, params string[] commands) {
@@ -128,7 +128,7 @@ public class MechanicsRules {
 	[Theory]
 	[InlineData(0, "hit bumper0 0 5 0|hit bumper0 0 5 0", "hit bumper0 0 5 0")]
 	[InlineData(3, "hit light0|hit light1|hit lightsTrigger", "wait 0.1")]
-	public void T7_AMissionGivenAgainStartsAfresh(int mission, string complete, string again) {
+	public void AMissionGivenAgainStartsAfresh(int mission, string complete, string again) {
 		Play(0);
 		MissionController missions = Find<MissionController>("MissionController");
 		missions.test = true;
@@ -161,7 +161,7 @@ public class MechanicsRules {
 	}
 
 	[Fact]
-	public void T8_ACountingDoorTriggerCountsAfreshWithTheNextBall() {
+	public void ACountingDoorTriggerCountsAfreshWithTheNextBall() {
 		Play(0);
 		Find<DoorTrigger>("doorTrigger0").isCounting = true;
 		Run(new[] { "hit doorTrigger0 0 5 0", "hit Drain", "wait 3" }.Concat(Host.Shoot).Concat(new[] { "hit doorTrigger0 0 -5 0", "hit doorTrigger0 0 5 0", "wait 0.1" }).ToArray());
@@ -196,7 +196,7 @@ public class MechanicsRules {
 	}
 
 	[Fact]
-	public void T12_DoorReelsPayOnAFreshTable() {
+	public void DoorReelsPayOnAFreshTable() {
 		// the tiger's start-up spin leaves one reel of each pair on 1: the other's 1 makes two ones, which close the open door
 		Play(0, "hit doorTrigger3", "wait 0.1");
 		Assert.True(Find<DoorController>("Door3").IsOpened);
@@ -208,7 +208,7 @@ public class MechanicsRules {
 	}
 
 	[Fact]
-	public void T10_FastRoadsStillReachTheirTarget() {
+	public void FastRoadsStillReachTheirTarget() {
 		Play(2);
 		RoadGroup roads = Find<RoadGroup>("roads");
 		foreach (MovingGradually road in roads.road) road.speed = 10f;
@@ -217,7 +217,7 @@ public class MechanicsRules {
 	}
 
 	[Fact]
-	public void T12_FireCannonFiresAndARestartPutsItsPointerBack() {
+	public void FireCannonFiresAndARestartPutsItsPointerBack() {
 		Play(0, "hit light0", "hit light1", "hit lightsTrigger");
 		Transform pointer = Find<FireController>("fireCannon").pointer;
 		Vector3 at = pointer.position;
@@ -228,7 +228,7 @@ public class MechanicsRules {
 	}
 
 	[Fact]
-	public void T13_WestbarCrossfireAndMovingBumper() {
+	public void WestbarCrossfireAndMovingBumper() {
 		// x2, x4 on the target's hits: the bumper's 500 counts 2000; after the exit 500
 		Play(3, "hit crossFireTarget 0 5 0", "wait 0.3");
 		Assert.Equal("PULL GUN", Alpha());
@@ -243,7 +243,7 @@ public class MechanicsRules {
 	}
 
 	[Fact]
-	public void T9_EffectsFlamesAndShakesComeAndGo() {
+	public void EffectsFlamesAndShakesComeAndGo() {
 		Play(0);
 		GameObject effect = Find<Effect>("effect").target, flame = Find<Flame>("flame").flameTransform.gameObject;
 		RandomShake shake = Find<RandomShake>("shake");
@@ -262,7 +262,7 @@ public class MechanicsRules {
 	}
 
 	[Fact]
-	public void T1_PlungerHoldsTheBallReadyTillItLeavesAndFlippersSwingWithinTheirLimits() {
+	public void PlungerHoldsTheBallReadyTillItLeavesAndFlippersSwingWithinTheirLimits() {
 		Play(0, "hit Drain", "wait 3", "hit Plunger 0 0 0", "wait 0.1");
 		Assert.True(ReadyGo.Instance.IsReady);
 		Run("touch 0 400 300", "touch 0 400 100", "lift 0", "wait 0.1");
@@ -274,7 +274,7 @@ public class MechanicsRules {
 	}
 
 	[Fact]
-	public void T6_ADroppedSaverBoxResumesDropped() {
+	public void ADroppedSaverBoxResumesDropped() {
 		Play(0, "wait 3");
 		Assert.True(SaverBox.Instance.IsDrop);
 		Run("click pauseButton", "click mainMenuOnPauseButton", "wait 2", "click startGameButton", "click resumeButton", "wait 2");
@@ -282,7 +282,7 @@ public class MechanicsRules {
 	}
 
 	[Fact]
-	public void M11_TableGuideShowsTheCurrentTableAndPans() {
+	public void TableGuideShowsTheCurrentTableAndPans() {
 		SaveTests.FreshFolder();
 		Program.Start();
 		Run("click startGameButton", "click nextButton", "click guideButton");
@@ -295,7 +295,7 @@ public class MechanicsRules {
 	}
 
 	[Fact]
-	public void T20_DesignerSwitchesActInPlay() {
+	public void DesignerSwitchesActInPlay() {
 		Play(0);
 		Find<TestWarehouse>("testWarehouse").test = true;
 		Find<TestLight>("testLight").isBright = true;

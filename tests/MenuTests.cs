@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// The menu's jobs (M1-M16), typed into the example as a player would; coins come from the game or a prepared save.
+// The menu, typed into the example as a player would; coins come from the game or a prepared save.
 public class MenuTests {
 	const string Coins = "UIChestController/coinLabel: ";
 	const string CoinWindow = "coinWindow/coinPriceLabel0: 5000";
@@ -39,7 +39,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M1_StartLoadsTheSaveAndASecondStartKeepsIt() {
+	public void StartLoadsTheSaveAndASecondStartKeepsIt() {
 		string save = Host.NewSave();
 		string first = Run(save, "show", "click mainMarketButton", "show", "click marketReturnButton", "click bonusButton", "click claimButton0");
 		InOrder(first, "scene Main", "mainQuestButton/notify: !", "uiGetExtraNum0: 3", "uiGetExtraNum1: 3", "uiGetExtraNum2: 3", "uiGetExtraNum3: 3", "uiGetExtraNum4: 0");
@@ -47,7 +47,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M2_TableSelectMovesBetweenTablesAndPlays() {
+	public void TableSelectMovesBetweenTablesAndPlays() {
 		string output = Run(Host.Save("bool ftGe_0 true", "bool ldSt_0 true", "int lf_0 2"), "click bonusReturnButton", "click startGameButton", "show",
 			"click nextButton", "show", "click indexButton3", "click lockButton", "show", "click buyMapNoButton", "click prevButton", "key Escape", "show",
 			"click startGameButton", "click indexButton2", "click indexButton0", "click mapReturnButton", "show", "click startGameButton", "click resumeButton", "wait 1");
@@ -57,7 +57,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M3_BuyingTablesSpendsCoinsUntilTooFew() {
+	public void BuyingTablesSpendsCoinsUntilTooFew() {
 		string save = Host.Save("int cNN 2000");
 		string output = Again(save, "click startGameButton", "click nextButton", "click lockButton", "click buyMapYesButton", "click nextButton",
 			"click resumeButton", "click buyMapYesButton", "show", "click nextButton", "click resumeButton", "click buyMapYesButton", "show",
@@ -67,7 +67,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M4_MarketSellsExtrasForCoins() {
+	public void MarketSellsExtrasForCoins() {
 		string save = Host.Save("int cNN 10000");
 		string output = Again(save, "click mainMarketButton", "click extraBuyButton0", "click extraBuyButton2", "show", "wait 1.5", "click extraBuyButton1", "show");
 		InOrder(output, "uiGetExtraNum0: 18", "uiGetExtraNum1: 3", "uiGetExtraNum2: 13", "uiGetExtraNum4: 0", "itemLabel: Purchase successfully!", CoinWindow);
@@ -76,7 +76,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M5_CoinShopAsksBillingAndAddsNothing() {
+	public void CoinShopAsksBillingAndAddsNothing() {
 		string output = Run(Host.NewSave(), "click startGameButton", "click mapCoinButton", "click coinBuyButton0", "click coinBuyButton5", "click coinCloseButton", "show",
 			"click mapMarketButton", "click marketCoinButton", "key Escape", "click marketReturnButton", "show");
 		InOrder(output, "android: internalBilling 0", "android: internalBilling 5", "resumeLabel: Play", Coins + "0", "resumeLabel: Play");
@@ -84,7 +84,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M6_DailyBonusGivesTodaysRewardOnly() {
+	public void DailyBonusGivesTodaysRewardOnly() {
 		string save = Host.NewSave();
 		string output = Run(save, "click bonusButton", "click claimButton1", "show", "click claimButton0", "click claimButton0", "show", "click bonusReturnButton", "click bonusButton", "show");
 		InOrder(output, "android: internalGetBonusDayCount", "android: internalSetBonusDay", "claimCheck0: claimed", "claimCheck0: claimed");
@@ -93,7 +93,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M7_QuestsShowRewardsGiveCoinsAndChangeOnce() {
+	public void QuestsShowRewardsGiveCoinsAndChangeOnce() {
 		string output = Again(Host.Save("bool isQuestFinished_0 true"), "click mainQuestButton", "show", "click confirmButton1", "click confirmButton0", "show",
 			"wait 1", "click changeableButton1", "wait 1", "show", "click changeableButton0", "wait 1", "show", "key Escape", "click startGameButton", "show");
 		InOrder(output, "awardLabel0: x200", "descriptionLabel0: Use item Mutiball once.", "awardLabel1: x160", "descriptionLabel1: Play the table PIRATE once.",
@@ -113,7 +113,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M8_SaleSellsTodaysItemAtHalfPrice() {
+	public void SaleSellsTodaysItemAtHalfPrice() {
 		string save = Host.Save("int cNN 2500", "int sequenceSale_0 2");
 		string output = Again(save, "click saleButton", "show", "click buyButton", "show", "click saleReturnButton", "click saleButton", "click buyButton", "show");
 		InOrder(output, "buyLabel: Buy", "numLabel: X10", "priceLabel: 5000", "halfLabel: 2500", "timeLeftLabel: 23:5", "buyLabel: Purchased", "buyLabel: Purchased");
@@ -128,7 +128,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M9_SettingsAreSavedAndCreditsOpen() {
+	public void SettingsAreSavedAndCreditsOpen() {
 		string save = Host.NewSave();
 		string output = Run(save, "click settingButton", "show", "click soundButton", "click musicButton", "click notificationButton", "click viewportButton",
 			"click creditButton", "show", "click creditCloseButton", "show");
@@ -142,7 +142,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M10_RankListsTheTablesBestGames() {
+	public void RankListsTheTablesBestGames() {
 		string output = Again(Host.Save("int rank_0_count 2", "string rank_0_0_name Ann", "long rank_0_0_score 900000", "string rank_0_0_data 01-02-24",
 			"string rank_0_1_name Bob", "long rank_0_1_score 1500", "string rank_0_1_data 03-02-24"),
 			"click startGameButton", "click rankButton", "show", "click rankReturnButton", "click nextButton", "click rankButton", "show");
@@ -152,7 +152,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M12_CustomBallIsBoughtChosenAndOnTheTable() {
+	public void CustomBallIsBoughtChosenAndOnTheTable() {
 		string save = Host.Save("int cNN 2000");
 		string output = Again(save, "click startGameButton", "click customBallButton", "click pirates_2", "show", "click buyMatYesButton",
 			"click pirates_9", "click buyMatYesButton", "show", "key Escape", "click buyMatNoButton", "click pirates_2", "click yesButton", "click resumeButton", "wait 2", "show");
@@ -165,7 +165,7 @@ public class MenuTests {
 		"hit Drain", "wait 3", "hit Drain", "wait 3", "hit Drain", "wait 3", "click extraBallNoButton", "show", "type userName Zed", "click newPlayerYesButton", "wait 3", "show" };
 
 	[Fact]
-	public void M13_AChallengeWinsAChestThatUnlocks() {
+	public void AChallengeWinsAChestThatUnlocks() {
 		string output = Run(Host.Save("bool ftGe_14 true", "bool etGd true", "bool ftGe_0 true"), GameOver.Concat(new[] {
 			"click rankReturnButton", "show", "click chest0", "show", "click chest1", "show" }).ToArray());
 		InOrder(output, "Challenge: Finish the game!", "scene Map0", "chest chestReceive Pirate", "scene Main",
@@ -212,7 +212,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M14_FirstTimeGuidesShowAdvanceAndAreRemembered() {
+	public void FirstTimeGuidesShowAdvanceAndAreRemembered() {
 		string save = Host.NewSave();
 		InOrder(Run(save, "click startGameButton", "wait 0.2", "show", "click resumeButton"), "guideNode0/tip: ClickPlayButton", "scene Loading");
 		Assert.DoesNotContain("tip: ", Again(save, "click startGameButton", "wait 0.2", "show"));
@@ -226,7 +226,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M15_EscapeAsksToQuitAndMoreGamesCallsTheActivity() {
+	public void EscapeAsksToQuitAndMoreGamesCallsTheActivity() {
 		string output = Run(Host.NewSave(), "key Escape", "show", "click quitGameNoButton", "show", "key Escape", "key Escape", "show", "key Escape",
 			"click quitGameMoreGamesButton", "show", "click quitGameYesButton", "show");
 		InOrder(output, "quitTitle: Quit the game?", "android: internalMoreGames", "quitTitle: Quit the game?");
@@ -234,7 +234,7 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void M16_ToastsGoAwayAndBadgesHide() {
+	public void ToastsGoAwayAndBadgesHide() {
 		string output = Again(Host.Save("int cNN 5000"), "show", "click mainQuestButton", "click questReturnButton", "click moreGamesButton", "show",
 			"click mainMarketButton", "click extraBuyButton0", "show", "wait 1.5", "show");
 		InOrder(output, "UIMoreGames: NEW", "mainQuestButton/notify: !", "android: internalMoreGames", "itemLabel: Purchase successfully!");

@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// The table's play jobs (T1-T6, T14-T19), played through the example from the map screen.
+// Playing a table, through the example from the map screen.
 public class TableTests {
 	static readonly string[] Shoot = Host.Shoot;
 
@@ -16,7 +16,7 @@ public class TableTests {
 	}
 
 	[Fact]
-	public void T1_PlayABall() {
+	public void PlayABall() {
 		string output = Host.Table(Save(), 0, "show", "touch 1 100 400", "wait 0.1", "show", "lift 1", "hit bumper0", "hit slingshot1", "hit scoreTrigger0", "wait 2", "show");
 		Assert.Contains("ball Table/BallShadow/Ball: default at -2.2 -2.25 0", output);
 		Assert.Contains("audio Table/SoundManager/sound1: SHOOT", output);
@@ -25,7 +25,7 @@ public class TableTests {
 	}
 
 	[Fact]
-	public void T2_LoseABall() {
+	public void LoseABall() {
 		string save = Save();
 		string[] shows = Host.Table(save, 1, "hit Drain", "show", "wait 3", "show", "click pauseButton").Split("audio MusicManager");
 		Assert.Contains("alphaText: BALL LOST", shows[0]);
@@ -48,7 +48,7 @@ public class TableTests {
 	}
 
 	[Fact]
-	public void T3_GameOver() {
+	public void GameOver() {
 		string save = Save();
 		string output = Host.Table(save, 2, Balls(2).Concat(new[] { "hit Drain", "wait 2.5", "click extraBallNoButton", "wait 1", "show", "type userName Ann", "click newPlayerYesButton", "wait 2", "show" }).ToArray());
 		Assert.Contains("alphaText: GAME OVER", output);
@@ -63,7 +63,7 @@ public class TableTests {
 	}
 
 	[Fact]
-	public void T4_Extras() {
+	public void Extras() {
 		string save = Save();
 		string output = Host.Table(save, 3, "wait 1", "click extrasButton", "click multiBallButton", "show", "wait 3.5", "show",
 			"click extrasButton", "click doubleScoreButton", "wait 3.5", "hit bumper0", "wait 2", "show", "wait 3", "click extrasButton", "click ballSaverButton", "wait 3.5");
@@ -106,7 +106,7 @@ public class TableTests {
 	}
 
 	[Fact]
-	public void T5_Pause() {
+	public void Pause() {
 		// a restart during double score: the next bumper counts once
 		string output = Host.Table(Save(), 0, new[] { "click extrasButton", "click doubleScoreButton", "wait 3.5", "hit bumper0", "key Escape", "show", "key Escape", "show",
 			"click pauseButton", "click restartOnPauseButton", "wait 1", "hit Plunger", "wait 3", "show" }.Concat(Shoot).Concat(new[] { "hit bumper0", "wait 2", "show",
@@ -122,7 +122,7 @@ public class TableTests {
 	}
 
 	[Fact]
-	public void T6_SaveAndResume() {
+	public void SaveAndResume() {
 		// a restarted program resumes score, lives, balls, the open door (saved again by the last pause) and what was left of the golden ball
 		string save = Save();
 		Host.Table(save, 0, new[] { "hit bumper0", "hit bumper1" }.Concat(Balls(1)).Concat(new[] { "hit doorTrigger0 0 1 0", "hit bumper2", "hit goldenBallTrigger", "wait 12", "click pauseButton", "click mainMenuOnPauseButton", "wait 2" }).ToArray());
@@ -145,7 +145,7 @@ public class TableTests {
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
-	public void T14_StuckBallShakesBackToTheRevivePoint(bool stuck) {
+	public void StuckBallShakesBackToTheRevivePoint(bool stuck) {
 		string output = Host.Table(Save(), 0, stuck ? "hit Wall 0 0 0" : "wait 0.1", "wait 2", "tilt 3 3 0", "tilt 0 0 0", "wait 1.1", "show");
 		Assert.Equal(stuck, output.Contains("Shake event"));
 		Assert.Equal(stuck, output.Contains("ball Table/BallShadow/Ball: default at 0 "));
@@ -154,7 +154,7 @@ public class TableTests {
 	[Theory]
 	[InlineData(400, "1", "1")]
 	[InlineData(550, "0", "0")]
-	public void T15_TwoFingerSwipeTogglesTheViewport(int to, string global, string viewport) {
+	public void TwoFingerSwipeTogglesTheViewport(int to, string global, string viewport) {
 		string save = Save();
 		// the fingers moving on after a toggle do not toggle again
 		Host.Table(save, 2, "touch 0 200 600 1 300 600", "touch 0 200 " + to + " 1 300 " + to, "touch 0 200 " + (to - 10) + " 1 300 " + (to - 10), "lift 0", "lift 1", "click pauseButton");
@@ -174,7 +174,7 @@ public class TableTests {
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
-	public void T16_FirstPlayAndExtrasTutorials(bool right) {
+	public void FirstPlayAndExtrasTutorials(bool right) {
 		string save = Host.NewSave();
 		string output = Host.Run(save, "click startGameButton", "click resumeButton", "wait 2", "hit Plunger", "wait 1", "hit Plunger", "touch 0 400 300", "touch 0 400 100", "lift 0", "wait 0.1", "hit ShooterTrigger",
 			"hit leftGuide", "wait 0.5", "touch 1 100 400", "lift 1", "hit rightGuide", "wait 0.5", right ? "touch 1 400 400" : "wait 0.1", "lift 1",
@@ -189,7 +189,7 @@ public class TableTests {
 	[InlineData(1, false, true)]
 	[InlineData(0, false, false)]
 	[InlineData(1, true, false)]
-	public void T17_RatingPromptOnTheSecondRoundsLastBall(int round, bool rated, bool shows) {
+	public void RatingPromptOnTheSecondRoundsLastBall(int round, bool rated, bool shows) {
 		string save = Save("int roundNum " + round, "bool rating " + rated.ToString().ToLower());
 		string output = Host.Table(save, 0, Balls(1).Concat(new[] { "hit Drain", "wait 3", "click rateButton", "click closeButton", "wait 1.5", "show" }).ToArray());
 		Assert.Equal(shows, output.Contains("flurrySend rateShow"));
@@ -202,7 +202,7 @@ public class TableTests {
 	[InlineData(0, true, true, "Pirate")]
 	[InlineData(1, false, true, "Frozen")]
 	[InlineData(2, true, false, "Magic")]
-	public void T18_MusicAndSound(int map, bool sound, bool music, string table) {
+	public void MusicAndSound(int map, bool sound, bool music, string table) {
 		string save = Save("bool isSoundOn " + sound.ToString().ToLower(), "bool isMusicOn " + music.ToString().ToLower(), "bool isMPLK_" + map + " false");
 		string output = Host.Run(save, new[] { "click settingButton", "show", "click settingReturnButton", "click startGameButton", "click indexButton" + map, "click resumeButton", "wait 1", "hit Plunger", "wait 3" }
 			.Concat(Shoot).Concat(new[] { "hit soundTrigger", "hit soundCollision", "show" }).ToArray());
@@ -215,7 +215,7 @@ public class TableTests {
 	}
 
 	[Fact]
-	public void T19_PerformanceTier() {
+	public void PerformanceTier() {
 		string output = Host.Run(Host.NewSave());
 		Assert.Contains("android: getCpuType", output);
 		Assert.Contains("quality level= Good", output);
