@@ -79,15 +79,15 @@ public static class MainScene {
 		map.restartUIButton = B.Put(map, "restartButton", mw).AddComponent<UIButton>();
 		map.restartLabel = Label("restartLabel", map.restartButton, "Restart");
 		B.Set(map, mw, "prevButton", "nextButton", "lockButton", "chestDescriptionButton", "guideMapBackground");
-		Arr(map, "indexButton", mw, 4, typeof(UISprite));
+		Arr(map, "indexButton", mw, GameController.mapNum, typeof(UISprite));
 		map.indexUISpirate = Array.ConvertAll(map.indexButton, b => b.GetComponent<UISprite>());
-		map.indexHighlightGO = new GameObject[4];
+		map.indexHighlightGO = new GameObject[GameController.mapNum];
 		map.scrollViewPanel = B.Add<UIPanel>("scrollViewPanel", mw).gameObject;
 		map.mScrollView = map.scrollViewPanel.AddComponent<UIScrollView>();
 		map.mCenterOnChild = B.Add<UICenterOnChild>("grid", map.scrollViewPanel);
-		map.mCenterOnChild.gameObject.AddComponent<UIGrid>().cellWidth = 480f;
-		GameObject[] tables = Arr(map, "mapTrans", map.mCenterOnChild.gameObject, 4);
-		for (int i = 0; i < 4; i++) Label("nameLabel", tables[i], UIMap.mapName[i]);
+		map.mCenterOnChild.gameObject.AddComponent<UIGrid>().cellWidth = UIScreen.STANDARD_SCREEN_WIDTH;
+		GameObject[] tables = Arr(map, "mapTrans", map.mCenterOnChild.gameObject, GameController.mapNum);
+		for (int i = 0; i < GameController.mapNum; i++) Label("nameLabel", tables[i], UIMap.mapName[i]);
 		B.Set(map, B.Put(map, "buyMapWindow", mw), "buyMapLabel", "buyMapYesButton", "buyMapNoButton", "buyMapCloseButton");
 		B.Set(map, B.Put(map, "chestDescriptionWindow", mw), "chestDescriptionOkButton", "chestDescriptionCloseButton");
 
@@ -172,7 +172,7 @@ public static class MainScene {
 
 		UITableGuide guide = m.tableGuideController = Window<UITableGuide>(m, "guideWindow");
 		B.Put(m, "guideReturnButton", guide.gameObject);
-		foreach (GameObject g in Arr(guide, "mapGuide", guide.gameObject, 4, typeof(UISprite))) {
+		foreach (GameObject g in Arr(guide, "mapGuide", guide.gameObject, GameController.mapNum, typeof(UISprite))) {
 			Label("title", g, UIMap.mapName[g.name[8] - '0'] + " guide");
 			g.GetComponent<UISprite>().width = 480;
 			g.transform.localScale = new Vector3(2f, 2f, 1f);
@@ -181,7 +181,7 @@ public static class MainScene {
 		UICustomBall balls = Window<UICustomBall>(m, "customBallWindow");
 		GameObject bw = balls.customBallWindow = balls.gameObject;
 		B.Set(balls, bw, "yesButton", "noButton", "customBallInfoButton", "guideScrollViewBackground", "guideCustomBallBackground");
-		GameObject[] maps = Arr(balls, "map", bw, 4);
+		GameObject[] maps = Arr(balls, "map", bw, GameController.mapNum);
 		for (int i = 0; i < UICustomBall.matNum; i++) Sprite("lock", Sprite(UICustomBall.GetMatlName(i), maps[i / 10]));
 		Sprite("lock", balls.defaultBall = Sprite("defaultBall", bw));
 		B.Set(balls, B.Put(balls, "customBallInfoWindow", bw), "customBallInfoConfirmButton", "customBallInfoCloseButton");

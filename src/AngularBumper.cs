@@ -29,7 +29,7 @@ public class AngularBumper : MonoBehaviour
     void Start()
     {
         if(transform.position.x < 0) left = 1;
-		alpha = 0.017453292f * (transform.eulerAngles.z - 90 + delta * left);
+		alpha = Mathf.Deg2Rad * (transform.eulerAngles.z - 90 + delta * left);
 		forceDirection = new Vector3(Mathf.Cos(alpha), Mathf.Sin(alpha), 0);
 
         sqrMinVelocity = minVelocity * minVelocity;

@@ -5,7 +5,7 @@ public class UIExtra : Singleton<UIExtra>
 	#region Field
 	private const string overMsg = "GAME OVER";
 	private const float delayTime = 1.6f;
-	private static string waitForSingleBallLabel = "At most "+3+" balls at the same time!";
+	private static string waitForSingleBallLabel = "At most "+BallController.maxNum+" balls at the same time!";
 	private const string waitForGameStartedLabel = "You must wait for game started!";
 	private const string waitForSaverDownLabel = "BallSaver already exists, please wait for a while!";
 	private const string waitForDoubleEndedLabel = "DoubleScore already exists, please wait for a while!";
@@ -373,7 +373,7 @@ public class UIExtra : Singleton<UIExtra>
 		if (isExtraOpen) {
 			tweenPos.PlayReverse ();
 			isExtraOpen = false;
-			if (Singleton<BallController>.Instance.Num < 3) {
+			if (Singleton<BallController>.Instance.Num < BallController.maxNum) {
 				if(Singleton<ReadyGo>.Instance.IsShooted) {
 					extraType = ExtraType.MultiBall;
 					

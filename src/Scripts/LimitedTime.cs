@@ -5,7 +5,7 @@ using PreviewLabs;
 
 public class LimitedTime : MonoBehaviour {
 	
-	public const long DAY=24*60*60*(long)(10000000);
+	public const long DAY=24*60*60*TICKS_UNIT;
 	public const long TICKS_UNIT=10000000;
 	
 	protected static bool isInit;
@@ -46,7 +46,7 @@ public class LimitedTime : MonoBehaviour {
 	}
 	
 	virtual protected void SetLimitedTime(){
-			limitedTime=DateTime.Now.Ticks+DAY*(long)interval;
+			limitedTime=DateTime.Now.Ticks+DAY*interval;
 			PreviewLabs.PlayerPrefs.SetLong(LIMITED_TIME,limitedTime);
 
 			if(isFirst){

@@ -18,7 +18,7 @@ public class UIAdapter : MonoBehaviour {
 		UIScreen.Init();
 		widget=GetComponent<UIWidget>();
 		if(widget){
-			widget.width=Mathf.CeilToInt(UIScreen.Scale*480);
+			widget.width=Mathf.CeilToInt(UIScreen.Scale*UIScreen.STANDARD_SCREEN_WIDTH);
 		}
 	}
 }

@@ -26,7 +26,7 @@ public class ExtraLife : Singleton<ExtraLife> {
 	
 	public void Restore() {
 		long score = GameController.Score;
-		index = SpecialBinarySearch(stage, 6, score);
+		index = SpecialBinarySearch(stage, num, score);
 		
 		Debuger.Log("extra life index: " + index + ", score: " + GameController.Score);
 	}

@@ -17,7 +17,7 @@ public class SaverBox : Singleton<SaverBox>
     private bool isWarning;
     public float speed = 0.1f;
     private float warningTime = 3f;
-    private float countTime = 5f;
+    private float countTime = maxTime;
     private float minDistance = 0.01f;
 
     public float CountTime

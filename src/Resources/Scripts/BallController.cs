@@ -54,8 +54,8 @@ public class BallController : Singleton<BallController> {
 
 	private Rigidbody ballRigidbody;
 	// clone ball
-	private GameObject[] cloneWithShadow = new GameObject[3];
-	private GameObject[] clone = new GameObject[3];
+	private GameObject[] cloneWithShadow = new GameObject[maxNum];
+	private GameObject[] clone = new GameObject[maxNum];
 	private Viewport	 viewport;
 
 	public GameObject Ball {
@@ -102,7 +102,7 @@ public class BallController : Singleton<BallController> {
 		else {
 			current = UIMap.Current;
 		}
-        for (int i = 0; i < 4; i++) {
+        for (int i = 0; i < GameController.mapNum; i++) {
             if (current == 1) {
 				reviveVelocity[ current ] = 10f*( reviveTransform.position - targetTransform.position );
             }
@@ -340,7 +340,7 @@ public class BallController : Singleton<BallController> {
         }
     }
 	
-	Vector3[] reviveVelocity = new Vector3 [ 4 ];
+	Vector3[] reviveVelocity = new Vector3 [ GameController.mapNum ];
 	public Vector3 GetReviveVelocity() {
 		return reviveVelocity[ current ];
 	}

@@ -24,7 +24,7 @@ public class TurnController : Singleton<TurnController>
 			Singleton<BallController>.Instance.Num--;		// 按掉分身后 Num -1
 			
 			GameObject clone;
-			for (int i = 0; i < 3; i++) {
+			for (int i = 0; i < BallController.maxNum; i++) {
 				clone = Singleton<BallController>.Instance.GetClone(i);
 				if (clone != null && other.gameObject == clone) {
 					Object.Destroy(other.transform.parent.gameObject);

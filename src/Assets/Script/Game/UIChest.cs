@@ -118,7 +118,7 @@ public class UIChest : MonoBehaviour
 
 	private void SetLimitedTime()
 	{
-		limitedTime = DateTime.Now.Ticks + time * 10000000L;
+		limitedTime = DateTime.Now.Ticks + time * LimitedTime.TICKS_UNIT;
 		PlayerPrefs.SetLong(LIMITED_TIME, limitedTime);
 		if (isFirst)
 		{
@@ -130,7 +130,7 @@ public class UIChest : MonoBehaviour
 
 	public int GetTimeLeft()
 	{
-		return (int) ((limitedTime - DateTime.Now.Ticks) / 10000000);
+		return (int) ((limitedTime - DateTime.Now.Ticks) / LimitedTime.TICKS_UNIT);
 	}
 
 	void Update()

@@ -190,7 +190,7 @@ public class UIChestController : Singleton<UIChestController>
 	{
 		if (chestState[index] == ChestState.TapToUnlock)
 		{
-			for (int i = 0; i < (int)maxNum; i++)
+			for (int i = 0; i < maxNum; i++)
 			{
 				if (i == index)
 				{
@@ -245,7 +245,7 @@ public class UIChestController : Singleton<UIChestController>
 		if (mapChestType[mapIndex] != ChestType.None &&
 		    GameController.Score >= challengeScore[(int)mapChestType[mapIndex]])
 		{
-			for (int i = 0; i < (int)maxNum; i++)
+			for (int i = 0; i < maxNum; i++)
 			{
 				if (chestState[i] == ChestState.None)
 				{
@@ -261,14 +261,14 @@ public class UIChestController : Singleton<UIChestController>
 	private static void GenerateChestNow(int index, int mapIndex)
 	{
 		int num = 0;
-		for (; num < (int)maxNum; num++)
+		for (; num < maxNum; num++)
 		{
 			if (chestState[num] == ChestState.Unlocking)
 				break;
 		}
 		
 		// if no chest is unlocking, set the new generated one to be tap to unlock.
-		if (num >= 4)
+		if (num >= maxNum)
 		{
 			chestState[index] = ChestState.TapToUnlock;
 		}
@@ -304,7 +304,7 @@ public class UIChestController : Singleton<UIChestController>
 	private static bool IsFull()
 	{
 		bool isFull = true;
-		for (int i = 0; i < (int)maxNum; i++)
+		for (int i = 0; i < maxNum; i++)
 		{
 			if (chestState[i] == ChestState.None)
 				return false;

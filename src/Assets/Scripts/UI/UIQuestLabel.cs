@@ -23,8 +23,8 @@ public class UIQuestLabel : UINotify
 			itemLabel.text = msg;
 			// activate label
 			// with in background
-			int width = (int)Mathf.CeilToInt(itemLabel.printedSize.x) + 10;
-			int height = (int)Mathf.CeilToInt(itemLabel.printedSize.y) + 10;
+			int width = Mathf.CeilToInt(itemLabel.printedSize.x) + 10;
+			int height = Mathf.CeilToInt(itemLabel.printedSize.y) + 10;
 			itemLabel.width = width;
 			itemLabel.height = height;
 			background.width = width;

@@ -575,7 +575,7 @@ public class SceneData
 			GameObject ball = Singleton<BallController>.Instance.Ball;
 			position[current][k] = ball.transform.position;
 			velocity[current][k] = ball.rigidbody.velocity / 3.0f; // Restore velocity over 3.
-			for (int i = 0; i < 3; i++)
+			for (int i = 0; i < BallController.maxNum; i++)
 			{
 				ball = Singleton<BallController>.Instance.GetClone(i);
 				if (ball != null)
@@ -600,7 +600,7 @@ public class SceneData
 	private static void GetBall(int index)
 	{
 		ballNum[index] = PlayerPrefs.GetInt(BALL_NUM + index, 1);
-		if (ballNum[index] > 3)
+		if (ballNum[index] > BallController.maxNum)
 		{
 			ballNum[index] = 1;
 			PlayerPrefs.SetInt(BALL_NUM + index, 1);
