@@ -91,8 +91,7 @@ public static class Program {
 		GameObject ball = GameObject.FindWithTag("Ball") ?? GameObject.FindWithTag("Clone");
 		GameObject other = Find(words[1]);
 		if (ball == null || other == null) return;
-		Vector3 velocity = words.Length >= 5 ? new Vector3(Number(words[2]), Number(words[3]), Number(words[4])) : Vector3.zero;
-		if (words.Length >= 5 && ball.GetComponent<Rigidbody>() != null) ball.GetComponent<Rigidbody>().velocity = velocity;
+		if (words.Length >= 5 && ball.GetComponent<Rigidbody>() != null) ball.GetComponent<Rigidbody>().velocity = new Vector3(Number(words[2]), Number(words[3]), Number(words[4]));
 		Physics.HostContact(ball, other);
 	}
 

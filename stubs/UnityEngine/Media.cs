@@ -43,12 +43,12 @@ namespace UnityEngine {
 
 		public AnimationState this[string name] {
 			get {
-				if (clip != null && GetState(clip.name, false) == null) State(clip);
-				return GetState(name, false);
+				if (clip != null && GetState(clip.name) == null) State(clip);
+				return GetState(name);
 			}
 		}
 
-		AnimationState GetState(string name, bool create) {
+		AnimationState GetState(string name) {
 			foreach (AnimationState s in states) {
 				if (s.clip.name == name) return s;
 			}
@@ -56,7 +56,7 @@ namespace UnityEngine {
 		}
 
 		AnimationState State(AnimationClip c) {
-			AnimationState s = GetState(c.name, false);
+			AnimationState s = GetState(c.name);
 			if (s == null) {
 				s = new AnimationState { clip = c, wrapMode = c.wrapMode };
 				states.Add(s);

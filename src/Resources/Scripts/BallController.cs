@@ -190,11 +190,6 @@ public class BallController : Singleton<BallController> {
 			GameController.MultiNum--;
 			SceneData.SaveCommonData();
 			Singleton<UIExtra>.Instance.QuestNotify( 2 );
-
-			int cur = UIMap.Current;
-			if( cur < 0 ) {
-				cur = current;
-			}
 		}
 
 		Singleton<SoundManager>.Instance.Play( Sound.EXTRA_BALL );

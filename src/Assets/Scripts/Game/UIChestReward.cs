@@ -23,19 +23,17 @@ public class UIChestReward : Singleton<UIChestReward>
 	public void GenerateBall(Vector3 from, Vector3 to, string spriteName)
 	{
 		GameObject go = NGUITools.AddChild(parent, ballPrefab);
-		Vector3 now = from;
-		go.transform.position = now;
+		go.transform.position = from;
 		go.GetComponent<UISprite>().spriteName = spriteName;
-		go.GetComponent<UITweenPositionArc>().Init(now, to);
+		go.GetComponent<UITweenPositionArc>().Init(from, to);
 	}
 	
 	public void GenerateExtra(Vector3 from, Vector3 to, string spriteName)
 	{
 		GameObject go = NGUITools.AddChild(parent, extraPrefab);
-		Vector3 now = from;
-		go.transform.position = now;
+		go.transform.position = from;
 		go.GetComponent<UISprite>().spriteName = spriteName;
-		go.GetComponent<UITweenPositionArc>().Init(now, to);
+		go.GetComponent<UITweenPositionArc>().Init(from, to);
 	}
 
 	public override void OnDestroy()
