@@ -3,7 +3,7 @@ using UnityEngine;
 public class TestCollisionStage : MonoBehaviour {
 	
 	
-	private string flipperTag="Ball";
+	private string ballTag="Ball";
 	private static int enterCount=0;
 	private static int stayCount=0;
 	private static int exitCount=0;
@@ -11,19 +11,19 @@ public class TestCollisionStage : MonoBehaviour {
 
 	
 	void OnCollisionEnter(Collision other){
-		if(other.collider.tag==flipperTag){
+		if(other.collider.tag==ballTag){
 			Debug.Log(other.gameObject.name+"on collision enter count: "+enterCount++);
 		}
 	}
 	
 	void OnCollisionStay(Collision other){
-		if(other.collider.tag==flipperTag){
+		if(other.collider.tag==ballTag){
 			Debug.Log(other.gameObject.name+"on collision stay count: "+stayCount++);
 		}
 	}
 	
 	void OnCollisionExit(Collision other){
-		if(other.collider.tag==flipperTag){
+		if(other.collider.tag==ballTag){
 			Debug.Log(other.gameObject.name+" on collision exit count: "+ exitCount++);
 		}
 	}

@@ -5,10 +5,10 @@ public class UIHand : UIWidgetDepth {
 	public Transform handTrans;
 
 	private UIWidget handWidget;
-	private UITweener positionTween;
+	private UITweener scaleTween;
 	private UITweener alphaTween;
 	
-	private Vector3 originPosition;
+	private Vector3 originScale;
 	
 	private bool isStarted;
 	private bool isEnded;
@@ -32,8 +32,8 @@ public class UIHand : UIWidgetDepth {
 	{
 		EventListener = UIEventListener.Get(targetButton);
 		alphaTween = handTrans.GetComponent<TweenAlpha>();
-		positionTween = handTrans.GetComponent<TweenScale>();
-		originPosition = handTrans.localScale;
+		scaleTween = handTrans.GetComponent<TweenScale>();
+		originScale = handTrans.localScale;
 
 		handWidget = handTrans.GetComponent<UIWidget> ();
 	}
@@ -114,7 +114,7 @@ public class UIHand : UIWidgetDepth {
 
 				isEnded = false;
 				handWidget.alpha = 1;
-				positionTween.ResetToBeginning();
+				scaleTween.ResetToBeginning();
 				alphaTween.ResetToBeginning();
 				Debuger.Log("correct missing hand");
 			}
@@ -125,14 +125,14 @@ public class UIHand : UIWidgetDepth {
 	{
 		isStarted = false;
 		countTime = 0;
-		positionTween.PlayForward();
-		positionTween.SetOnFinished (() => {
+		scaleTween.PlayForward();
+		scaleTween.SetOnFinished (() => {
 			alphaTween.PlayForward();
 			alphaTween.SetOnFinished(() => {
-				handTrans.localScale = originPosition;
+				handTrans.localScale = originScale;
 				alphaTween.PlayReverse();
 				alphaTween.SetOnFinished(() => {
-					positionTween.ResetToBeginning();
+					scaleTween.ResetToBeginning();
 					isStarted = true;
 				});
 			});

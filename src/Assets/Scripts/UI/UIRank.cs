@@ -208,12 +208,12 @@ public class UIRank : Singleton<UIRank>
 		}
 	}
 	
-	private static void SetScoreData(string name, ScoreData vector)
+	private static void SetScoreData(string name, ScoreData scoreData)
 	{
-		PlayerPrefs.SetInt(name + "_no", vector.No);
-		PlayerPrefs.SetString(name + "_name", vector.Name);
-		PlayerPrefs.SetLong(name + "_score", vector.Score);
-		PlayerPrefs.SetString(name + "_data", vector.Date);
+		PlayerPrefs.SetInt(name + "_no", scoreData.No);
+		PlayerPrefs.SetString(name + "_name", scoreData.Name);
+		PlayerPrefs.SetLong(name + "_score", scoreData.Score);
+		PlayerPrefs.SetString(name + "_data", scoreData.Date);
 	}
 	
 	private static ScoreData GetScoreData(string name)
